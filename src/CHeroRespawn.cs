@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CHeroRespawn : MonoBehaviour{
+	public CGameManager.MODES mode;
+	public CGameManager.LEVELS level;
+
+}

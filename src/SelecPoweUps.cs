@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SelecPoweUps : MonoBehaviour {
+
+	void Start () 
+	{
+		
+	}
+	
+	void Update () 
+	{
+		
+	}
+}
