@@ -17,7 +17,8 @@ public class CBehaviorFactory{
 		IA2,
 		IA3,
 		BIG,
-		MAX
+		MAX,
+		TYPE_BOMBING = IA1, TYPE_PARABOLIC = BIG
 	}
 	
 	public enum RESPAWN_TYPE {

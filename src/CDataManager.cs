@@ -111,7 +111,7 @@ public class CDataManager
 
 		string sEnemyType = node.Attributes.GetNamedItem("id").Value;
 		int iIndexType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.NUM_LEVEL_ENEMIES_TYPES;
-		if (sEnemyType.Equals ("egg")){			decorConf.decorationType = (int)CDecoration.TYPE.EGGS; }
+		if (sEnemyType.Equals ("egg")){			decorConf.decorationType = (int)CDecoration.DECORATION_TYPE.TYPE_EGG; }
 
 		decorConf.timeBetweenWaves = float.Parse  (node.SelectSingleNode("timeBetweenWaves").InnerText);
 		decorConf.cadenceNpc = float.Parse  (node.SelectSingleNode("cadenceNpc").InnerText);

@@ -10,7 +10,7 @@ public class CEnemyGeneric : CEnemy
 	[System.NonSerialized] public CEnemyManager         enemyManager    = null; 
 	[System.NonSerialized] public Animation				animation    	= null;
 	[System.NonSerialized] public CEventManager         eventManager    = null;
-	[System.NonSerialized] public CLevelManager.STRENEMYCONFIG	strEnemyConfig	= null;
+	[System.NonSerialized] public CLevelManager.STRENEMYCONFIG	strEnemyConfig;
 	[System.NonSerialized] public CEventHeroReceiveDamage hEventHeroReceiveDamage = null;
 
 	//---------------------

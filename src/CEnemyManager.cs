@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using AssemblyCSharp;
 
 public class CEnemyManager : MonoBehaviour
 {
@@ -345,6 +344,11 @@ public class CEnemyManager : MonoBehaviour
 		
 		ST_WAIT,
 		ST_RELEASE,
+	}
+
+	public static class DIFFICULTY_LEVELS
+	{
+		public const int BASIC = (int)CProfile.DIFFICULTY.DIFFICULTY_NORMAL, INTERMEDIATE = (int)CProfile.DIFFICULTY.DIFFICULTY_HARD, EXPERT = (int)CProfile.DIFFICULTY.DIFFICULTY_EXTREME;
 	}
 
 	public enum ENEMY_TYPE

@@ -10,8 +10,10 @@ public class CGameManager : MonoBehaviour
         MODE_HISTORY = 0,
         MODE_SURVIVAL_SP,
         MODE_UNDERGROUND,
-        MODE_MAX
+        MODE_MAX,
+        MODE_CAMPAIGN = MODE_HISTORY, MODE_CAMPAIGN_SP = MODE_HISTORY, MODE_NORMAL_SP = MODE_HISTORY
     }
+    public enum DIFFICULTIES { DIFFICULTY_EASY, DIFFICULTY_MEDIUM, DIFFICULTY_HARD }
     public static MODES gameMode = MODES.MODE_HISTORY;
 
     public enum WORLDS

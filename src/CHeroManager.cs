@@ -31,7 +31,10 @@ public class CHeroManager : MonoBehaviour
 		TYPE_URIEL = 0,
 		TYPE_LYDA,
 		TYPE_MAX,
+		TYPE_GREEN_WEEBEE,
 	}
+
+	public enum HERO_POS { HERO_PLAYER }
 
 	public const int MAX_HEROES	= 1;
 	public const int MAX_LIFE	= 600;
@@ -105,7 +108,7 @@ public class CHeroManager : MonoBehaviour
 	
 	public void start()
 	{
-            if(_gameManager.getMode() == CGameManager.GAME_MODE.GAME_MODE_STORY)
+            if(_gameManager.getMode() == CGameManager.MODES.MODE_HISTORY)
             {
                 if(goProfile.GetComponent<CProfile>().getDifficulty() == 0)          
                 {

@@ -54,10 +54,10 @@ public class CInputManager : MonoBehaviour {
         _stick = Instantiate(StickVisible) as GameObject;
         _stickComponent = _stick.GetComponent("TouchController") as TouchController;
 
-        // Auto-shoot needs the profile setting, GAME mode and a difficulty below NIGHTMARE; when
+        // Auto-shoot needs the profile setting, story mode and a difficulty below EXTREME; when
         // it is on, stick 1 has both axes disabled and Update treats merely pressing it as
         // shooting.
-        _bAutoShoot = _hProfile.getAutoShoot() && _hProfile.getMode() == CLevelManager.tLEVEL_TYPE.GAME && _hProfile.getDifficulty() != CProfile.tDIFFICULTY.NIGHTMARE;
+        _bAutoShoot = _hProfile.getAutoShoot() && _hProfile.getMode() == CProfile.MODE.MODE_ARCADE && _hProfile.getDifficulty() != (int)CProfile.DIFFICULTY.DIFFICULTY_EXTREME;
 
         setBlockedRightStick(_bAutoShoot);
 

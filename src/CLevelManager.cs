@@ -40,6 +40,131 @@ public abstract class CLevelManager : MonoBehaviour
         STATE_END_SURVIVAL,
 		STATE_MAX,
 	};
+
+	// Level-file enemy slots; CSpawnZone and CDecoration cast them to CEnemyManager.ENEMY_TYPE.
+	public enum LEVEL_ENEMIES_TYPES
+	{
+		LETYPE_SKELETON = (int)CEnemyManager.ENEMY_TYPE.TYPE_SKELETON,
+		LETYPE_SKELETON2 = (int)CEnemyManager.ENEMY_TYPE.TYPE_SKELETON2,
+		LETYPE_ZOMBIE = (int)CEnemyManager.ENEMY_TYPE.TYPE_ZOMBIE,
+		LETYPE_BIGBAT = (int)CEnemyManager.ENEMY_TYPE.TYPE_BIG_BAT,
+		LETYPE_GRAVEKEEPER = (int)CEnemyManager.ENEMY_TYPE.TYPE_GRAVEKEEPER,
+		LETYPE_GHOST = (int)CEnemyManager.ENEMY_TYPE.TYPE_GHOST,
+		LETYPE_GHOST_SHOOTER = (int)CEnemyManager.ENEMY_TYPE.TYPE_GHOST_SHOOTER,
+		LETYPE_GHOST_CIRCLE = (int)CEnemyManager.ENEMY_TYPE.TYPE_GHOST_CIRCLE,
+		LETYPE_FAT_ZOMBIE = (int)CEnemyManager.ENEMY_TYPE.TYPE_FATZOMBIE,
+		LETYPE_TROLL = (int)CEnemyManager.ENEMY_TYPE.TYPE_TROLL,
+		LETYPE_TROLL_SHKELETON = (int)CEnemyManager.ENEMY_TYPE.TYPE_TROLL2,
+		LETYPE_GOBLIN = (int)CEnemyManager.ENEMY_TYPE.TYPE_GOBLIN,
+		LETYPE_SPIDER = (int)CEnemyManager.ENEMY_TYPE.TYPE_SPIDER,
+		LETYPE_BIGTROLL = (int)CEnemyManager.ENEMY_TYPE.TYPE_BIGTROLL,
+		LETYPE_GNOME = (int)CEnemyManager.ENEMY_TYPE.TYPE_GNOME,
+		LETYPE_SERVANT = (int)CEnemyManager.ENEMY_TYPE.TYPE_SERVANT,
+		LETYPE_VAMPIRE = (int)CEnemyManager.ENEMY_TYPE.TYPE_VAMPIREZOMBIE,
+		LETYPE_MINIDRAGON = (int)CEnemyManager.ENEMY_TYPE.TYPE_MINIDRAGON,
+		LETYPE_ARMOR = (int)CEnemyManager.ENEMY_TYPE.TYPE_ARMOR,
+		LETYPE_JOKER = (int)CEnemyManager.ENEMY_TYPE.TYPE_JOKER,
+		LETYPE_MINISPIDER = (int)CEnemyManager.ENEMY_TYPE.TYPE_MINISPIDER,
+		NUM_LEVEL_ENEMIES_TYPES = (int)CEnemyManager.ENEMY_TYPE.TYPE_MAX
+	}
+
+	// Level-file item slots; CSpawnZone casts them to CItemManager.ITEM_TYPE.
+	public enum LEVEL_ITEMS_TYPES
+	{
+		LITYPE_POTION = (int)CItemManager.ITEM_TYPE.TYPE_POTION,
+		LITYPE_SKELETON_KEY = (int)CItemManager.ITEM_TYPE.TYPE_DEATH,
+		LITYPE_GROW_UP = (int)CItemManager.ITEM_TYPE.TYPE_GROWUP,
+		LITYPE_SHRINK = (int)CItemManager.ITEM_TYPE.TYPE_GROWDOWN,
+		LITYPE_HOURGLASS = (int)CItemManager.ITEM_TYPE.TYPE_HOURGLASS,
+		LITYPE_HOURGLASS2 = (int)CItemManager.ITEM_TYPE.TYPE_HOURGLASS2,
+		LITYPE_SPELL_KILL = (int)CItemManager.ITEM_TYPE.TYPE_KILLER,
+		LITYPE_SPELL_FLUTE = (int)CItemManager.ITEM_TYPE.TYPE_FLUTE,
+		LITYPE_SPELL_RUNE = (int)CItemManager.ITEM_TYPE.TYPE_RUNE,
+		LITYPE_HEART = (int)CItemManager.ITEM_TYPE.TYPE_HEART,
+		LITYPE_SPEED = (int)CItemManager.ITEM_TYPE.TYPE_SPEED,
+		LITYPE_SKELETON2 = (int)CItemManager.ITEM_TYPE.TYPE_SKELETON,
+		LITYPE_JUMP = (int)CItemManager.ITEM_TYPE.TYPE_JUMP,
+		LITYPE_JUMP2 = (int)CItemManager.ITEM_TYPE.TYPE_DOUBLE_JUMP,
+		LITYPE_SHOOT_FREEZER = (int)CItemManager.ITEM_TYPE.TYPE_FREEZER,
+		LITYPE_SHOOT_FLAME = (int)CItemManager.ITEM_TYPE.TYPE_FLAMETHROWER,
+		LITYPE_ODIN = (int)CItemManager.ITEM_TYPE.TYPE_ODIN,
+		LITYPE_SHOOT1 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT1,
+		LITYPE_SHOOT2 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT2,
+		LITYPE_SHOOT3 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT3,
+		LITYPE_SHOOT4 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT4,
+		LITYPE_SHOOT5 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT5,
+		LITYPE_SHOOT6 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT6,
+		LITYPE_SHOOT7 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT7,
+		LITYPE_SHOOT8 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT8,
+		LITYPE_SHOOT9 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT9,
+		LITYPE_SHOOT10 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT10,
+		LITYPE_SHOOT11 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT11,
+		LITYPE_SHOOT12 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT12,
+		LITYPE_SHOOT13 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT13,
+		LITYPE_SHOOT14 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT14,
+		LITYPE_SHOOT15 = (int)CItemManager.ITEM_TYPE.TYPE_SHOOT15,
+		LITYPE_SHOOT20 = (int)CItemManager.ITEM_TYPE.TYPE_TREE,
+		LITYPE_BOMB = (int)CItemManager.ITEM_TYPE.TYPE_BOMB,
+		LITYPE_MEAT = (int)CItemManager.ITEM_TYPE.TYPE_MEAT,
+		LITYPE_ENERGY1 = (int)CItemManager.ITEM_TYPE.TYPE_ENERGY1,
+		LITYPE_DYNAMITE = (int)CItemManager.ITEM_TYPE.TYPE_DYNAMITE,
+		LITYPE_DYNAMITE2 = (int)CItemManager.ITEM_TYPE.TYPE_DYNAMITE2,
+		LITYPE_OPTION1 = (int)CItemManager.ITEM_TYPE.TYPE_OPTION1,
+		LITYPE_HEART2 = (int)CItemManager.ITEM_TYPE.TYPE_HEART2,
+		LITYPE_TORCH = (int)CItemManager.ITEM_TYPE.TYPE_TORCH,
+		LITYPE_SHIELD1 = (int)CItemManager.ITEM_TYPE.TYPE_SHIELD1,
+		LITYPE_SHIELD2 = (int)CItemManager.ITEM_TYPE.TYPE_SHIELD2,
+		LITYPE_SHIELD3 = (int)CItemManager.ITEM_TYPE.TYPE_SHIELD3,
+		NUM_ITEMS_TYPES = (int)CItemManager.ITEM_TYPE.TYPE_MAX
+	}
+
+	// Level-file crystal slots, as Crystal.TYPE.
+	public enum LEVEL_CRYSTALS_TYPES
+	{
+		LCTYPE_DEFAULT = (int)Crystal.TYPE.ONLY,
+		LCTYPE_GROUP_1 = (int)Crystal.TYPE.GROUP1,
+		LCTYPE_GROUP_2 = (int)Crystal.TYPE.GROUP2,
+		LCTYPE_GROUP_3 = (int)Crystal.TYPE.GROUP3,
+		NUM_LEVEL_CRYSTAL_TYPES = (int)Crystal.TYPE.MAX
+	}
+
+	// Level-file rewards, read by index as CItemManager.REWARD_TYPE.
+	public enum LEVEL_REWARD_TYPES
+	{
+		LRTYPE_COINS = (int)CItemManager.REWARD_TYPE.TYPE_COIN,
+		LRTYPE_AMMO = (int)CItemManager.REWARD_TYPE.TYPE_AMMO,
+		NUM_LEVEL_REWARD_TYPES = (int)CItemManager.REWARD_TYPE.TYPE_MAX
+	}
+
+	// Weapons a level enables, indexed by the bullet type of the weapon.
+	public enum USER_WEAPONS_TYPES
+	{
+		UWTYPE_FORK = (int)CBullet.BULLET_TYPE.TYPE_SHOOT1,
+		UWTYPE_SPIKE = (int)CBullet.BULLET_TYPE.TYPE_SHOOT2,
+		UWTYPE_DAGGER = (int)CBullet.BULLET_TYPE.TYPE_SHOOT3,
+		UWTYPE_HAMMER = (int)CBullet.BULLET_TYPE.TYPE_SHOOT4,
+		UWTYPE_ARROW = (int)CBullet.BULLET_TYPE.TYPE_SHOOT5,
+		UWTYPE_BOOMERANG1 = (int)CBullet.BULLET_TYPE.TYPE_SHOOT6,
+		UWTYPE_SWORD3 = (int)CBullet.BULLET_TYPE.TYPE_SHOOT7,
+		UWTYPE_MACE = (int)CBullet.BULLET_TYPE.TYPE_SHOOT8,
+		UWTYPE_SCYTHE = (int)CBullet.BULLET_TYPE.TYPE_SHOOT9,
+		UWTYPE_BOMB = (int)CBullet.BULLET_TYPE.TYPE_SHOOT10,
+		UWTYPE_KNIFE = (int)CBullet.BULLET_TYPE.TYPE_SHOOT11,
+		UWTYPE_BOOMERANG2 = (int)CBullet.BULLET_TYPE.TYPE_SHOOT12,
+		UWTYPE_SPELL1 = (int)CBullet.BULLET_TYPE.TYPE_SHOOT13,
+		UWTYPE_SPELL2 = (int)CBullet.BULLET_TYPE.TYPE_SHOOT14,
+		UWTYPE_SPELL3 = (int)CBullet.BULLET_TYPE.TYPE_SHOOT15,
+		UWTYPE_ADVENTURER_BOMB = (int)CBullet.BULLET_TYPE.TYPE_BOMB,
+		UWTYPE_ADVENTURER_HAMBURGUER = (int)CBullet.BULLET_TYPE.TYPE_MEAT,
+		UWTYPE_ADVENTURER_LIGHT = (int)CBullet.BULLET_TYPE.TYPE_ENERGY1,
+		UWTYPE_ADVENTURER_DYNAMITE1 = (int)CBullet.BULLET_TYPE.TYPE_DYNAMITE,
+		UWTYPE_ADVENTURER_DYNAMITE2 = (int)CBullet.BULLET_TYPE.TYPE_DYNAMITE2,
+		UWTYPE_NUT = (int)CBullet.BULLET_TYPE.TYPE_TREE,
+		UWTYPE_OPTION1 = (int)CBullet.BULLET_TYPE.TYPE_OPTION1,
+		NUM_USER_WEAPONS_TYPES = (int)CBullet.BULLET_TYPE.TYPE_MAX
+	}
+
+	public enum USER_SHIELDS_TYPES { NUM_USER_SHIELD_TYPES = (int)CShield.SHIELD_TYPE.TYPE_MAX }
 	#endregion
 
 	#region STRUCTURES
@@ -401,45 +526,45 @@ public abstract class CLevelManager : MonoBehaviour
 			//Inicializo las listas segun si van a ser usadas o no para ahorrar memoria
 			switch((CBullet.BULLET_TYPE)iBType)
 			{
-			case CBullet.BULLET_TYPE.TYPE_LASER:
+			case CBullet.BULLET_TYPE.TYPE_MEAT:
 			case CBullet.BULLET_TYPE.TYPE_BOMB:
-			case CBullet.BULLET_TYPE.TYPE_METEOR:
-			case CBullet.BULLET_TYPE.TYPE_SHOOT4:
-			case CBullet.BULLET_TYPE.TYPE_SHOOT5:
-			case CBullet.BULLET_TYPE.TYPE_SHOOT7:
-			case CBullet.BULLET_TYPE.TYPE_SHOOT8:
+			case CBullet.BULLET_TYPE.TYPE_ENERGY1:
+			case CBullet.BULLET_TYPE.TYPE_DYNAMITE:
+			case CBullet.BULLET_TYPE.TYPE_DYNAMITE2:
+			case CBullet.BULLET_TYPE.TYPE_SHOOT6:
+			case CBullet.BULLET_TYPE.TYPE_SHOOT9:
 				{
 					if(iBType==((int)CBullet.BULLET_TYPE.TYPE_BOMB))
 					{
 						_goBullets[iBType] = new List<GameObject>(10);
 					}
 					else
-					if(iBType==((int)CBullet.BULLET_TYPE.TYPE_LASER))
+					if(iBType==((int)CBullet.BULLET_TYPE.TYPE_MEAT))
 					{
 						_goBullets[iBType] = new List<GameObject>(30);
 					}
 					else
-					if(iBType==((int)CBullet.BULLET_TYPE.TYPE_SHOOT4))
+					if(iBType==((int)CBullet.BULLET_TYPE.TYPE_DYNAMITE))
 					{
 						_goBullets[iBType] = new List<GameObject>(50);
 					}
 					else
-					if(iBType==((int)CBullet.BULLET_TYPE.TYPE_SHOOT5))
+					if(iBType==((int)CBullet.BULLET_TYPE.TYPE_DYNAMITE2))
 					{
 						_goBullets[iBType] = new List<GameObject>(50);
 					}
 					else
-					if(iBType==((int)CBullet.BULLET_TYPE.TYPE_SHOOT7))
+					if(iBType==((int)CBullet.BULLET_TYPE.TYPE_SHOOT6))
 					{
 						_goBullets[iBType] = new List<GameObject>(50);
 					}
 					else
-					if(iBType==((int)CBullet.BULLET_TYPE.TYPE_SHOOT8))
+					if(iBType==((int)CBullet.BULLET_TYPE.TYPE_SHOOT9))
 					{
 						_goBullets[iBType] = new List<GameObject>(50);
 					}
 					else
-					if(iBType==((int)CBullet.BULLET_TYPE.TYPE_METEOR))
+					if(iBType==((int)CBullet.BULLET_TYPE.TYPE_ENERGY1))
 					{
 						_goBullets[iBType] = new List<GameObject>(50);
 					}
@@ -466,8 +591,8 @@ public abstract class CLevelManager : MonoBehaviour
 
 
 		// Inicializo el pool de blast
-		_goBlasts =  new List<GameObject>[(int)CBlast.BLAST_TYPE.MAX];
-		for(int i=0;i<(int)CBlast.BLAST_TYPE.MAX;++i)
+		_goBlasts =  new List<GameObject>[(int)CBlast.BLAST_TYPE.TYPE_MAX];
+		for(int i=0;i<(int)CBlast.BLAST_TYPE.TYPE_MAX;++i)
 		{
 			CBlast aux=wManager.goBlasts[i].GetComponent<CBlast>();
 			int idblast = (int)aux.type;
@@ -485,7 +610,7 @@ public abstract class CLevelManager : MonoBehaviour
 
 		
 		// Inicializo los shields de los heroes
-		for(int i=0;i<(int)CShield.SHIELD_TYPE.MAX;++i)
+		for(int i=0;i<(int)CShield.SHIELD_TYPE.TYPE_MAX;++i)
 		{
 			if(!_bShieldsEnabled[i]) continue;
 			wManager.goShields[i] = (GameObject)Instantiate(wManager.goShields[i]);
@@ -976,7 +1101,7 @@ public abstract class CLevelManager : MonoBehaviour
 		int indexMeat=-1;
 		float distMeat = Single.MaxValue;
 		
-		if(!ignoreMeat)
+		if(!ignoreMeat && _goBullets[bulletMeat] != null)
 		{
 			CBullet bu = null;
 			for(int j=0;j<_goBullets[bulletMeat].Count;++j)
@@ -1431,7 +1556,7 @@ public abstract class CLevelManager : MonoBehaviour
     public CrystalsRespawnData getCrystalsRespawnData(Crystal.TYPE type) {
 
         switch (type) {
-            case Crystal.TYPE.MYSTERIOUS: return this.crystalsRespawnData[0];
+            case Crystal.TYPE.ONLY: return this.crystalsRespawnData[0];
             case Crystal.TYPE.GROUP1: return this.crystalsRespawnData[1];
             case Crystal.TYPE.GROUP2: return this.crystalsRespawnData[2];
             case Crystal.TYPE.GROUP3: return this.crystalsRespawnData[3];

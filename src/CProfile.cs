@@ -24,7 +24,9 @@ public class CProfile : MonoBehaviour {
 		MODE_ODIN			= 1,
 		MODE_SURVIVAL		= 2,
 		MODE_MULTIPLAYER	= 3,
-		MODE_MAX			= 4
+		MODE_MAX			= 4,
+		MODE_HISTORY = MODE_ARCADE, MODE_ADVENTURE = MODE_ARCADE, MODE_SINGLE_PLAYER = MODE_ARCADE, STORY_MODE = MODE_ARCADE,
+		SURVIVAL_MODE = MODE_SURVIVAL
 	}
 
 	public enum LANGUAGE
@@ -34,8 +36,13 @@ public class CProfile : MonoBehaviour {
 		LANGUAGE_FRENCH = 2,
 		LANGUAGE_GERMAN = 3,
 		LANGUAGE_ITALIAN = 4,
-		LANGUAGE_MAX = 5
+		LANGUAGE_MAX = 5,
+		SPANISH = LANGUAGE_SPANISH
 	}
+
+	public const int MAX_ACTIVE_POWERUPS = 4;
+
+	public static class WEAPON { public const int WEAPON_EXTRA3 = (int)CBullet.BULLET_TYPE.TYPE_SHOOT12; }
 
 	public enum CHARACTERS
 	{

@@ -12,6 +12,13 @@ using UnityEngine;
 
 public class CWeapon : MonoBehaviour {
 
+    // The weapon manager holds one weapon per bullet type the hero can fire, from SHOOT0 to TREE.
+    public enum WEAPON_TYPE
+    {
+        WP_FLAMETHROWER = (int)CBullet.BULLET_TYPE.TYPE_SHOOT12,
+        MAX = (int)CBullet.BULLET_TYPE.TYPE_TREE + 1
+    }
+
     public AudioClip acWeapon;
 	public int iDamage;
     public int damagePlusLevel;

@@ -664,7 +664,7 @@ public class SlotPowerUpSprites : MonoBehaviour {
 			quantity = _hPowerUpManager.getQuantityInventoryPowerUp(nSlot);
 		}
 		
-		if(_hPowerUpManager.getState()==CPowerUpManager.STATE.STATE_RUNNING && !enabling)
+		if(_hPowerUpManager.getState()==CPowerUpManager.STATE_MANAGER.STATE_RUNNING && !enabling)
 		{
 			// Check the state for actives slots to change the sprite
 			if(!inv)

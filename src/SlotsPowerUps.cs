@@ -44,7 +44,7 @@ public class SlotsPowerUps : MonoBehaviour {
     IEnumerator startWait()
     {
 
-		while (_hPowerUpManager.getState() != CPowerUpManager.MANAGER_STATE.STATE_READY)
+		while (_hPowerUpManager.getState() != CPowerUpManager.STATE_MANAGER.STATE_RUNNING)
 		{
 			yield return null;
 		}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CTrapArm : MonoBehaviour
+{
+	public static bool bPause;
+}
