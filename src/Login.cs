@@ -13,6 +13,7 @@ public class Login : MonoBehaviour {
 	}
 
     public void LoginAccept() {
-        Loading.LoadLevel("menu2");
+        if (ParseManager.Instance != null) ParseManager.Instance.loadLevel("menu2");
+        else Loading.LoadLevel("menu2");
     }
 }
