@@ -45,6 +45,16 @@ namespace Host
         // Returns false when the game has quit.
         public bool Execute(string line)
         {
+            try { return Run(line); }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is NullReferenceException || e is IndexOutOfRangeException)
+            {
+                m_Out.WriteLine("(" + e.Message + ")");
+                return true;
+            }
+        }
+
+        bool Run(string line)
+        {
             List<string> args = Split(line);
             if (args.Count == 0 || args[0].StartsWith("#")) return true;
             switch (args[0])
@@ -71,6 +81,10 @@ namespace Host
                 case "play":
                     Play(int.Parse(args[1]), args.Count > 2 ? int.Parse(args[2]) : 1);
                     Engine.Step();
+                    break;
+                case "panel":
+                    Panel(args[1], args[2]);
+                    Wait(1f);
                     break;
                 case "load":
                     Application.LoadLevel(args[1]);
@@ -143,6 +157,14 @@ namespace Host
             t.localPosition = new Vector3(x, t.localPosition.y, t.localPosition.z);
         }
 
+        // The main menu's buttons switch panels, fading through MainMenu2.fadePanels.
+        public void Panel(string from, string to)
+        {
+            GameObject root = Find("UI Root");
+            MainMenu2 main = root.GetComponent<MainMenu2>();
+            main.StartCoroutine(main.fadePanels(root.transform.Find(from).gameObject, root.transform.Find(to).gameObject));
+        }
+
         // The level panel: it offers the levels the profile has open and plays the chosen one.
         public void Play(int world, int level)
         {
@@ -155,7 +177,7 @@ namespace Host
             }
             profile.setCurrentWorld(world);
             profile.setCurrentLevel(level);
-            Find(survival ? "UI Root/MenuLevelSurvival" : "UI Root/MenuLevel").GetComponent<MenuLevel2>().play();
+            Find("UI Root").transform.Find(survival ? "MenuLevelSurvival" : "MenuLevel").GetComponent<MenuLevel2>().play();
         }
 
         // The screen: active objects under the path with their texts and sprites.
@@ -174,7 +196,7 @@ namespace Host
 
         static void Describe(Transform t, string path, StringBuilder sb)
         {
-            if (!t.gameObject.activeInHierarchy) return;
+            if (!t.gameObject.activeInHierarchy || Mathf.Abs(t.localPosition.x) >= 1500f) return;
             UILabel label = t.GetComponent<UILabel>();
             UISprite sprite = t.GetComponent<UISprite>();
             if (label != null && label.enabled && label.text.Length > 0) sb.AppendLine(path + "  \"" + label.text + "\"");
