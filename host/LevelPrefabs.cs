@@ -254,7 +254,7 @@ namespace Host
                 Go("Mesh", go).Add<MeshRenderer>();
                 CItem item = go.Add<CItem>();
                 item.goParticleAura = Particles("ItemAura");
-                item.mItemMats = new[] { Material("item") };
+                item.mItemMats = new[] { Material("item"), Material("item_fade") };
                 item.badItem = Material("bad_item");
                 SphereCollider c = go.Add<SphereCollider>();
                 c.isTrigger = true;
@@ -269,7 +269,7 @@ namespace Host
                 Go("Mesh", go).Add<MeshRenderer>();
                 CReward reward = go.Add<CReward>();
                 reward.goParticleAura = Particles("RewardAura");
-                reward.mItemMats = new[] { Material("reward") };
+                reward.mItemMats = new[] { Material("reward"), Material("reward_fade") };
                 SphereCollider c = go.Add<SphereCollider>();
                 c.isTrigger = true;
                 c.radius = 1.5f;
