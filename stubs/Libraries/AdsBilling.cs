@@ -26,6 +26,7 @@ public class GMA_Ads : MonoBehaviour
 public static class Unity_Ads
 {
     public static int VideosRequested { get; private set; }
+    static Unity_Ads() { Engine.Resetting += () => VideosRequested = 0; }
     public static void showVideo() { VideosRequested++; Debug.Log("Unity Ads: no video available"); }
     // A rewarded video that never plays, so no coins come of it.
     public static void showVideoCoins() { VideosRequested++; Debug.Log("Unity Ads: no video available, no reward"); }
@@ -34,6 +35,7 @@ public static class Unity_Ads
 public class GenericBilling : MonoBehaviour
 {
     public static readonly List<string> Requests = new List<string>();
+    static GenericBilling() { Engine.Resetting += Requests.Clear; }
     public static void Init() { }
 
     static void Refuse(string product)
