@@ -259,6 +259,7 @@ public class CProfile : MonoBehaviour {
 			}
 		}
 		config.characterUser.levelsUnlocked[0,0,0] = false;
+		setCheckedGames(new int[1]);
 	}
 
 	public PROFILEPARSE_CONFIG getProfile()
@@ -551,7 +552,7 @@ public class CProfile : MonoBehaviour {
 			{
 				if(addLevel(i))
 				{
-					addCoins(-getPriceLevel(i)); 
+					addCoins(-configLevel[getLevelHero(i) - 1].price);
 				}
 			}
 			if(ParseManager.Instance != null)

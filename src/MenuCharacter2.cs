@@ -242,7 +242,7 @@ public class MenuCharacter2 : MonoBehaviour
 		
 			_scriptShop.numBuy = 14;
 
-			if (money > (int.Parse(aux.Remove(1,1))))
+			if (money > int.Parse(aux))
 			{
 				labelPrice.text = aux;
 				buttonImageShop.atlas = playerAtlas;
