@@ -36,8 +36,8 @@ public class LivesTimer : MonoBehaviour {
 			
 			if (_iElapsedSeconds > (_iMinutesToRecover * 60)) {
 				int iAux = (int)(_iElapsedSeconds / (_iMinutesToRecover * 60));
-				CProfile.addLives (Mathf.Min(iAux, CProfile.getMaxLives() - CProfile.getLives()));
 				CProfile.setTimeLives (_hProfile.getTimeLives ().AddSeconds (iAux * 60 * _iMinutesToRecover));
+				CProfile.addLives (Mathf.Min(iAux, CProfile.getMaxLives() - CProfile.getLives()));
 				dataM.saveProfile (CDataManager.profileSave);
 			}
 		}
