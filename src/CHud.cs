@@ -965,7 +965,7 @@ public class CHud : MonoBehaviour
         UILabel cartelInfo3 = GameObject.Find("PanelInfoGame").transform.GetChild(2).GetComponent<UILabel>();
         UILabel cartelInfo4 = GameObject.Find("PanelInfoGame").transform.GetChild(3).GetComponent<UILabel>();
 
-        switch (reward)
+        switch (goProfile.getRewardLvl1())
         {
             case 0:
                 cartelGameComplete.SetActive(false);

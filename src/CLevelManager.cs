@@ -324,7 +324,7 @@ public abstract class CLevelManager : MonoBehaviour
     private Vector3[] crystalsGroup1Respawners;
     private int maxRespawnCrystals;
 
-    public string strAuxDataLevel = "Resources/Data/Levels/SinglePlayer/DataLevel1_2_jalsafen";
+    public string strAuxDataLevel = "SinglePlayer/DataLevel1_2_jalsafen";
  
     private void Awake()
     {
