@@ -115,7 +115,7 @@ namespace Host
             h.RenderBG = Go("RenderBG", pause);
             h.RenderBG.Add<UITexture>();
             MenuShop2 shop = Shop.Build(pause, true);
-            shop.panelPause = pause;
+            h.panelPause = shop.panelPause = pause;
 
             GameObject loading = Go("PanelLoading", mainPanel, false);        // 0.0.3
             Sprite(loading, "Background", "loading_bg");
@@ -151,7 +151,7 @@ namespace Host
 
         static GameObject Continue(GameObject mainPanel)
         {
-            GameObject panel = Go("PanelContinue", mainPanel);
+            GameObject panel = Go("PanelContinue", mainPanel, false);
             panel.Add<UIPanel>();
             CContinue c = panel.Add<CContinue>();
             GameObject continues = Sprite(panel, "SpriteContinues", "continues").gameObject;

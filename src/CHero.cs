@@ -67,7 +67,7 @@ public class CHero : CCharacter
 		_hLevelManager = CGameManager.instanceLevelManager();
 		_hProfile = GameObject.Find("Profile").GetComponent<CProfile>();
 		_hHud = GameObject.Find("Hud").GetComponent<CHud>();
-		_animation = GetComponentInChildren<Animation>();
+		_animation = animation;
 		_vInitialScale = transform.localScale;
 
 		setPrimaryWeapon(CBullet.BULLET_TYPE.TYPE_SHOOT0);
