@@ -223,9 +223,12 @@ namespace Host
             s.panelLoad = loading;
             s.panelInfo = Go("PanelInfo", slot[9], false);
             s.panelNewRecord = Go("PanelNewRecord", slot[10], false);
+            s.panelNewRecord.Tween<TweenAlpha>();
             Label(s.panelNewRecord, "labelNewRecord");
             s.NewRecordLeft = Cartel(slot[10], "NewRecordLeft");
+            s.NewRecordLeft.Tween<TweenScale>();
             s.NewRecordRight = Cartel(slot[10], "NewRecordRight");
+            s.NewRecordRight.Tween<TweenScale>();
             s.PanelExitToMenu = Go("PanelExitToMenu", slot[11], false);
             GameObject exit = Go("CartelExitToMenu", s.PanelExitToMenu);
             Sprite(exit, "Background"); Label(exit, "Label1"); Label(exit, "Label2");
@@ -240,6 +243,8 @@ namespace Host
             s._buttonShopRestart = Go("ButtonShopRestart", slot[16]);
             s._buttonShopReanude = Go("ButtonShopReanude", slot[16]);
             s.goParticlesFinish = LevelPrefabs.Particles("FinishParticles");
+            // The score's labels are laid out by their anchors.
+            foreach (UILabel label in panel.GetComponentsInChildren<UILabel>(true)) label.gameObject.Add<UIAnchor>();
             return panel;
         }
     }

@@ -10,11 +10,11 @@ namespace Tests
         [Fact]
         public void Run()
         {
-            GameRun run = new GameRun().Login().PlayLevel(1, 1).Wait(8f);
-            GameObject h = GameObject.FindGameObjectWithTag("hero");
-            o.WriteLine(h.name + " " + (h == GameRun.Hero.gameObject) + " " + (h.GetComponent<CHero>().getHeroAnimation() == null));
-            Animation a = h.GetComponent<CHero>().getHeroAnimation();
-            if (a != null) o.WriteLine("clip " + (a["ContinueNo"] == null) + " " + a.GetClipCount());
+            GameRun run = new GameRun().Login().Do("tap Profile setMode MODE_SURVIVAL", "panel MenuPanel MenuCharacters", "play 1", "tap \"UI Root/PanelTutorial\" checkFirst", "wait 1");
+            run.Wait(8f);
+            GameRun.Hero.onDamage(-100000, null);
+            run.Wait(9f);
+            o.WriteLine(Host.Session.Show("Hud/CameraHud/MainPanel"));
             o.WriteLine(run.Log.ToString());
             o.WriteLine(string.Join("\n", Engine.Errors));
         }
