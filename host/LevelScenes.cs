@@ -48,7 +48,8 @@ namespace Host
             floor.transform.localScale = new Vector3(100f, 1f, 100f);
             floor.Add<MeshRenderer>();
             floor.Add<CollisionMapper>();
-            Go("BulletsRenderer").At(0f, 1f, 0f).Add<MeshFilter>().gameObject.Add<MeshRenderer>().gameObject.Add<BulletsRenderer>();
+            BulletsRenderer bullets = Go("BulletsRenderer").At(0f, 1f, 0f).Add<MeshFilter>().gameObject.Add<MeshRenderer>().gameObject.Add<BulletsRenderer>();
+            bullets.blue = Color.blue; bullets.green = Color.green; bullets.red = Color.red; bullets.yellow = Color.yellow;
             Go("CrystalsRenderer").Add<MeshFilter>().gameObject.Add<MeshRenderer>().gameObject.Add<CrystalsRenderer>();
 
             Zone(0, new Vector3(0f, 0f, 0f), 60f);

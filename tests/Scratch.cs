@@ -10,11 +10,12 @@ namespace Tests
         [Fact]
         public void Run()
         {
-            GameRun run = new GameRun().Login().Do("tap Profile setMode MODE_SURVIVAL", "panel MenuPanel MenuCharacters", "play 1", "tap \"UI Root/PanelTutorial\" checkFirst", "wait 1");
-            run.Wait(8f);
-            GameRun.Hero.onDamage(-100000, null);
-            run.Wait(9f);
-            o.WriteLine(Host.Session.Show("Hud/CameraHud/MainPanel"));
+            GameRun run = Play.StartLevel().Wait(3f);
+            Input.SetAxis("FireHorizontal", 1f, 0.3f);
+            for (int i = 0; i < 12; i++) {
+              run.Wait(1f/30f);
+              foreach (Bullet b in GameRun.Level.getBullets()) if (b.getState() != Bullet.BULLET_STATE.ST_NULL) o.WriteLine(Time.time + " " + b.getState() + " " + b.getPosition() + " dur=" + b.getDuration() + " rage=" + b.getRage() + " hero=" + GameRun.Hero.transform.position);
+            }
             o.WriteLine(run.Log.ToString());
             o.WriteLine(string.Join("\n", Engine.Errors));
         }
