@@ -179,6 +179,12 @@ namespace Host
                 Effects(go, e);
                 Set(e, "_goBullet", EnemyBullet(false));
                 e.radiusExplosion = 3f;
+                e.explosionCharge = Particles("ExplosionCharge");
+                e.chargeTime = 0.6f;
+                e.distanceJump = 4f;
+                e.hopHeight = 1.5f;
+                e.timeFirstStop = 0.4f;
+                e.timeSecondStop = 0.6f;
             });
         }
 
