@@ -53,9 +53,10 @@ namespace Host
             GameObject buyCartel = Sprite(buyAmmo, "Cartel", "buy_ammo").gameObject;
             buyCartel.Tween<TweenPosition>();
             buyCartel.Tween<TweenAlpha>();
-            foreach (string name in new[] { "ObjetiveCrystals", "ObjetiveEnemies" })
+            foreach (string name in new[] { "ObjetiveCrystals", "BossHud", "ObjetiveEnemies" })
             {
-                GameObject objective = Go(name, panelMain);
+                GameObject objective = Go(name, panelMain);                 // 5, 6 (read by the boss), 7
+                if (name == "BossHud") { Bosses.SarkonHud(objective); continue; }
                 foreach (string side in new[] { "Left", "Right" })
                 {
                     GameObject s = Go(side, objective);

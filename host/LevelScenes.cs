@@ -14,6 +14,8 @@ namespace Host
 
         public static void Register()
         {
+            // The level manager spawns the hero before the bosses of the scene look for it.
+            Engine.ExecutionOrder[typeof(CLevelManager)] = -100;
             for (int w = 1; w <= 3; w++)
             {
                 int world = w;
@@ -55,6 +57,10 @@ namespace Host
             Zone(0, new Vector3(0f, 0f, 0f), 60f);
             Respawn(CGameManager.MODES.MODE_HISTORY, new Vector3(0f, 0f, -5f));
             Respawn(CGameManager.MODES.MODE_SURVIVAL_SP, new Vector3(0f, 0f, -5f));
+            if (level == 9 && world == 1) Bosses.Sarkon();
+            if (level == 9 && world == 2) Bosses.Ornak();
+            if (level == 9 && world == 3) Bosses.MutantSpider();
+            if (world == 2 && level < 9) { Bosses.GhostTree("GhostTree1", new Vector3(-12f, 0f, 12f)); Bosses.GhostTree("GhostTree2", new Vector3(14f, 0f, 20f)); }
             Go("CrystalsGroup1").Tag("crystalsGroup1Respawn").At(15f, 0f, 15f);
             Go("CrystalsGroup2").Tag("crystalsGroup2Respawn").At(-15f, 0f, 15f);
             Go("CrystalsGroup3").Tag("crystalsGroup3Respawn").At(15f, 0f, -15f);

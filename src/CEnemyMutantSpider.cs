@@ -159,11 +159,13 @@ public class CEnemyMutantSpider : CCharacter
         if (_fWaitTime < 0)
         {
             // Phase 0 blocks all four arena sides and waits 2 s, after the 0.5 s delay that
-            // setState gave the intro. Case 2 lifts the block and enters standby.
+            // setState gave the intro. Case 1 lifts the block and enters standby.
             switch (_iStatePhase)
             {
             /* 0 */ case 0: _playAnimation(string.Empty); _iStatePhase++; _hLevelManager.setBlockedAll(true, true, true, true); _fWaitTime = 2; break;
-            /* 2 */ case 2: setState(MUTANT_SPIDER_STATE.STATE_STANDBY); _hLevelManager.setBlockedAll(false, false, false, false); break;
+            /* 1 */ case 1: setState(MUTANT_SPIDER_STATE.STATE_STANDBY); _hLevelManager.setBlockedAll(false, false, false, false);
+                _hHeroManager.getHero(0).GetComponent<CHero>().setActiveHero(true); _hHeroManager.getHero(0).GetComponent<CHero>().setHeroRender(true);
+                _hLevelManager.setState(CLevelManager.STATES.STATE_GAME); break;
             }
         }
     }
@@ -177,7 +179,7 @@ public class CEnemyMutantSpider : CCharacter
             switch (_iStatePhase)
             {
             /* 0 */ case 0: _playAnimation(string.Empty); _iStatePhase++; _fWaitTime = fStandbyTime; break;
-            /* 2 */ case 2:
+            /* 1 */ case 1:
                 {
                     // Range(0, 99) with ints yields 0 to 98, so each branch covers 33 values: 66
                     // to 98 move, 33 to 65 melee, 0 to 32 range.
@@ -288,7 +290,7 @@ public class CEnemyMutantSpider : CCharacter
                     _hEventManager.newEvent(_hEventCreateBullet, true);
                 }
                 break;
-            /* 3 */ case 3: 
+            /* 2 */ case 2: 
                 if (Random.Range(0, 100) % 2 == 0) setState(MUTANT_SPIDER_STATE.STATE_STANDBY);
                 else setState(MUTANT_SPIDER_STATE.STATE_MOVE);
 
@@ -316,7 +318,7 @@ public class CEnemyMutantSpider : CCharacter
             switch (_iStatePhase)
             {
             /* 0 */ case 0: _playAnimation(string.Empty); _iStatePhase++; _fWaitTime = 1; break;
-            /* 2 */ case 2:
+            /* 1 */ case 1:
                 GameObject go = _hLevelManager.getTarget(true, false, gameObject.transform.position);     // Select the position of the object who should move
                 Vector3 vPos = go.transform.position;
                 Vector3 vDir = vPos - gameObject.transform.position;
@@ -354,7 +356,7 @@ public class CEnemyMutantSpider : CCharacter
                 _fWaitTime = 0;
 
                 break;
-            /* 3 */ case 3:
+            /* 2 */ case 2:
                 {
                     // Same one-in-three split as standby, with standby taking the place of move
                     // for the top range.

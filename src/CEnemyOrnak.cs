@@ -647,6 +647,9 @@ public class CEnemyOrnak : MonoBehaviour
             yield return null;
 
         }
+        _hHero.setActiveHero(true);
+        _hHero.setHeroRender(true);
+        _hLevelManager.setState(CLevelManager.STATES.STATE_GAME);
         setMainState(ORNAK_MAINSTATE.MAINSTATE1);
     }
 

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -78,7 +79,7 @@ namespace UnityEngine
             Input.BeginFrame();
             Physics.Simulate(Time.deltaTime);
 
-            MonoBehaviour[] snapshot = s_Behaviours.ToArray();
+            MonoBehaviour[] snapshot = s_Behaviours.OrderBy(Order).ToArray();
             foreach (MonoBehaviour mb in snapshot) if (Runnable(mb) && !mb.m_Started) CallStart(mb);
             foreach (MonoBehaviour mb in snapshot)
             {
@@ -92,6 +93,20 @@ namespace UnityEngine
 
             EndOfFrame();
             Input.EndFrame();
+        }
+
+        // The project's script execution order: classes with a lower number run first, the rest in the
+        // order they were created.
+        public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
+
+        static int Order(MonoBehaviour mb)
+        {
+            for (Type t = mb.GetType(); t != null; t = t.BaseType)
+            {
+                int order;
+                if (ExecutionOrder.TryGetValue(t, out order)) return order;
+            }
+            return 0;
         }
 
         static bool Runnable(MonoBehaviour mb) { return !mb.m_Destroyed && mb.m_Awoken && mb.enabled && mb.gameObject.activeInHierarchy; }
