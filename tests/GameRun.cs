@@ -95,6 +95,28 @@ namespace Tests
             return best;
         }
 
+        public static GameObject NearestEnemy()
+        {
+            Vector3 h = Hero.transform.position;
+            GameObject best = null;
+            foreach (GameObject e in GameObject.FindGameObjectsWithTag("enemy"))
+                if (e.GetComponent<CEnemyGeneric>() != null && (best == null || Vector3.Distance(e.transform.position, h) < Vector3.Distance(best.transform.position, h)))
+                    best = e;
+            return best;
+        }
+
+        // Holds the right stick toward the nearest enemy for the given time.
+        public static void AimAtNearestEnemy(float seconds)
+        {
+            GameObject e = NearestEnemy();
+            if (e == null) return;
+            Vector3 d = e.transform.position - Hero.transform.position;
+            d.y = 0f;
+            d.Normalize();
+            Input.SetAxis("FireHorizontal", d.x, seconds);
+            Input.SetAxis("FireVertical", d.z, seconds);
+        }
+
         public static GameObject Find(string path)
         {
             GameObject go = GameObject.Find(path);

@@ -7,27 +7,12 @@ namespace Tests
 {
     public class Shooting
     {
-        static GameObject NearestEnemy()
-        {
-            Vector3 h = GameRun.Hero.transform.position;
-            return GameObject.FindGameObjectsWithTag("enemy").Where(e => e.GetComponent<CEnemyGeneric>() != null)
-                .OrderBy(e => Vector3.Distance(e.transform.position, h)).FirstOrDefault();
-        }
-
         // Fires at the nearest enemy, aiming again every few frames.
         static void FireAtEnemies(GameRun run, float seconds)
         {
             for (float t = 0f; t < seconds; t += 0.2f)
             {
-                GameObject e = NearestEnemy();
-                if (e != null)
-                {
-                    Vector3 d = e.transform.position - GameRun.Hero.transform.position;
-                    d.y = 0f;
-                    d.Normalize();
-                    Input.SetAxis("FireHorizontal", d.x, 0.2f);
-                    Input.SetAxis("FireVertical", d.z, 0.2f);
-                }
+                GameRun.AimAtNearestEnemy(0.2f);
                 run.Wait(0.2f);
             }
         }
@@ -92,7 +77,7 @@ namespace Tests
             AudioSource flame = CGameManager.instanceSoundManager().GetComponents<AudioSource>().FirstOrDefault(s => s.clip != null && s.clip.name == "SND_WEAPON_FLAME");
             Assert.True(flame != null && flame.isPlaying);
 
-            CEnemy enemy = NearestEnemy().GetComponent<CEnemy>();
+            CEnemy enemy = GameRun.NearestEnemy().GetComponent<CEnemy>();
             Input.SetAxis("FireHorizontal", 1f, 1f);
             for (int i = 0; i < 10; i++) { enemy.transform.position = hero.transform.position + new Vector3(3f, 0f, 0f); run.Wait(0.1f); }
             Assert.True(enemy.fireEffect.activeSelf);

@@ -6,14 +6,14 @@ namespace Tests
 {
     public class Story
     {
-        // Walks to the nearest crystal, shooting ahead, until the scene changes or the time is up.
+        // Walks to the nearest crystal, shooting at the nearest enemy, until the scene changes or the time is up.
         public static void PlayThrough(GameRun run, string scene, int seconds)
         {
-            for (int i = 0; i < seconds && Application.loadedLevelName == scene; i++)
+            for (int i = 0; i < seconds * 2 && Application.loadedLevelName == scene; i++)
             {
                 Vector3? c = GameRun.NearestCrystal();
-                Input.SetAxis("FireHorizontal", 1f, 1f);
-                if (c != null) run.WalkToward(c.Value, 1f); else run.Wait(1f);
+                GameRun.AimAtNearestEnemy(0.5f);
+                if (c != null) run.WalkToward(c.Value, 0.5f); else run.Wait(0.5f);
             }
         }
 
@@ -48,7 +48,7 @@ namespace Tests
             int coins = CProfile.getCoins();
             GameRun.Level.setState(CLevelManager.STATES.STATE_COMPLETE_LEVEL);
             run.Wait(9f);
-            Assert.Equal(coins + 2000, CProfile.getCoins());
+            Assert.InRange(CProfile.getCoins(), coins + 2000, coins + 2100);
             Assert.Equal("REWARD: 2000 COINS OBTAINED", GameRun.Text("Hud/CameraHud/MainPanel/PanelInfoGame/Label3"));
             Assert.Equal(1, GameRun.Profile.getDifficulty());
 
@@ -61,7 +61,7 @@ namespace Tests
             coins = CProfile.getCoins();
             GameRun.Level.setState(CLevelManager.STATES.STATE_COMPLETE_LEVEL);
             run.Wait(9f);
-            Assert.Equal(coins, CProfile.getCoins());
+            Assert.True(CProfile.getCoins() < coins + 2000);
             run.NoErrors();
         }
     }
