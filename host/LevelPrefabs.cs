@@ -84,6 +84,8 @@ namespace Host
                 hero.goOdin = odin;
                 hero.goTriggers = new[] { Trigger(CTrigger.TRIGGER_TYPE.TYPE_FREEZER), Trigger(CTrigger.TRIGGER_TYPE.TYPE_FLAMETHROWER), Trigger(CTrigger.TRIGGER_TYPE.TYPE_LIGHTNINGWAVE) };
                 hero.expNumberLogPrefab = ExpNumber().GetComponent<ExpNumberLog>();
+                // The marker over the hero, on the HUD's camera.
+                go.Add<AddUnitHUD>().prefab = Asset("HeroMarker", m => { Sprite(m, "Arrow", "hero_marker"); m.Add<UnitHUD>(); });
             });
         }
 
