@@ -58,6 +58,7 @@ namespace Host
             Respawn(CGameManager.MODES.MODE_HISTORY, new Vector3(0f, 0f, -5f));
             Respawn(CGameManager.MODES.MODE_SURVIVAL_SP, new Vector3(0f, 0f, -5f));
             if (level > 1 && level < 9) Traps.Build();
+            Ambience.Build(world);
             if (level == 9 && world == 1) Bosses.Sarkon();
             if (level == 9 && world == 2) Bosses.Ornak();
             if (level == 9 && world == 3) Bosses.MutantSpider();
