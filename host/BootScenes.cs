@@ -21,11 +21,7 @@ namespace Host
         {
             Go("Main Camera").Tag("MainCamera").Add<Camera>();
 
-            GameObject profile = Go("Profile");
-            CProfile hProfile = profile.Add<CProfile>();
-            hProfile.configLevel = new CProfile.Levels[20];
-            for (int i = 0; i < hProfile.configLevel.Length; i++)
-                hProfile.configLevel[i] = new CProfile.Levels { nLevel = i, price = 100 * i, rewardLife = 50, exp = 100 * i };
+            Profile();
 
             // The backend: the starter writes the keys before the SDK starts, so it comes first.
             ParseStarter starter = Go("ParseStarter").Add<ParseStarter>();
@@ -58,6 +54,18 @@ namespace Host
             anim.GetClip("LogoIntro").AddEvent(new AnimationEvent { time = 3f, functionName = "loadNextScene" });
             anim.clip = anim.GetClip("LogoIntro");
             anim.playAutomatically = true;
+        }
+
+        // The profile that lives across scenes, with its table of hero levels.
+        public static CProfile Profile()
+        {
+            CProfile hProfile = Go("Profile").Add<CProfile>();
+            hProfile.configLevel = new CProfile.Levels[20];
+            for (int i = 0; i < hProfile.configLevel.Length; i++)
+                hProfile.configLevel[i] = new CProfile.Levels { nLevel = i, price = 100 * i, rewardLife = 50, exp = 100 * i };
+            hProfile.iCurrentWorld = 1;
+            hProfile.iCurrentLevel = 1;
+            return hProfile;
         }
 
         static void Intro()

@@ -22,14 +22,14 @@ namespace Host
                 for (int l = 1; l <= 9; l++)
                 {
                     int level = l;
-                    Engine.RegisterScene(StoryScenes[w - 1] + l, () => Build(world, level));
+                    Engine.RegisterScene(StoryScenes[w - 1] + l, () => BuildLevel(world, level));
                 }
-                Engine.RegisterScene(SurvivalScene + w, () => Build(world, 1));
+                Engine.RegisterScene(SurvivalScene + w, () => BuildLevel(world, 1));
             }
             Engine.RegisterScene("LoadScene", LoadScene);
         }
 
-        static void Build(int world, int level)
+        public static void BuildLevel(int world, int level)
         {
             // The level's own fade comes before the HUD's, so that Find("Fade") meets it first.
             GameObject fade = Go("Fade");

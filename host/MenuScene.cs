@@ -52,6 +52,15 @@ namespace Host
         {
             Go("Main Camera").Tag("MainCamera").Add<Camera>();
 
+            // Started on its own, as in the editor, the menu has its own profile, which the test login fills.
+            if (GameObject.Find("Profile") == null) BootScenes.Profile();
+            AutoLogTest autoLog = Go("AutoLogTest").Add<AutoLogTest>();
+            autoLog.soundVolume = autoLog.musicVolume = 0.5f;
+            autoLog.coins = 10000;
+            autoLog.activePowerUps = new[] { CItemManager.ITEM_TYPE.TYPE_HEART, CItemManager.ITEM_TYPE.TYPE_KILLER, CItemManager.ITEM_TYPE.TYPE_SHIELD1, CItemManager.ITEM_TYPE.TYPE_HOURGLASS };
+            autoLog.allWeapons = new AutoLogTest.LevelAllWeapons[16];
+            for (int i = 0; i < 16; i++) autoLog.allWeapons[i] = new AutoLogTest.LevelAllWeapons { type = (CBullet.BULLET_TYPE)i, levelWeapon = 1 };
+
             GameObject managers = Go("Managers");
             managers.Add<CGameManager>();
             Prefabs.SoundManager(managers);
@@ -64,8 +73,7 @@ namespace Host
 
             Go("Purchases").Add<GenericBilling>();
             Go("Ads").Add<GMA_Ads>();
-            Go("AutoLogTest").Add<AutoLogTest>();
-            Go("MenuStarter").Add<MenuStarter>().profile = CProfile.Instance;
+            Go("MenuStarter").Add<MenuStarter>().profile = GameObject.Find("Profile").GetComponent<CProfile>();
             Go("VideoMenu").Add<VideoMenu>().fSeconds = 60f;
 
             GameObject root = Go("UI Root");

@@ -29,6 +29,7 @@ namespace Host
             BootScenes.Register();
             MenuScene.Register();
             LevelScenes.Register();
+            DevScenes.Register();
         }
 
         public void Start(string scene = BootScenes.First)
@@ -68,6 +69,10 @@ namespace Host
                     break;
                 case "axis":
                     Input.SetAxis(args[1], float.Parse(args[2], Inv), float.Parse(args[3], Inv));
+                    Wait(float.Parse(args[3], Inv));
+                    break;
+                case "touch":
+                    Input.HoldTouch(new Vector2(float.Parse(args[1], Inv), float.Parse(args[2], Inv)), float.Parse(args[3], Inv));
                     Wait(float.Parse(args[3], Inv));
                     break;
                 case "tap":

@@ -1,4 +1,5 @@
 // J18: the pause panel, which is the shop in pause mode: resume, restart and leave.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -15,8 +16,14 @@ namespace Tests
         {
             GameRun run = StartLevel();
             Assert.NotEmpty(GameObject.FindGameObjectsWithTag("enemy"));
-            run.Do("tap Hud activatePanelPause", "wait 0.5");
+            Input.SetAxis("FireHorizontal", -1f, 0.1f);
+            run.Do("wait 0.1", "tap Hud activatePanelPause", "wait 0.5");
             Assert.Equal(CLevelManager.STATES.STATE_PAUSE, GameRun.Level.getState());
+            Bullet[] flying = GameRun.Level.getBullets().Where(b => !b.isFree()).ToArray();
+            Assert.NotEmpty(flying);
+            Vector3[] at = flying.Select(b => b.getPosition()).ToArray();
+            run.Wait(0.5f);
+            Assert.Equal(at, flying.Select(b => b.getPosition()).ToArray());
             Assert.True(CHero.bPause && Bullet.bPause && CEnemy.bPause && CTrapArm.bPause);
             Vector3 hero = GameRun.Hero.transform.position;
             run.Do("axis Horizontal 1 1");
