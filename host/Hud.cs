@@ -18,7 +18,8 @@ namespace Host
             return go;
         }
 
-        public static CHud Build()
+        // The boss's hearts show only in the level that has Sarkon.
+        public static CHud Build(bool sarkon)
         {
             GameObject hud = Go("Hud");
             GameObject cameraHud = Go("CameraHud", hud);                   // 0
@@ -56,7 +57,7 @@ namespace Host
             foreach (string name in new[] { "ObjetiveCrystals", "BossHud", "ObjetiveEnemies" })
             {
                 GameObject objective = Go(name, panelMain);                 // 5, 6 (read by the boss), 7
-                if (name == "BossHud") { Bosses.SarkonHud(objective); continue; }
+                if (name == "BossHud") { Bosses.SarkonHud(objective); objective.SetActive(sarkon); continue; }
                 foreach (string side in new[] { "Left", "Right" })
                 {
                     GameObject s = Go(side, objective);

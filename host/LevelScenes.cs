@@ -44,7 +44,7 @@ namespace Host
             Managers();
             Go("Purchases").Add<GenericBilling>();
             Go("Ads").Add<GMA_Ads>();
-            Hud.Build();
+            Hud.Build(world == 1 && level == 9);
 
             GameObject floor = Go("Floor");
             floor.transform.localScale = new Vector3(100f, 1f, 100f);
