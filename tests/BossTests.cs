@@ -8,22 +8,12 @@ namespace Tests
 {
     public class BossTests
     {
-        static GameRun PlayLast(int world)
-        {
-            GameRun run = new GameRun().Login();
-            GameRun.Profile.setUnlockedLevel(world - 1, 8, 0);
-            run.PlayLevel(world, 9);
-            GameRun.Hero.setMaxLife(100000);
-            GameRun.Hero.setCurrentLife(100000);
-            return run;
-        }
-
         static T State<T>(string boss) where T : struct { return Host.Build.Get<T>(GameObject.Find(boss).GetComponents<MonoBehaviour>().First(b => b is CEnemyOrnak || b is CEnemyMutantSpider), "_state"); }
 
         [Fact]
         public void SarkonStartsTheFightBehindItsBarrierAndItsDeathCompletesTheWorld()
         {
-            GameRun run = PlayLast(1).Wait(4f);
+            GameRun run = GameRun.InLevel(1, 9).Wait(4f);
             CEnemySarkon sarkon = GameObject.Find("Sarkon").GetComponent<CEnemySarkon>();
             Assert.Equal(CLevelManager.STATES.STATE_GAME, GameRun.Level.getState());
             Assert.Equal(15, Object.FindObjectsOfType(typeof(CEnemySkeletonBarrier)).Length);
@@ -51,7 +41,7 @@ namespace Tests
         [Fact]
         public void OrnakStartsTheFightAndHitsTheHeroItReaches()
         {
-            GameRun run = PlayLast(2).Wait(3f);
+            GameRun run = GameRun.InLevel(2, 9).Wait(3f);
             Assert.Equal(CLevelManager.STATES.STATE_GAME, GameRun.Level.getState());
             Assert.True(GameRun.Hero.gameObject.activeSelf);
             HashSet<CEnemyOrnak.ORNAK_STATE> seen = new HashSet<CEnemyOrnak.ORNAK_STATE>();
@@ -65,7 +55,7 @@ namespace Tests
         [Fact]
         public void TheMutantSpiderGoesThroughItsAttacks()
         {
-            GameRun run = PlayLast(3);
+            GameRun run = GameRun.InLevel(3, 9);
             HashSet<CEnemyMutantSpider.MUTANT_SPIDER_STATE> seen = new HashSet<CEnemyMutantSpider.MUTANT_SPIDER_STATE>();
             for (int i = 0; i < 60; i++) { run.Wait(1f); seen.Add(State<CEnemyMutantSpider.MUTANT_SPIDER_STATE>("MutantSpider")); }
             Assert.Equal(CLevelManager.STATES.STATE_GAME, GameRun.Level.getState());
@@ -78,12 +68,8 @@ namespace Tests
         [Fact]
         public void AGhostTreeShootsTheHeroNearbyAndComesBackAfterItsDeath()
         {
-            GameRun run = new GameRun().Login();
-            GameRun.Profile.setUnlockedLevel(1, 0, 0);
-            run.PlayLevel(2, 1).Wait(8f);
+            GameRun run = GameRun.InLevel(2, 1).Wait(8f);
             CHero hero = GameRun.Hero;
-            hero.setMaxLife(100000);
-            hero.setCurrentLife(100000);
             CEnemyGhostTreeNew tree = GameObject.Find("GhostTree1").GetComponent<CEnemyGhostTreeNew>();
             run.WalkToward(tree.transform.position, 1.2f).Wait(4f);
             Assert.True(hero.getCurrentLife() < 100000);
@@ -106,11 +92,7 @@ namespace Tests
         [Fact]
         public void GhostsDashAtTheHero()
         {
-            GameRun run = new GameRun().Login();
-            GameRun.Profile.setUnlockedLevel(0, 3, 0);
-            run.PlayLevel(1, 4).Wait(8f);
-            GameRun.Hero.setMaxLife(100000);
-            GameRun.Hero.setCurrentLife(100000);
+            GameRun run = GameRun.InLevel(1, 4).Wait(8f);
             HashSet<CEnemyManager.ENEMY_STATE> seen = new HashSet<CEnemyManager.ENEMY_STATE>();
             for (int f = 0; f < 40 * 30; f++)
             {

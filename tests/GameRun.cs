@@ -75,6 +75,18 @@ namespace Tests
             return Wait(1);
         }
 
+        // Logs in and plays a story level, opened first as the earlier levels would open it, with a hero
+        // sturdy enough for a long fight.
+        public static GameRun InLevel(int world, int level)
+        {
+            GameRun run = new GameRun().Login();
+            Profile.setUnlockedLevel(world - 1, level - 1, 0);
+            run.PlayLevel(world, level);
+            Hero.setMaxLife(100000);
+            Hero.setCurrentLife(100000);
+            return run;
+        }
+
         // Holds the left stick toward a point for the given time.
         public GameRun WalkToward(Vector3 target, float seconds)
         {

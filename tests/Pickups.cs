@@ -73,9 +73,7 @@ namespace Tests
         [Fact]
         public void GroupCrystalsTakeTheirGroupsShapeAndCountWhenPicked()
         {
-            GameRun run = new GameRun().Login();
-            GameRun.Profile.setUnlockedLevel(0, 2, 0);
-            run.PlayLevel(1, 3).Wait(8f);
+            GameRun run = GameRun.InLevel(1, 3).Wait(8f);
             Vector3 respawn = GameObject.FindGameObjectWithTag("crystalsGroup1Respawn").transform.position;
             Crystal[] ring = CGameManager.instanceItemManager().getCrystals().Where(c => !c.isFree() && c.getType() == Crystal.TYPE.GROUP1).ToArray();
             Assert.True(ring.Length == 6 || ring.Length == 8, "ring of " + ring.Length);

@@ -42,6 +42,10 @@ namespace Tests
             Input.HoldKey(KeyCode.Space, 1.5f);
             for (int i = 0; i < 45; i++) { run.Wait(1f / 30f); top = Mathf.Max(top, GameRun.Hero.transform.position.y); }
             Assert.True(top > 1.5f * single, "top " + top);
+
+            run.Wait(10f).Do("key Space 0.3");
+            Assert.False(GameRun.Hero.isStatusEffectActivate(CStatusEfectManager.STATUS_EFFECT.STATUS_EFFECT_DOUBLE_JUMP));
+            Assert.Equal(0f, GameRun.Hero.transform.position.y, 2);
             run.NoErrors();
         }
 

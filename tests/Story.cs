@@ -42,9 +42,7 @@ namespace Tests
         [Fact]
         public void TheWorldsLastLevelRewardsCoinsOnceAndReturnsToTheLevelMenu()
         {
-            GameRun run = new GameRun().Login();
-            GameRun.Profile.setUnlockedLevel(0, 8, 0);
-            run.PlayLevel(1, 9).Wait(8f);
+            GameRun run = GameRun.InLevel(1, 9).Wait(8f);
             int coins = CProfile.getCoins();
             GameRun.Level.setState(CLevelManager.STATES.STATE_COMPLETE_LEVEL);
             run.Wait(9f);

@@ -6,15 +6,7 @@ namespace Tests
 {
     public class TrapsTests
     {
-        static GameRun StartLevel()
-        {
-            GameRun run = new GameRun().Login();
-            GameRun.Profile.setUnlockedLevel(0, 1, 0);
-            run.PlayLevel(1, 2).Wait(8f);
-            GameRun.Hero.setMaxLife(100000);
-            GameRun.Hero.setCurrentLife(100000);
-            return run;
-        }
+        static GameRun StartLevel() { return GameRun.InLevel(1, 2).Wait(8f); }
 
         static int Hurt(GameRun run, string trap, float seconds)
         {
