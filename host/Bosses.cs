@@ -26,14 +26,7 @@ namespace Host
                 c.height = 2f;
                 go.Anim("Spawn", 1f, "Idle", 1.5f, "Dead", 1f);
                 Go("CH_Skeleton", go).Tag("matToChange").Add<MeshRenderer>();
-                CEnemySkeletonBarrier s = go.Add<CEnemySkeletonBarrier>();
-                s.goSpawnParticles = Particles("SpawnParticles");
-                s.goRedDeathParticles = Particles("RedDeathParticles");
-                s.goGreenDeathParticles = Particles("GreenDeathParticles");
-                s.mSkinMaterials = new[] { Material("skin_a"), Material("skin_b") };
-                s.fMass = 1f;
-                s.fIADistance = 60f;
-                s.lifeBarManagerPrefab = LevelPrefabs.LifeBar().GetComponent<LifeBarManager>();
+                LevelPrefabs.Skins(go, go.Add<CEnemySkeletonBarrier>());
             });
         }
 

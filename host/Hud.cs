@@ -179,15 +179,8 @@ namespace Host
             SlotPowerUpSprites[] all = new SlotPowerUpSprites[8];
             for (int i = 0; i < 8; i++)
             {
-                GameObject s = Button(go, (i < 4 ? "Slot" : "SlotPopUp") + (i % 4 + 1), "", i < 4);
-                SlotPowerUpSprites slot = s.Add<SlotPowerUpSprites>();
-                slot.sprite = Sprite(s, "Icon");
-                slot.quantityLabel = Label(s, "Quantity");
-                slot.objCooldown = Go("Cooldown", s, false);
-                slot.cooldownLabel = Label(slot.objCooldown, "Time");
-                slot.barProgress = Sprite(slot.objCooldown, "Bar");
-                slot.cooldownFix = 30;
-                all[i] = slot;
+                all[i] = MenuScene.Slot(go, (i < 4 ? "Slot" : "SlotPopUp") + (i % 4 + 1));
+                all[i].gameObject.SetActive(i < 4);
             }
             slots.slot1 = all[0]; slots.slot2 = all[1]; slots.slot3 = all[2]; slots.slot4 = all[3];
             slots.slot1PopUp = all[4]; slots.slot2PopUp = all[5]; slots.slot3PopUp = all[6]; slots.slot4PopUp = all[7];

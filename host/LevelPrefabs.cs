@@ -131,7 +131,7 @@ namespace Host
             else go.Anim("Spawn", 1f, "Walk", 1f, "Idle", 1.5f, "Attack1", 0.8f, "Attack2", 1f, "Inmolation", 1.2f, "Dead", 1f, "DeadB", 1f);
         }
 
-        static void Skins(GameObject go, Component enemy)
+        public static void Skins(GameObject go, Component enemy)
         {
             Set(enemy, "goSpawnParticles", Particles("SpawnParticles"));
             Set(enemy, "goRedDeathParticles", Particles("RedDeathParticles"));

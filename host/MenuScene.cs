@@ -172,7 +172,7 @@ namespace Host
         }
 
         // One power-up slot: its icon, selection mark, quantity and cooldown.
-        static SlotPowerUpSprites Slot(GameObject parent, string name)
+        public static SlotPowerUpSprites Slot(GameObject parent, string name)
         {
             GameObject go = Button(parent, name);
             SlotPowerUpSprites slot = go.Add<SlotPowerUpSprites>();
