@@ -38,9 +38,7 @@ namespace Tests
             run.WalkToward(new Vector3(-10f, 0f, -2f), 1.2f);
             for (int i = 0; i < 20 && !egg.isDestroyed(); i++)
             {
-                Vector3 d = (egg.transform.position - GameRun.Hero.transform.position).normalized;
-                Input.SetAxis("FireHorizontal", d.x, 0.25f);
-                Input.SetAxis("FireVertical", d.z, 0.25f);
+                GameRun.AimAt(egg.transform.position, 0.25f);
                 run.Wait(0.25f);
             }
             Assert.True(egg.isDestroyed());

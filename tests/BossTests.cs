@@ -25,8 +25,7 @@ namespace Tests
                 Vector3 d = sarkon.transform.position - GameRun.Hero.transform.position;
                 d.y = 0f;
                 if (d.magnitude > 9f) run.WalkToward(sarkon.transform.position, 0.3f);
-                Input.SetAxis("FireHorizontal", d.normalized.x, 1f);
-                Input.SetAxis("FireVertical", d.normalized.z, 1f);
+                GameRun.AimAt(sarkon.transform.position, 1f);
                 run.Wait(1f);
                 seen.Add(sarkon.getState());
             }
@@ -77,9 +76,7 @@ namespace Tests
             int kills = hero.getKilledEnemies();
             for (int i = 0; i < 20 && hero.getKilledEnemies() == kills; i++)
             {
-                Vector3 d = (tree.transform.position - hero.transform.position).normalized;
-                Input.SetAxis("FireHorizontal", d.x, 0.5f);
-                Input.SetAxis("FireVertical", d.z, 0.5f);
+                GameRun.AimAt(tree.transform.position, 0.5f);
                 run.Wait(0.5f);
             }
             Assert.True(hero.getKilledEnemies() > kills);

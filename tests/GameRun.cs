@@ -117,16 +117,21 @@ namespace Tests
             return best;
         }
 
-        // Holds the right stick toward the nearest enemy for the given time.
-        public static void AimAtNearestEnemy(float seconds)
+        // Holds the right stick toward a point for the given time.
+        public static void AimAt(Vector3 target, float seconds)
         {
-            GameObject e = NearestEnemy();
-            if (e == null) return;
-            Vector3 d = e.transform.position - Hero.transform.position;
+            Vector3 d = target - Hero.transform.position;
             d.y = 0f;
             d.Normalize();
             Input.SetAxis("FireHorizontal", d.x, seconds);
             Input.SetAxis("FireVertical", d.z, seconds);
+        }
+
+        // Holds the right stick toward the nearest enemy for the given time.
+        public static void AimAtNearestEnemy(float seconds)
+        {
+            GameObject e = NearestEnemy();
+            if (e != null) AimAt(e.transform.position, seconds);
         }
 
         public static GameObject Find(string path)
