@@ -164,7 +164,7 @@ public class CEnemyMutantSpider : CCharacter
             {
             /* 0 */ case 0: _playAnimation(string.Empty); _iStatePhase++; _hLevelManager.setBlockedAll(true, true, true, true); _fWaitTime = 2; break;
             /* 1 */ case 1: setState(MUTANT_SPIDER_STATE.STATE_STANDBY); _hLevelManager.setBlockedAll(false, false, false, false);
-                _hHeroManager.getHero(0).GetComponent<CHero>().setActiveHero(true); _hHeroManager.getHero(0).GetComponent<CHero>().setHeroRender(true);
+                CHero hero = _hHeroManager.getHero(0).GetComponent<CHero>(); hero.setActiveHero(true); hero.setHeroRender(true);
                 _hLevelManager.setState(CLevelManager.STATES.STATE_GAME); break;
             }
         }

@@ -1101,7 +1101,7 @@ public abstract class CLevelManager : MonoBehaviour
 		int indexMeat=-1;
 		float distMeat = Single.MaxValue;
 		
-		if(!ignoreMeat && _goBullets[bulletMeat] != null)
+		if(!ignoreMeat)
 		{
 			CBullet bu = null;
 			for(int j=0;j<_goBullets[bulletMeat].Count;++j)
