@@ -17,19 +17,16 @@ namespace UnityEngine.Advertisements
 public class GMA_Ads : MonoBehaviour
 {
     public bool BannerShown { get; private set; }
-    public int InterstitialsRequested { get; private set; }
     public void showBanner() { BannerShown = true; }
     public void stopBanner() { BannerShown = false; }
-    public void createInterstitial() { InterstitialsRequested++; }
+    public void createInterstitial() { }
 }
 
 public static class Unity_Ads
 {
-    public static int VideosRequested { get; private set; }
-    static Unity_Ads() { Engine.Resetting += () => VideosRequested = 0; }
-    public static void showVideo() { VideosRequested++; Debug.Log("Unity Ads: no video available"); }
+    public static void showVideo() { Debug.Log("Unity Ads: no video available"); }
     // A rewarded video that never plays, so no coins come of it.
-    public static void showVideoCoins() { VideosRequested++; Debug.Log("Unity Ads: no video available, no reward"); }
+    public static void showVideoCoins() { Debug.Log("Unity Ads: no video available, no reward"); }
 }
 
 public class GenericBilling : MonoBehaviour

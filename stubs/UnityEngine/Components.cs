@@ -477,9 +477,8 @@ namespace UnityEngine
         public void Pause() { m_Playing = false; }
         public void PlayOneShot(AudioClip c) { }
         public void PlayOneShot(AudioClip c, float volumeScale) { }
-        public static readonly List<string> PlayedAtPoint = new List<string>();
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { if (clip != null) PlayedAtPoint.Add(clip.name); }
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
         void ITicker.Tick(float dt)
         {
             if (!m_Playing || clip == null) return;

@@ -60,7 +60,7 @@ namespace UnityEngine
             Errors.Clear(); QuitRequested = false; Frame = 0;
             Time.Reset(); Input.Reset(); Random.seed = 0;
             Application.s_LoadedLevelName = ""; Application.s_LoadedLevel = -1;
-            Application.OpenedUrls.Clear(); Handheld.PlayedMovies.Clear(); AudioSource.PlayedAtPoint.Clear();
+            Application.OpenedUrls.Clear(); Handheld.PlayedMovies.Clear();
             if (Resetting != null) Resetting();
         }
 
