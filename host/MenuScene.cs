@@ -93,7 +93,7 @@ namespace Host
             MenuShop2 shop = Shop.Build(root, false);
             main.MenuShop = shop.gameObject;
 
-            main.MenuCharacters = Characters(root, shop);
+            main.MenuCharacters = shop.activateSelectCharacters = Characters(root, shop);
             main.PanelPowerUps = Go("PanelPowerUps", root, false);
 
             tutorial tuto = Tutorial(root, main);

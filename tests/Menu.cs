@@ -55,6 +55,20 @@ namespace Tests
                 "tap \"UI Root/MenuCharacters\" selectLyda", "tap \"UI Root/MenuCharacters\" ok");
             Assert.Equal(CHeroManager.HERO_TYPES.TYPE_URIEL, GameRun.Profile.getType());
             Assert.Equal("BUY LYDA?", GameRun.Text("UI Root/MenuShop/CartelShop/labelTitle"));
+
+            // The store answers unpaid: OK, and then Back, each return to the hero panel with Lyda still locked.
+            foreach (string answer in new[] { "cartelOk", "cartelBack" })
+            {
+                run.Do("tap \"UI Root/MenuShop\" " + answer);
+                Assert.Equal("select_lyda_locked", GameRun.Get<UISprite>("UI Root/MenuCharacters/CharacterSelect/ScrollView/Grid/ButtonLyda").spriteName);
+                run.Do("drag \"UI Root/MenuCharacters/CharacterSelect/ScrollView\" -250",
+                    "tap \"UI Root/MenuCharacters\" selectLyda", "tap \"UI Root/MenuCharacters\" ok");
+                Assert.Equal("BUY LYDA?", GameRun.Text("UI Root/MenuShop/CartelShop/labelTitle"));
+            }
+            run.Do("tap \"UI Root/MenuShop\" cartelBack", "drag \"UI Root/MenuCharacters/CharacterSelect/ScrollView\" 0",
+                "tap \"UI Root/MenuCharacters\" selectUriel", "tap \"UI Root/MenuCharacters\" ok", "wait 1");
+            Assert.True(GameRun.Find("UI Root/MenuLevel").activeSelf);
+            Assert.Equal(CHeroManager.HERO_TYPES.TYPE_URIEL, GameRun.Profile.getType());
             run.NoErrors();
         }
 
