@@ -1,7 +1,8 @@
 /*
  * Refreshes the level label and experience bar for the hero type the profile reports, about four
  * times a second. Update starts UpdateProgress only when Bupdate is set. The coroutine clears
- * Bupdate until its 0.25 s wait ends, so only one refresh is in flight at a time.
+ * Bupdate until its 0.25 s wait ends, so only one refresh is in flight at a time; OnDisable sets it again,
+ * since hiding the panel stops that wait.
  */
 using UnityEngine;
 using System.Collections;
@@ -23,6 +24,8 @@ public class ExpBarManager : MonoBehaviour
         _hProfile = CProfile.Instance;
         Bupdate = true;
     }
+
+    void OnDisable() { Bupdate = true; }
 	
 	// Update is called once per frame
 	void Update () 

@@ -18,7 +18,9 @@ namespace Tests
         [Fact]
         public void HeroLevelsCostTheShownPriceAndShowOnTheLevelBar()
         {
-            GameRun run = OpenShop("playerActive").Do("tap \"" + Shop + "/PanelPlayer\" popUpUriel",
+            GameRun run = new GameRun().Login().Do("panel MenuPanel MenuCharacters");
+            Assert.Equal("LVL 1", GameRun.Text("UI Root/MenuCharacters/ExpBar/LabelLevel"));
+            run.Do("panel MenuCharacters MenuShop", "tap \"" + Shop + "\" playerActive", "tap \"" + Shop + "/PanelPlayer\" popUpUriel",
                 "tap \"" + Shop + "/PanelPlayer\" plusQuantity");
             int level = GameRun.Profile.getLevelHero(0), coins = CProfile.getCoins();
             int price = int.Parse(GameRun.Text(Shop + "/PanelPlayer/PanelUpgradeLevel/Price"));
