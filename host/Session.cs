@@ -170,19 +170,11 @@ namespace Host
             main.StartCoroutine(main.fadePanels(root.transform.Find(from).gameObject, root.transform.Find(to).gameObject));
         }
 
-        // The level panel: it offers the levels the profile has open and plays the chosen one.
+        // The level panel of the profile's mode, where a level button was pressed.
         public void Play(int world, int level)
         {
-            CProfile profile = CProfile.Instance;
-            bool survival = profile.getMode() == CProfile.MODE.MODE_SURVIVAL;
-            if (!survival && profile.getUnlockedLevel(world - 1, level - 1, profile.getDifficulty()) == null)
-            {
-                m_Out.WriteLine("(level " + world + "-" + level + " is locked)");
-                return;
-            }
-            profile.setCurrentWorld(world);
-            profile.setCurrentLevel(level);
-            Find("UI Root").transform.Find(survival ? "MenuLevelSurvival" : "MenuLevel").GetComponent<MenuLevel2>().play();
+            bool survival = CProfile.Instance.getMode() == CProfile.MODE.MODE_SURVIVAL;
+            Find("UI Root").transform.Find(survival ? "MenuLevelSurvival" : "MenuLevel").GetComponent<MenuLevel2>().play(world, level);
         }
 
         // The screen: active objects under the path with their texts and sprites.

@@ -1,7 +1,8 @@
 using UnityEngine;
 
-// The level panel of the menu: it plays the profile's world and level in its mode. The first time, the
-// tutorial comes first and calls tutorialFinish when the player is through it.
+// The level panel of the menu: it plays the chosen world and level in the profile's mode. A story level
+// is refused while it is locked or the profile has no lives left. The first time, the tutorial comes first
+// and calls tutorialFinish when the player is through it.
 public class MenuLevel2 : MonoBehaviour
 {
 	public tutorial tutorialScript;
@@ -10,9 +11,24 @@ public class MenuLevel2 : MonoBehaviour
 
 	[System.NonSerialized] public bool fromLevel;
 
-	public void play()
+	public void play(int world, int level)
 	{
 		CProfile profile = CProfile.Instance;
+		if (profile.getMode() != CProfile.MODE.MODE_SURVIVAL)
+		{
+			if (profile.getUnlockedLevel(world - 1, level - 1, profile.getDifficulty()) == null)
+			{
+				Debug.Log("Level " + world + "-" + level + " is locked");
+				return;
+			}
+			if (CProfile.getLives() == 0)
+			{
+				Debug.Log("No lives left");
+				return;
+			}
+		}
+		profile.setCurrentWorld(world);
+		profile.setCurrentLevel(level);
 		if (profile.getFirstTime())
 		{
 			profile.setFirstTime(false);

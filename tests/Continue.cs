@@ -63,6 +63,25 @@ namespace Tests
         }
 
         [Fact]
+        public void TheLevelPanelRefusesALockedLevelAndAStoryLevelWithoutLives()
+        {
+            GameRun run = new GameRun().Login().Do("play 1 2");
+            Assert.Equal("menu2", Application.loadedLevelName);
+            CProfile.addLives(-1);
+            CProfile.addLives(-1);
+            run.Do("play 1 1", "wait 1");
+            Assert.Equal("menu2", Application.loadedLevelName);
+            Assert.Null(GameObject.Find("UI Root/PanelTutorial"));
+            Assert.Equal(0, CProfile.getLives());
+
+            CProfile.setTimeLives(System.DateTime.Now.AddMinutes(-16));
+            run.Wait(0.1f).PlayLevel(1, 1);
+            Assert.Equal("Lvl_Graveyard_01", Application.loadedLevelName);
+            Assert.Equal(1, CProfile.getLives());
+            run.NoErrors();
+        }
+
+        [Fact]
         public void WhenTheMissionTimeRunsOutTheHeroDiesAndContinueIsOffered()
         {
             GameRun run = StartLevel();
