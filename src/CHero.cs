@@ -101,6 +101,7 @@ public class CHero : CCharacter
 		for (int i = 0; i < _statusEffect.Length; i++) _statusEffect[i].fCurrentTime = 0f;
 		transform.localScale = _vInitialScale;
 		_bBlocked = false;
+		collider.enabled = true;
 		setState(CHeroManager.HERO_STATE.ST_SPAWN);
 		_bSpawned = true;
 		setState(CHeroManager.HERO_STATE.ST_STANDBY);
@@ -172,6 +173,7 @@ public class CHero : CCharacter
 	{
 		_iCurrentLife = 0;
 		deactivateTrigger();
+		collider.enabled = false;
 		setState(CHeroManager.HERO_STATE.ST_DEATH);
 		if (_hHud != null) _hHud.showLife();
 	}

@@ -21,7 +21,12 @@ namespace Tests
         {
             GameRun run = StartLevel();
             int lives = CProfile.getLives();
-            Die(run);
+            run.StandUntilDead();
+            int coins = CProfile.getCoins();
+            // A coin dropped at the dead hero's feet, as the enemies killed at game over drop theirs.
+            CGameManager.instanceItemManager().respawnReward(CItemManager.REWARD_TYPE.TYPE_COIN, GameRun.Level.getRewardConf()[0], GameRun.Hero.transform.position);
+            run.Wait(2f);
+            Assert.Equal(coins, CProfile.getCoins());
             Assert.Equal(CLevelManager.STATES.STATE_GAMEOVER, GameRun.Level.getState());
             Assert.Equal(lives - 1, CProfile.getLives());
             Assert.Equal((lives - 1).ToString(), GameRun.Text(Panel + "/SpriteContinues/Lives"));

@@ -87,6 +87,13 @@ namespace Tests
             return run;
         }
 
+        // Stands still while the enemies attack, until the hero dies (two minutes at most).
+        public GameRun StandUntilDead()
+        {
+            for (int i = 0; i < 3600 && Hero.isAlive(); i++) Engine.Step();
+            return this;
+        }
+
         // Holds the left stick toward a point for the given time.
         public GameRun WalkToward(Vector3 target, float seconds)
         {

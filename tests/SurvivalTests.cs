@@ -20,8 +20,8 @@ namespace Tests
             run.Do("axis FireHorizontal 1 21");
             Assert.Equal(factor + 0.2f, GameRun.Profile.getFactor(), 3);
 
-            int kills = GameRun.Hero.getKilledEnemies();
-            GameRun.Hero.onDamage(-100000, null);
+            run.StandUntilDead();
+            int kills = GameRun.Hero.getKilledEnemies(), coins = CProfile.getCoins();
             run.Wait(1f);
             int seconds = (int)GameRun.Level.getCurrentTime();
             run.Wait(8f);
@@ -31,6 +31,7 @@ namespace Tests
             Assert.Equal(score, GameRun.Profile.getMaxPoints(1));
             Assert.Equal(score, LeaderboardsVampire.getPlayerHighestScore(1));
             Assert.Contains("SCORE " + score, run.Log.ToString());
+            Assert.Equal(coins, CProfile.getCoins());
             run.NoErrors();
         }
     }
