@@ -23,7 +23,8 @@ namespace Host
         {
             GameObject hud = Go("Hud");
             GameObject cameraHud = Go("CameraHud", hud);                   // 0
-            cameraHud.Add<Camera>().gameObject.Add<UICamera>();
+            cameraHud.Add<Camera>().cullingMask = 1 << LayerMask.NameToLayer("UI");
+            cameraHud.Add<UICamera>();
             GameObject mainPanel = Go("MainPanel", cameraHud);              // 0.0
             mainPanel.Add<UIPanel>();
             GameObject panelMain = Go("PanelMainMenu", mainPanel);          // 0.0.0
@@ -122,8 +123,8 @@ namespace Host
             GameObject loading = Go("PanelLoading", mainPanel, false);        // 0.0.3
             Sprite(loading, "Background", "loading_bg");
             Sprite(loading, "Logo", "logo");
-            Sprite(loading, "World", "island_cemetery");
-            Sprite(loading, "Level", "lvl1");
+            Sprite(loading, "World");
+            Sprite(loading, "Level");
             h.panelLoad = shop.panelLoad = loading;
 
             GameObject info = Go("PanelInfoGame", mainPanel);

@@ -30,6 +30,7 @@ namespace Host
         {
             return Asset("LifeBar", go =>
             {
+                go.layer = Layer("UI");
                 go.Add<UIScrollBar>();
                 Sprite(go, "Color", "life_bar");
                 go.Add<LifeBarManager>();
@@ -38,7 +39,7 @@ namespace Host
 
         public static GameObject ExpNumber()
         {
-            return Asset("ExpNumberLog", go => { go.Add<UILabel>(); go.Add<ExpNumberLog>(); });
+            return Asset("ExpNumberLog", go => { go.layer = Layer("UI"); go.Add<UILabel>(); go.Add<ExpNumberLog>(); });
         }
 
         // ---- hero ----
@@ -85,7 +86,7 @@ namespace Host
                 hero.goTriggers = new[] { Trigger(CTrigger.TRIGGER_TYPE.TYPE_FREEZER), Trigger(CTrigger.TRIGGER_TYPE.TYPE_FLAMETHROWER), Trigger(CTrigger.TRIGGER_TYPE.TYPE_LIGHTNINGWAVE) };
                 hero.expNumberLogPrefab = ExpNumber().GetComponent<ExpNumberLog>();
                 // The marker over the hero, on the HUD's camera.
-                go.Add<AddUnitHUD>().prefab = Asset("HeroMarker", m => { Sprite(m, "Arrow", "hero_marker"); m.Add<UnitHUD>(); });
+                go.Add<AddUnitHUD>().prefab = Asset("HeroMarker", m => { m.layer = Layer("UI"); Sprite(m, "Arrow", "hero_marker"); m.Add<UnitHUD>(); });
             });
         }
 

@@ -37,7 +37,7 @@ namespace Host
             fade.Add<Fade>();
 
             GameObject camera = Go("SinglePlayerCamera").Tag("MainCamera").At(0f, 12f, -12f);
-            camera.Add<Camera>();
+            camera.Add<Camera>().cullingMask = ~(1 << LayerMask.NameToLayer("UI"));
             camera.Add<CSinglePlayerCamera>().smooth = 0.3f;
             camera.Add<CCameraIntro>();
 

@@ -1,4 +1,5 @@
 // J27: the HUD's counters, the marks that follow their targets and the loading card between levels.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -37,16 +38,20 @@ namespace Tests
             Assert.Equal(GameRun.Hero.transform, marker.target);
             Assert.Equal("CameraHud", marker.transform.parent.name);
 
+            // Closes in on the nearest enemy until it is on screen, then shoots it dead, noting its bar as it shows.
             int exp = GameRun.Profile.getExpHero(0);
-            bool barShown = false;
-            for (int i = 0; i < 60 && GameRun.Hero.getKilledEnemies() == 0; i++)
+            List<float> shown = new List<float>();
+            for (int i = 0; i < 100 && GameRun.Hero.getKilledEnemies() == 0; i++)
             {
-                GameRun.AimAtNearestEnemy(0.1f);
-                run.Wait(0.1f);
-                barShown |= Object.FindObjectsOfType(typeof(LifeBarManager)).Cast<LifeBarManager>().Any(bar => bar.target != null && bar.target.GetComponent<CEnemy>() != null);
+                Vector3 enemy = GameRun.NearestEnemy().transform.position;
+                if (Vector3.Distance(enemy, GameRun.Hero.transform.position) > 7f) run.WalkToward(enemy, 0.1f);
+                else { GameRun.AimAt(enemy, 0.1f); run.Wait(0.1f); }
+                LifeBarManager bar = Object.FindObjectsOfType(typeof(LifeBarManager)).Cast<LifeBarManager>().FirstOrDefault(b => b.gameObject.activeInHierarchy);
+                if (bar != null && bar.transform.Find("Color").GetComponent<UISprite>().enabled) shown.Add(bar.GetComponent<UIScrollBar>().barSize);
             }
-            Assert.True(barShown);
+            Assert.True(shown.Count > 1 && shown.Last() < shown.First(), "bar sizes shown: " + string.Join(" ", shown));
             ExpNumberLog log = Object.FindObjectsOfType(typeof(ExpNumberLog)).Cast<ExpNumberLog>().Single();
+            Assert.True(log.gameObject.activeInHierarchy && log.GetComponent<UILabel>().enabled);
             Assert.Equal("+" + (GameRun.Profile.getExpHero(0) - exp) + "EXP", log.GetComponent<UILabel>().text);
             run.NoErrors();
         }
@@ -54,11 +59,11 @@ namespace Tests
         [Fact]
         public void TheLoadingCardShowsTheWorldAndLevelBetweenLevels()
         {
-            GameRun run = Play.StartLevel();
-            GameRun.Hero.onDamage(-100000, null);
+            GameRun run = GameRun.InLevel(2, 3).Wait(8f);
+            GameRun.Hero.onDamage(-1000000, null);
             run.Wait(2f).Do("tap Hud continueYes", "wait 2.1");
-            Assert.Equal("island_cemetery", GameRun.Get<UISprite>("Hud/CameraHud/MainPanel/PanelLoading/World").spriteName);
-            Assert.Equal("lvl1", GameRun.Get<UISprite>("Hud/CameraHud/MainPanel/PanelLoading/Level").spriteName);
+            Assert.Equal("island_forest", GameRun.Get<UISprite>("Hud/CameraHud/MainPanel/PanelLoading/World").spriteName);
+            Assert.Equal("lvl3", GameRun.Get<UISprite>("Hud/CameraHud/MainPanel/PanelLoading/Level").spriteName);
         }
     }
 }
