@@ -130,10 +130,14 @@ namespace Host
         }
 
         // What an NGUI button wired to the method does: the first script on the object that has it is called,
-        // unless the object's button is disabled.
+        // unless the object's button is disabled. The object is the button's On Click target, which may be
+        // inactive: the path is followed from its active root.
         public void Tap(string path, string method, string argument = null)
         {
-            GameObject go = Find(path);
+            int slash = path.IndexOf('/');
+            Transform target = slash < 0 ? Find(path).transform : Find(path.Substring(0, slash)).transform.Find(path.Substring(slash + 1));
+            if (target == null) throw new ArgumentException("no object at " + path);
+            GameObject go = target.gameObject;
             UIButton button = go.GetComponent<UIButton>();
             if (button != null && !button.isEnabled) { m_Out.WriteLine("(button " + path + " is disabled)"); return; }
             foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())

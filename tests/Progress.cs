@@ -46,6 +46,22 @@ namespace Tests
         }
 
         [Fact]
+        public void TheHelpButtonOpensTheTutorialEachTimeAndReturnsToItsPanel()
+        {
+            const string Tuto = "UI Root/PanelTutorial";
+            GameRun run = new GameRun().Login().Do("panel MenuPanel MenuCharacters");
+            for (int i = 0; i < 2; i++)
+            {
+                run.Do("tap \"" + Tuto + "\" activateTutorialCharacter");
+                Assert.Equal("CONTROLS", GameRun.Text(Tuto + "/Part1/Title"));
+                Assert.Null(GameObject.Find("UI Root/MenuCharacters"));
+                run.Do("tap \"" + Tuto + "\" buttonNext1", "tap \"" + Tuto + "\" buttonNext2", "tap \"" + Tuto + "\" checkFirst");
+                Assert.True(GameRun.Find("UI Root/MenuCharacters").activeSelf);
+            }
+            run.NoErrors();
+        }
+
+        [Fact]
         public void TheSurvivalBestIsSubmittedAndReadBack()
         {
             GameRun run = new GameRun().Login().Do("tap Profile setMode MODE_SURVIVAL");
