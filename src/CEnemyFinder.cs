@@ -9,9 +9,4 @@ public class CEnemyFinder : MonoBehaviour
 	{
 		_iCrystals++;
 	}
-
-	public int getCrystals()
-	{
-		return _iCrystals;
-	}
 }

@@ -8,7 +8,7 @@ public class UIWidgetContainer : MonoBehaviour { }
 
 public abstract class UIRect : MonoBehaviour
 {
-    public enum AnchorUpdate { OnEnable, OnUpdate, OnStart }
+    public enum AnchorUpdate { OnEnable, OnUpdate }
 
     [System.Serializable]
     public class AnchorPoint
@@ -42,16 +42,12 @@ public class UIWidget : UIRect
     [SerializeField] protected Color mColor = Color.white;
     [SerializeField] protected int mWidth = 100;
     [SerializeField] protected int mHeight = 100;
-    [SerializeField] protected int mDepth;
 
     public Color color { get { return mColor; } set { mColor = value; } }
     public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
     public int width { get { return mWidth; } set { mWidth = value; } }
     public int height { get { return mHeight; } set { mHeight = value; } }
-    public int depth { get { return mDepth; } set { mDepth = value; } }
     public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
-    public bool isVisible { get { return enabled && gameObject.activeInHierarchy && mColor.a > 0.001f; } }
-    public void MakePixelPerfect() { }
 }
 
 public class UIBasicSprite : UIWidget
@@ -80,28 +76,23 @@ public class UILabel : UIWidget
 {
     [SerializeField] string mText = "";
     public string text { get { return mText; } set { mText = value ?? ""; } }
-    public int fontSize = 20;
 }
 
 public class UIPanel : UIRect
 {
     [SerializeField] float mAlpha = 1f;
-    public int depth;
     public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
 }
 
 public class UIButtonColor : UIWidgetContainer
 {
     public GameObject tweenTarget;
-    public Color hover = Color.white, pressed = Color.gray, disabledColor = Color.gray;
-    public float duration = 0.2f;
 }
 
 // Clicks go through only while the button and its collider are enabled, as in NGUI.
 public class UIButton : UIButtonColor
 {
     [SerializeField] string mNormalSprite = "";
-    public string hoverSprite, pressedSprite, disabledSprite;
 
     public string normalSprite
     {
@@ -139,10 +130,7 @@ public class UIScrollBar : UISlider
 
 public class UIAnchor : MonoBehaviour
 {
-    public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
-    public Side side = Side.Center;
     public Vector2 relativeOffset = Vector2.zero;
-    public Vector2 pixelOffset = Vector2.zero;
 }
 
 public class UICamera : MonoBehaviour
@@ -189,8 +177,6 @@ public static class NGUITools
         if (go != null) go.transform.parent = null;
         Object.Destroy(obj);
     }
-
-    public static void SetActive(GameObject go, bool state) { if (go != null) go.SetActive(state); }
 }
 
 // The tweens run on real time, as NGUI's do by default, and switch themselves off when they arrive.
@@ -201,12 +187,10 @@ public abstract class UITweener : MonoBehaviour
     public float delay;
     public float duration = 1f;
     public bool ignoreTimeScale = true;
-    public int tweenGroup;
     float mFactor;
     float mAmountPerDelta = 1f;
     float mDelayLeft;
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
     public float amountPerDelta
     {
         get
@@ -252,8 +236,6 @@ public abstract class UITweener : MonoBehaviour
         enabled = true;
         Update();
     }
-    public void ResetToBeginning() { mFactor = mAmountPerDelta < 0f ? 1f : 0f; Sample(mFactor, false); }
-    public void Toggle() { mAmountPerDelta = -amountPerDelta; enabled = true; }
 
     public static T Begin<T>(GameObject go, float duration) where T : UITweener
     {

@@ -10,7 +10,6 @@ namespace UnityEngine.Advertisements
     {
         public static bool isInitialized { get; private set; }
         public static void Initialize(string appId, bool testMode) { isInitialized = true; }
-        public static bool isReady() { return false; }
     }
 }
 

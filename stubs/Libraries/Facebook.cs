@@ -8,7 +8,7 @@ using UnityEngine;
 namespace Facebook
 {
     public delegate void FacebookDelegate(FBResult result);
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET }
 
     namespace MiniJSON
     {
@@ -43,8 +43,6 @@ namespace Facebook
                     default: return null;
                 }
             }
-
-            public static string Serialize(object obj) { return JsonSerializer.Serialize(obj); }
         }
     }
 }
@@ -60,19 +58,14 @@ public sealed class FB : ScriptableObject
 {
     static bool s_LoggedIn;
     public static bool IsLoggedIn { get { return s_LoggedIn; } }
-    public static string UserId { get { return s_LoggedIn ? "1" : ""; } }
 
     static FB() { Engine.Resetting += () => s_LoggedIn = false; }
-
-    public static void Init(Facebook.FacebookDelegate onInitComplete = null) { }
 
     public static void Login(string scope = "", Facebook.FacebookDelegate callback = null)
     {
         s_LoggedIn = true;
         if (callback != null) callback(new FBResult("{\"user_id\":\"1\",\"access_token\":\"token\"}"));
     }
-
-    public static void Logout() { s_LoggedIn = false; }
 
     public static void API(string query, Facebook.HttpMethod method, Facebook.FacebookDelegate callback = null, Dictionary<string, string> formData = null)
     {

@@ -3,8 +3,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GPBoardTimeSpan { TODAY, WEEK, ALL_TIME }
-public enum GPCollectionType { GLOBAL, FRIENDS }
+public enum GPBoardTimeSpan { ALL_TIME }
+public enum GPCollectionType { GLOBAL }
 
 public abstract class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
@@ -58,7 +58,6 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
     static GooglePlayConnection() { Engine.Resetting += () => s_Connected = false; }
     public bool isInitialized { get { return s_Connected; } }
     public void connect() { s_Connected = true; }
-    public void disconnect() { s_Connected = false; }
     public static bool CheckState() { return s_Connected; }
 }
 

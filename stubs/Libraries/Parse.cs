@@ -22,7 +22,6 @@ namespace Parse
 
         public string ClassName { get; private set; }
         public string ObjectId { get; private set; }
-        public bool IsDataAvailable { get { return m_Fetched; } }
 
         public ParseObject(string className) { ClassName = className; }
 
@@ -39,7 +38,6 @@ namespace Parse
 
         public bool ContainsKey(string key) { return m_Data.ContainsKey(key); }
         public void Add(string key, object value) { m_Data.Add(key, value); }
-        public IEnumerable<string> Keys { get { return m_Data.Keys; } }
 
         public T Get<T>(string key)
         {
@@ -72,12 +70,6 @@ namespace Parse
         public Task<ParseObject> FetchIfNeededAsync()
         {
             if (!m_Fetched) Fetch();
-            return Task.FromResult(this);
-        }
-
-        public Task<ParseObject> FetchAsync()
-        {
-            Fetch();
             return Task.FromResult(this);
         }
 

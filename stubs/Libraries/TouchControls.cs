@@ -44,6 +44,4 @@ public static class CFInput
             }
         return Input.GetAxis(axisName);
     }
-    public static bool GetKey(KeyCode key) { return Input.GetKey(key); }
-    public static bool GetKeyDown(KeyCode key) { return Input.GetKeyDown(key); }
 }

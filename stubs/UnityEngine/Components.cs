@@ -15,18 +15,14 @@ namespace UnityEngine
     public class Texture : Object
     {
         public int width = 4, height = 4;
-        public FilterMode filterMode;
-        public TextureWrapMode wrapMode;
     }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
     public sealed class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D() { }
     }
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
-    public enum RenderTextureReadWrite { Default, Linear, sRGB }
+    public enum RenderTextureFormat { ARGB32 = 0, Default = 7 }
+    public enum RenderTextureReadWrite { Default }
     public sealed class RenderTexture : Texture
     {
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
@@ -36,7 +32,6 @@ namespace UnityEngine
             return new RenderTexture(width, height, depthBuffer);
         }
         public static void ReleaseTemporary(RenderTexture temp) { }
-        public static RenderTexture active { get; set; }
     }
 
     public class Material : Object
@@ -59,8 +54,6 @@ namespace UnityEngine
         public float GetFloat(string propertyName) { float v; return m_Floats.TryGetValue(propertyName, out v) ? v : 0f; }
         public void SetColor(string propertyName, Color value) { m_Colors[propertyName] = value; }
         public Color GetColor(string propertyName) { Color c; return m_Colors.TryGetValue(propertyName, out c) ? c : Color.white; }
-        public bool HasProperty(string propertyName) { return true; }
-        public void SetTexture(string propertyName, Texture t) { if (propertyName == "_MainTex") mainTexture = t; }
         internal override Object CloneAsset() { return new Material(this); }
     }
 
@@ -68,14 +61,11 @@ namespace UnityEngine
     {
         Material[] m_Shared = new Material[0];
         bool m_Instanced;
-        public bool castShadows, receiveShadows;
-        public int sortingOrder;
         public Material sharedMaterial
         {
             get { return m_Shared.Length > 0 ? m_Shared[0] : null; }
             set { m_Shared = new[] { value }; m_Instanced = false; }
         }
-        public Material[] sharedMaterials { get { return (Material[])m_Shared.Clone(); } set { m_Shared = (Material[])value.Clone(); m_Instanced = false; } }
         // The first read makes the renderer's own copies, as Unity does.
         public Material material
         {
@@ -95,7 +85,6 @@ namespace UnityEngine
             for (int i = 0; i < m_Shared.Length; i++) if (m_Shared[i] != null) m_Shared[i] = new Material(m_Shared[i]);
         }
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         internal override void CopyFrom(Component source, Cloner cloner)
         {
             CopyEnabled(source);
@@ -104,24 +93,15 @@ namespace UnityEngine
         }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
-    public class LineRenderer : Renderer { public void SetPosition(int i, Vector3 p) { } public void SetVertexCount(int n) { } }
 
-    public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3, LineStrip = 4, Points = 5 }
+    public enum MeshTopology { Triangles = 0 }
     public sealed class Mesh : Object
     {
         public Vector3[] vertices = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
         public Color32[] colors32 = new Color32[0];
-        public Color[] colors = new Color[0];
-        public int[] triangles = new int[0];
         public Bounds bounds;
-        int[] m_Indices = new int[0];
-        public void SetIndices(int[] indices, MeshTopology topology, int submesh) { m_Indices = (int[])indices.Clone(); }
-        public int[] GetIndices(int submesh) { return m_Indices; }
-        public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; colors32 = new Color32[0]; m_Indices = new int[0]; }
-        public void RecalculateBounds() { }
-        public void MarkDynamic() { }
+        public void SetIndices(int[] indices, MeshTopology topology, int submesh) { }
         internal override Object CloneAsset()
         {
             Mesh m = (Mesh)MemberwiseClone();
@@ -132,14 +112,12 @@ namespace UnityEngine
     public sealed class MeshFilter : Component
     {
         Mesh m_Mesh;
-        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
         public Mesh mesh { get { if (m_Mesh == null) m_Mesh = new Mesh(); return m_Mesh; } set { m_Mesh = value; } }
         internal override void CopyFrom(Component source, Cloner cloner) { m_Mesh = ((MeshFilter)source).m_Mesh; }
     }
 
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum AnimationBlendMode { Blend, Additive }
 
     public class TrackedReference
     {
@@ -151,21 +129,17 @@ namespace UnityEngine
         public float time;
         public string functionName;
         public string stringParameter;
-        public float floatParameter;
-        public int intParameter;
     }
 
     public sealed class AnimationClip : Object
     {
         // The clip's length in seconds; the start program gives each clip one, as its curves would.
         public float length = 1f;
-        public float frameRate = 30f;
         public WrapMode wrapMode;
         internal readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
         public AnimationClip() { }
         public AnimationClip(string name, float length) { this.name = name; this.length = length; }
         public void AddEvent(AnimationEvent e) { m_Events.Add(e); }
-        public AnimationEvent[] events { get { return m_Events.ToArray(); } }
     }
 
     public sealed class AnimationState : TrackedReference
@@ -175,14 +149,10 @@ namespace UnityEngine
         public bool enabled;
         public float time;
         public float speed = 1f;
-        public float weight = 1f;
         public int layer;
         public WrapMode wrapMode;
-        public AnimationBlendMode blendMode;
         public string name { get; internal set; }
         public float length { get { return m_Clip.length; } }
-        public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
-        public AnimationClip clip { get { return m_Clip; } }
 
         internal void Advance(float dt)
         {
@@ -205,8 +175,6 @@ namespace UnityEngine
         public AnimationClip clip;
         public bool playAutomatically = true;
         public WrapMode wrapMode;
-        public bool animatePhysics;
-        public AnimationCullingType cullingType;
 
         public AnimationState this[string name] { get { return m_States.Find(s => s.name == name); } }
         public void AddClip(AnimationClip c, string newName)
@@ -217,14 +185,10 @@ namespace UnityEngine
             s.wrapMode = c.wrapMode;
             if (clip == null) clip = c;
         }
-        public void RemoveClip(string clipName) { m_States.RemoveAll(s => s.name == clipName); }
         public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.m_Clip : null; }
-        public int GetClipCount() { return m_States.Count; }
         public bool isPlaying { get { return m_States.Exists(s => s.enabled); } }
         public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
-        public bool Play() { return clip != null && Play(clip.name); }
-        public bool Play(PlayMode mode) { return Play(); }
         public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
         // A clip that is already playing goes on from where it is; the others stop.
         public bool Play(string animation, PlayMode mode)
@@ -235,16 +199,8 @@ namespace UnityEngine
             s.enabled = true;
             return true;
         }
-        public void CrossFade(string animation) { Play(animation); }
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
-        public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f) { AnimationState s = this[animation]; if (s != null) s.enabled = true; }
-        public AnimationState PlayQueued(string animation) { Play(animation); return this[animation]; }
         public void Stop() { foreach (AnimationState s in m_States) { s.enabled = false; s.time = 0f; } }
-        public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; } }
-        public void Rewind() { foreach (AnimationState s in m_States) s.time = 0f; }
-        public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
-        public void Sample() { }
         public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
 
         void ITicker.Tick(float dt)
@@ -264,22 +220,16 @@ namespace UnityEngine
                 m_States.Add(new AnimationState { name = s.name, m_Owner = this, m_Clip = s.m_Clip, wrapMode = s.wrapMode, speed = s.speed, layer = s.layer });
         }
     }
-    public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers }
 
     public sealed class Animator : Behaviour
     {
         public readonly List<string> FiredTriggers = new List<string>();
-        public float speed = 1f;
         public void SetTrigger(string name) { FiredTriggers.Add(name); }
-        public void SetBool(string name, bool value) { }
-        public void SetFloat(string name, float value) { }
-        public void SetInteger(string name, int value) { }
-        public void Play(string stateName) { }
     }
 
     public sealed class ParticleSystem : Component, ITicker
     {
-        public struct Particle { public Vector3 position; public float lifetime; public Color32 color; public float size; }
+        public struct Particle { }
         bool m_Playing, m_Paused;
         float m_Time;
         public float duration = 1f;
@@ -289,16 +239,9 @@ namespace UnityEngine
         public float startSize = 1f;
         public float startSpeed = 1f;
         public float startLifetime = 1f;
-        public float startDelay;
         public float emissionRate = 10f;
         public float playbackSpeed = 1f;
         public Color startColor = Color.white;
-        public int maxParticles = 1000;
-        public float time { get { return m_Time; } set { m_Time = value; } }
-        public bool isPlaying { get { return m_Playing && !m_Paused; } }
-        public bool isPaused { get { return m_Paused; } }
-        public bool isStopped { get { return !m_Playing; } }
-        public int particleCount { get { return isPlaying && enableEmission ? 1 : 0; } }
 
         public void Play() { Play(true); }
         public void Play(bool withChildren)
@@ -321,22 +264,18 @@ namespace UnityEngine
         }
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren) { }
-        public void Emit(int count) { }
         public void Simulate(float t, bool withChildren = true, bool restart = true)
         {
             if (restart) m_Time = 0f;
             m_Time += t;
             m_Paused = true; m_Playing = true;
         }
-        public bool IsAlive() { return IsAlive(true); }
         public bool IsAlive(bool withChildren)
         {
             bool alive = m_Playing && (loop || m_Time < duration + startLifetime);
             if (!alive && withChildren) foreach (ParticleSystem c in Children()) if (c.IsAlive(false)) return true;
             return alive;
         }
-        public int GetParticles(Particle[] particles) { return 0; }
-        public void SetParticles(Particle[] particles, int size) { }
 
         IEnumerable<ParticleSystem> Children()
         {
@@ -361,23 +300,14 @@ namespace UnityEngine
         }
     }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public sealed class Camera : Behaviour
     {
         public float fieldOfView = 60f;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float nearClipPlane = 0.3f, farClipPlane = 1000f;
-        public float depth;
         public int cullingMask = -1;
-        public Color backgroundColor = Color.black;
-        public CameraClearFlags clearFlags;
         public RenderTexture targetTexture;
-        public Rect rect = new Rect(0, 0, 1, 1);
         public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         public static Camera main
         {
@@ -391,7 +321,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera[] allCameras { get { return (Camera[])FindObjectsOfType(typeof(Camera)); } }
 
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
@@ -414,27 +343,19 @@ namespace UnityEngine
             return transform.position + transform.rotation * l;
         }
         public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / Screen.height, p.z)); }
-        public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 v) { return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
-        public Ray ScreenPointToRay(Vector3 p) { Vector3 far = ScreenToWorldPoint(new Vector3(p.x, p.y, 10f)); return new Ray(transform.position, far - transform.position); }
         public int RenderCount { get; private set; }
         public void Render() { RenderCount++; }
     }
 
-    public enum LightType { Spot, Directional, Point }
     public sealed class Light : Behaviour
     {
         public Color color = Color.white;
         public float intensity = 1f;
-        public float range = 10f;
-        public LightType type = LightType.Point;
     }
 
     public sealed class LightmapData
     {
         public Texture2D lightmapFar { get; set; }
-        public Texture2D lightmapNear { get; set; }
     }
     public static class LightmapSettings
     {
@@ -443,9 +364,6 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static Color ambientLight = Color.gray;
-        public static bool fog;
-        public static Color fogColor;
-        public static Material skybox;
     }
 
     public sealed class AudioClip : Object
@@ -472,11 +390,8 @@ namespace UnityEngine
         bool m_Playing;
         public bool isPlaying { get { return m_Playing; } }
         public void Play() { m_Playing = clip != null; time = 0f; }
-        public void Play(ulong delay) { Play(); }
         public void Stop() { m_Playing = false; time = 0f; }
         public void Pause() { m_Playing = false; }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
         void ITicker.Tick(float dt)
@@ -493,9 +408,7 @@ namespace UnityEngine
             CopyEnabled(s); clip = s.clip; volume = s.volume; pitch = s.pitch; loop = s.loop; mute = s.mute; playOnAwake = s.playOnAwake;
         }
     }
-    public sealed class AudioListener : Behaviour { public static float volume = 1f; }
 
     public class GUIElement : Behaviour { }
-    public sealed class GUITexture : GUIElement { public Texture texture; public Color color = Color.gray; }
-    public sealed class GUIText : GUIElement { public string text; }
+    public sealed class GUITexture : GUIElement { }
 }

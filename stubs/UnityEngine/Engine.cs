@@ -40,7 +40,6 @@ namespace UnityEngine
         }
         internal static string SceneName(int index) { return index >= 0 && index < s_SceneOrder.Count ? s_SceneOrder[index] : null; }
         internal static int SceneIndex(string name) { return s_SceneOrder.FindIndex(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)); }
-        internal static int SceneCount { get { return s_SceneOrder.Count; } }
         internal static bool HasScene(string name) { return name != null && s_Scenes.ContainsKey(name); }
 
         // Builds objects that are assets (prefabs): they are not in the scene and get no messages.
@@ -400,17 +399,6 @@ namespace UnityEngine
             foreach (Coroutine co in s_Coroutines.ToArray())
                 if (co.m_Owner == (object)owner && (name == null || co.m_Name == name)) { co.m_Finished = true; s_Coroutines.Remove(co); }
         }
-
-        internal static IEnumerator InvokeLater(MonoBehaviour mb, string method, float time, float repeat)
-        {
-            yield return new WaitForSeconds(time);
-            do
-            {
-                Call(mb, method, null);
-                if (repeat < 0) yield break;
-                yield return new WaitForSeconds(repeat);
-            } while (true);
-        }
     }
 
     // Engine components that advance with time (animations, particles).
@@ -434,8 +422,6 @@ namespace UnityEngine
         internal readonly float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public class AsyncOperation : YieldInstruction
     {
@@ -443,7 +429,6 @@ namespace UnityEngine
         int m_Frames;
         bool m_Done;
         public bool allowSceneActivation = true;
-        public int priority;
         public bool isDone { get { return m_Done; } }
         // Loads over a few frames, stops at 0.9 until activation is allowed, then the scene comes in.
         public float progress { get { return m_Done ? 1f : Math.Min(0.9f, m_Frames * 0.3f); } }
@@ -516,7 +501,7 @@ namespace UnityEngine
             return !ReferenceEquals(o, null) && m_Map.TryGetValue(o, out r) ? r : o;
         }
 
-        static readonly Type[] s_UnityStructs = { typeof(Vector2), typeof(Vector3), typeof(Quaternion), typeof(Color), typeof(Color32), typeof(Rect), typeof(Bounds), typeof(LayerMask) };
+        static readonly Type[] s_UnityStructs = { typeof(Vector2), typeof(Vector3), typeof(Quaternion), typeof(Color), typeof(Color32), typeof(Bounds), typeof(LayerMask) };
 
         static bool Serializable(Type t)
         {

@@ -9,27 +9,23 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
-        FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
+        FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126
     }
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum ForceMode { Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    [Flags] public enum CollisionFlags { None = 0, Below = 4 }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         public float mass = 1f;
         public float drag;
         public float angularDrag = 0.05f;
         public bool useGravity = true;
         public bool isKinematic;
         public bool detectCollisions = true;
-        public bool freezeRotation { get { return (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; } set { if (value) constraints |= RigidbodyConstraints.FreezeRotation; else constraints &= ~RigidbodyConstraints.FreezeRotation; } }
         public RigidbodyConstraints constraints;
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
         public void AddForce(Vector3 force, ForceMode mode)
         {
@@ -43,12 +39,7 @@ namespace UnityEngine
                 default: velocity += force / mass * dt; break;
             }
         }
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.rotation * force, mode); }
         public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
-        public void Sleep() { velocity = Vector3.zero; }
-        public void WakeUp() { }
-        public bool IsSleeping() { return velocity == Vector3.zero; }
 
         internal void Integrate(float dt)
         {
@@ -134,7 +125,6 @@ namespace UnityEngine
             Collider s = (Collider)source;
             CopyEnabled(s); isTrigger = s.isTrigger; center = s.center; material = s.material;
         }
-        public Vector3 ClosestPointOnBounds(Vector3 p) { return bounds.ClosestPoint(p); }
     }
 
     public class PhysicMaterial : Object { }
@@ -177,14 +167,10 @@ namespace UnityEngine
         }
     }
 
-    public class MeshCollider : Collider { public Mesh sharedMesh; public bool convex; }
-
     public class CharacterController : Collider
     {
         public float radius = 0.5f;
         public float height = 2f;
-        public float slopeLimit = 45f;
-        public float stepOffset = 0.3f;
         public bool isGrounded { get { return transform.position.y <= 0.01f; } }
         public Vector3 velocity { get; private set; }
         internal override Vector3 LocalExtents() { return new Vector3(radius, Mathf.Max(radius, height * 0.5f), radius); }
@@ -194,38 +180,20 @@ namespace UnityEngine
             velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
             return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
-        public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return isGrounded; }
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
         public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
         public Vector3 relativeVelocity { get; internal set; }
     }
 
-    public struct RaycastHit
-    {
-        public Vector3 point;
-        public Vector3 normal;
-        public float distance;
-        public Collider collider;
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-    }
-
-    public struct Ray
-    {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float d) { return origin + direction * d; }
-    }
+    public struct RaycastHit { }
 
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-        public const int DefaultRaycastLayers = -5;
         public const int AllLayers = -1;
         internal static readonly List<Rigidbody> s_Bodies = new List<Rigidbody>();
         internal static readonly List<Collider> s_Colliders = new List<Collider>();
@@ -243,39 +211,6 @@ namespace UnityEngine
                 if (Live(c) && (layerMask & (1 << c.gameObject.layer)) != 0 && c.OverlapsSphere(position, radius)) hits.Add(c);
             return hits.ToArray();
         }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            hit = new RaycastHit();
-            direction.Normalize();
-            float best = maxDistance;
-            bool found = false;
-            foreach (Collider c in s_Colliders.ToArray())
-            {
-                if (!Live(c) || c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-                Bounds b = c.bounds;
-                float tmin = 0f, tmax = best;
-                bool miss = false;
-                for (int i = 0; i < 3 && !miss; i++)
-                {
-                    if (Mathf.Abs(direction[i]) < 1e-8f) { if (origin[i] < b.min[i] || origin[i] > b.max[i]) miss = true; continue; }
-                    float t1 = (b.min[i] - origin[i]) / direction[i], t2 = (b.max[i] - origin[i]) / direction[i];
-                    tmin = Mathf.Max(tmin, Mathf.Min(t1, t2));
-                    tmax = Mathf.Min(tmax, Mathf.Max(t1, t2));
-                    if (tmin > tmax) miss = true;
-                }
-                if (miss) continue;
-                best = tmin; found = true;
-                hit = new RaycastHit { point = origin + direction * tmin, distance = tmin, collider = c, normal = -direction };
-            }
-            return found;
-        }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, maxDistance);
-        }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity) { return Raycast(ray.origin, ray.direction, out hit, maxDistance); }
 
         static bool Live(Collider c) { return !c.m_Destroyed && c.enabled && c.gameObject.activeInHierarchy; }
 

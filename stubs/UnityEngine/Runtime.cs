@@ -7,21 +7,15 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
         public static void Log(object message) { Write(LogType.Log, message); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message); }
-        public static void LogWarning(object message) { Write(LogType.Warning, message); }
         public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
         public static void LogError(object message) { Write(LogType.Error, message); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
         public static void LogException(Exception e) { Engine.LogException(e); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
-        public static void Break() { }
-        public static bool isDebugBuild { get { return true; } }
         static void Write(LogType type, object message)
         {
             if (Engine.LogHandler != null) Engine.LogHandler(type, message == null ? "Null" : message.ToString());
@@ -31,43 +25,33 @@ namespace UnityEngine
     public static class Time
     {
         static float s_Time, s_Delta, s_Unscaled, s_Real, s_TimeScale = 1f;
-        static int s_Frame;
         public static float time { get { return s_Time; } }
         public static float deltaTime { get { return s_Delta; } }
         public static float unscaledDeltaTime { get { return s_Unscaled; } }
-        public static float smoothDeltaTime { get { return s_Delta; } }
-        public static float fixedDeltaTime { get { return Engine.FrameStep; } set { } }
         public static float realtimeSinceStartup { get { return s_Real; } }
-        public static float timeSinceLevelLoad { get { return s_Time; } }
-        public static int frameCount { get { return s_Frame; } }
         public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = Math.Max(0f, value); } }
         internal static void Advance(float step)
         {
-            s_Frame++;
             s_Unscaled = step;
             s_Real += step;
             s_Delta = step * s_TimeScale;
             s_Time += s_Delta;
         }
-        internal static void Reset() { s_Time = s_Delta = s_Unscaled = s_Real = 0f; s_TimeScale = 1f; s_Frame = 0; }
+        internal static void Reset() { s_Time = s_Delta = s_Unscaled = s_Real = 0f; s_TimeScale = 1f; }
     }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        LeftShift = 304, LeftControl = 306, Mouse0 = 323, Mouse1 = 324
+        Escape = 27, Space = 32, A = 97, C = 99, D = 100, P = 112, S = 115, W = 119,
+        UpArrow = 273, DownArrow, RightArrow, LeftArrow
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Stationary }
 
     public struct Touch
     {
         public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
     }
 
@@ -75,7 +59,7 @@ namespace UnityEngine
     public static class Input
     {
         static readonly Dictionary<KeyCode, float> s_Held = new Dictionary<KeyCode, float>();
-        static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>(), s_Previous = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>(), s_Previous = new HashSet<KeyCode>();
         static readonly Dictionary<string, KeyValuePair<float, float>> s_Axes = new Dictionary<string, KeyValuePair<float, float>>();
         static readonly List<KeyValuePair<Touch, float>> s_Touches = new List<KeyValuePair<Touch, float>>();
 
@@ -87,13 +71,12 @@ namespace UnityEngine
             s_Touches.Add(new KeyValuePair<Touch, float>(new Touch { fingerId = s_Touches.Count, position = position, phase = TouchPhase.Began }, seconds));
         }
 
-        internal static void Reset() { s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); s_Previous.Clear(); s_Axes.Clear(); s_Touches.Clear(); }
+        internal static void Reset() { s_Held.Clear(); s_Down.Clear(); s_Previous.Clear(); s_Axes.Clear(); s_Touches.Clear(); }
 
         internal static void BeginFrame()
         {
-            s_Down.Clear(); s_Up.Clear();
+            s_Down.Clear();
             foreach (KeyCode k in s_Held.Keys) if (!s_Previous.Contains(k)) s_Down.Add(k);
-            foreach (KeyCode k in s_Previous) if (!s_Held.ContainsKey(k)) s_Up.Add(k);
             s_Previous.Clear();
             foreach (KeyCode k in s_Held.Keys) s_Previous.Add(k);
         }
@@ -118,13 +101,6 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return s_Held.ContainsKey(key); }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-        public static bool GetMouseButton(int button) { return GetKey(button == 0 ? KeyCode.Mouse0 : KeyCode.Mouse1); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(button == 0 ? KeyCode.Mouse0 : KeyCode.Mouse1); }
-        public static bool GetButton(string name) { return GetAxisRaw(name) != 0f; }
-        public static Vector3 mousePosition { get { return new Vector3(Screen.width / 2f, Screen.height / 2f, 0); } }
-        public static bool anyKey { get { return s_Held.Count > 0 || s_Touches.Count > 0; } }
-        public static bool anyKeyDown { get { return s_Down.Count > 0; } }
 
         // Unity's default axes: Horizontal and Vertical follow the arrow keys and WASD; any axis can be set directly.
         public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
@@ -140,13 +116,10 @@ namespace UnityEngine
 
         public static int touchCount { get { return s_Touches.Count; } }
         public static Touch[] touches { get { return s_Touches.ConvertAll(t => t.Key).ToArray(); } }
-        public static Touch GetTouch(int index) { return s_Touches[index].Key; }
-        public static bool multiTouchEnabled { get; set; }
     }
 
-    public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown, Hungarian = Hugarian }
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor = 7, IPhonePlayer, Android = 11, LinuxPlayer = 13 }
-    public enum ThreadPriority { Low, BelowNormal, Normal, High = 4 }
+    public enum SystemLanguage { English, Spanish }
+    public enum ThreadPriority { Low }
 
     public static class Application
     {
@@ -155,18 +128,10 @@ namespace UnityEngine
 
         // What the device reports; the start program may set it.
         public static SystemLanguage systemLanguage = SystemLanguage.English;
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return true; } }
         public static int targetFrameRate { get; set; }
         public static ThreadPriority backgroundLoadingPriority { get; set; }
         public static string loadedLevelName { get { return s_LoadedLevelName; } }
         public static int loadedLevel { get { return s_LoadedLevel; } }
-        public static int levelCount { get { return Engine.SceneCount; } }
-        public static string persistentDataPath { get { return Path.Combine(Path.GetTempPath(), "player"); } }
-        public static string streamingAssetsPath { get { return "StreamingAssets"; } }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static readonly List<string> OpenedUrls = new List<string>();
 
         public static void LoadLevel(string name) { Engine.RequestLevel(name); }
@@ -183,11 +148,9 @@ namespace UnityEngine
             Engine.s_AsyncOps.Add(op);
             return op;
         }
-        public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(Engine.SceneName(index)); }
 
         public static void Quit() { Debug.Log("Application.Quit"); Engine.QuitRequested = true; }
         public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
-        public static void CaptureScreenshot(string filename) { CaptureScreenshot(filename, 1); }
         public static void CaptureScreenshot(string filename, int superSize) { Debug.Log("CaptureScreenshot " + filename + " x" + superSize); }
     }
 
@@ -195,19 +158,15 @@ namespace UnityEngine
     {
         public static int width { get { return 1280; } }
         public static int height { get { return 720; } }
-        public static float dpi { get { return 160f; } }
         public static int sleepTimeout { get; set; }
-        public static bool fullScreen { get; set; }
     }
 
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-    public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+    public enum FullScreenMovieControlMode { CancelOnInput }
 
     // Movies play on the device only; here the call returns at once, as when the player skips it.
     public static class Handheld
@@ -219,11 +178,6 @@ namespace UnityEngine
             Debug.Log("PlayFullScreenMovie " + path);
             return true;
         }
-        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scaling)
-        {
-            return PlayFullScreenMovie(path, bgColor, controlMode);
-        }
-        public static void Vibrate() { }
     }
 
     public sealed class TextAsset : Object
@@ -231,7 +185,6 @@ namespace UnityEngine
         readonly string m_Text;
         public TextAsset(string text) { m_Text = text; }
         public string text { get { return m_Text; } }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(m_Text); } }
     }
 
     // Reads the game's Resources folder, copied beside the program; text files come back as TextAssets.
@@ -252,16 +205,11 @@ namespace UnityEngine
             }
             return null;
         }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        public static void UnloadUnusedAssets() { }
     }
 
     public static class Gizmos
     {
         public static Color color { get; set; }
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 }
