@@ -8,8 +8,6 @@ namespace Host
 {
     public static class LevelPrefabs
     {
-        static int Layer(string name) { return LayerMask.NameToLayer(name); }
-
         public static GameObject Particles(string name)
         {
             return Asset(name, go => { ParticleSystem p = go.Add<ParticleSystem>(); p.loop = false; p.duration = 1f; });
@@ -30,7 +28,7 @@ namespace Host
         {
             return Asset("LifeBar", go =>
             {
-                go.layer = Layer("UI");
+                go.layer = LayerMask.NameToLayer("UI");
                 go.Add<UIScrollBar>();
                 Sprite(go, "Color", "life_bar");
                 go.Add<LifeBarManager>();
@@ -39,7 +37,7 @@ namespace Host
 
         public static GameObject ExpNumber()
         {
-            return Asset("ExpNumberLog", go => { go.layer = Layer("UI"); go.Add<UILabel>(); go.Add<ExpNumberLog>(); });
+            return Asset("ExpNumberLog", go => { go.layer = LayerMask.NameToLayer("UI"); go.Add<UILabel>(); go.Add<ExpNumberLog>(); });
         }
 
         // ---- hero ----
@@ -86,7 +84,7 @@ namespace Host
                 hero.goTriggers = new[] { Trigger(CTrigger.TRIGGER_TYPE.TYPE_FREEZER), Trigger(CTrigger.TRIGGER_TYPE.TYPE_FLAMETHROWER), Trigger(CTrigger.TRIGGER_TYPE.TYPE_LIGHTNINGWAVE) };
                 hero.expNumberLogPrefab = ExpNumber().GetComponent<ExpNumberLog>();
                 // The marker over the hero, on the HUD's camera.
-                go.Add<AddUnitHUD>().prefab = Asset("HeroMarker", m => { m.layer = Layer("UI"); Sprite(m, "Arrow", "hero_marker"); m.Add<UnitHUD>(); });
+                go.Add<AddUnitHUD>().prefab = Asset("HeroMarker", m => { m.layer = LayerMask.NameToLayer("UI"); Sprite(m, "Arrow", "hero_marker"); m.Add<UnitHUD>(); });
             });
         }
 
@@ -122,7 +120,7 @@ namespace Host
         // The parts every enemy has: body, clips, pathfinding, particles, skin and life bar.
         static void EnemyBase(GameObject go, string clipsOf)
         {
-            go.layer = Layer("EnemiesLayer");
+            go.layer = LayerMask.NameToLayer("EnemiesLayer");
             go.Tag("enemy");
             Body(go, 0.6f, false);
             go.Add<SteeringAgentComponent>();
@@ -259,7 +257,7 @@ namespace Host
         {
             return Asset(name, go =>
             {
-                go.layer = Layer("ItemsLayer");
+                go.layer = LayerMask.NameToLayer("ItemsLayer");
                 Go("Mesh", go).Add<MeshRenderer>();
                 CItem item = go.Add<CItem>();
                 item.goParticleAura = Particles("ItemAura");
