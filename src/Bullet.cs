@@ -592,6 +592,7 @@ public class Bullet {
             hEnemyTree.onDamage(-_iDamage, _goOwner);
             _hEventEnemyReceiveDamage.goEnemy = hEnemyTree.gameObject;
             _hEventEnemyReceiveDamage.iDamage = _iDamage;
+            _hEventEnemyReceiveDamage.bCriticalDamage = false;
             _eventManager.newEvent(_hEventEnemyReceiveDamage, true);
         }
 
