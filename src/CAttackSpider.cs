@@ -27,7 +27,7 @@ public class CAttackSpider : CAttack
 
 				CHero hHero = hit.GetComponent<CHero>();
 				
-				if (hHero != null){
+				if (hHero != null && hHero == goalHero){
 					atRange=true;
 				}   
 			}
