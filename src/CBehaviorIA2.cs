@@ -10,6 +10,7 @@
 using UnityEngine;
 using System;
 using System.Xml;
+using System.Globalization;
 
 public class CBehaviorIA2 : CBehavior
 {
@@ -52,7 +53,7 @@ public class CBehaviorIA2 : CBehavior
                 if (bIsCircle == true)
                 {
                     _bIsSquare = false;
-                    _fSearchRadius = float.Parse(behavior.SelectSingleNode("searchRadius").InnerText);
+                    _fSearchRadius = float.Parse(behavior.SelectSingleNode("searchRadius").InnerText, CultureInfo.InvariantCulture);
                     
                 }
                 else
@@ -60,8 +61,8 @@ public class CBehaviorIA2 : CBehavior
                     _bIsSquare = true;
                     // The rectangle's two side lengths, passed unchanged to newPointInsideSquare
                     // with the zone center.
-                    _fBase = float.Parse(behavior.SelectSingleNode("base").InnerText);
-                    _fHeight = float.Parse(behavior.SelectSingleNode("height").InnerText);
+                    _fBase = float.Parse(behavior.SelectSingleNode("base").InnerText, CultureInfo.InvariantCulture);
+                    _fHeight = float.Parse(behavior.SelectSingleNode("height").InnerText, CultureInfo.InvariantCulture);
                
                 }
             }
@@ -70,7 +71,7 @@ public class CBehaviorIA2 : CBehavior
                 // With no square attribute the zone is a circle, so searchRadius is required in
                 // that case.
                 _bIsSquare = false;
-                _fSearchRadius = float.Parse(behavior.SelectSingleNode("searchRadius").InnerText);
+                _fSearchRadius = float.Parse(behavior.SelectSingleNode("searchRadius").InnerText, CultureInfo.InvariantCulture);
             }
 
 
@@ -80,15 +81,15 @@ public class CBehaviorIA2 : CBehavior
             if (behavior.SelectSingleNode("specialAttackChance") != null)
             {
                 _bHasSpecialAttack = true;
-                _fSpecialAttackChance = float.Parse(behavior.SelectSingleNode("specialAttackChance").InnerText);
+                _fSpecialAttackChance = float.Parse(behavior.SelectSingleNode("specialAttackChance").InnerText, CultureInfo.InvariantCulture);
             }
 
             // These five elements are required whatever the zone shape.
-            _fAttackRadius = float.Parse(behavior.SelectSingleNode("attackRadius").InnerText);
-            _fMaxChaseSpeed = float.Parse(behavior.SelectSingleNode("maxChaseSpeed").InnerText);
-            _fMaxChaseAceleration = float.Parse(behavior.SelectSingleNode("maxChaseAceleration").InnerText);
-            _fMaxWalkSpeed = float.Parse(behavior.SelectSingleNode("maxWalkSpeed").InnerText);
-            _fMaxWalkAceleration = float.Parse(behavior.SelectSingleNode("maxWalkAceleration").InnerText);
+            _fAttackRadius = float.Parse(behavior.SelectSingleNode("attackRadius").InnerText, CultureInfo.InvariantCulture);
+            _fMaxChaseSpeed = float.Parse(behavior.SelectSingleNode("maxChaseSpeed").InnerText, CultureInfo.InvariantCulture);
+            _fMaxChaseAceleration = float.Parse(behavior.SelectSingleNode("maxChaseAceleration").InnerText, CultureInfo.InvariantCulture);
+            _fMaxWalkSpeed = float.Parse(behavior.SelectSingleNode("maxWalkSpeed").InnerText, CultureInfo.InvariantCulture);
+            _fMaxWalkAceleration = float.Parse(behavior.SelectSingleNode("maxWalkAceleration").InnerText, CultureInfo.InvariantCulture);
 
            
             // The agent starts with walk tuning; updateChase overwrites it and updateWalk puts it
@@ -167,12 +168,13 @@ public class CBehaviorIA2 : CBehavior
     {   
         if (!_hEnemy.animation.IsPlaying ("Idle"))
         {
-            // Range is measured from the zone center, not from the enemy. No return follows the
-            // state change, so the wander steps below still run in this same call.
+            // Range is measured from the zone center, not from the enemy. The call returns right
+            // after the state change, so the wander steps below do not run.
             if (goTarget && Vector3.Distance(goTarget.transform.position, _vZoneCenter) < _fSearchRadius)
             {
                 stopNavigation();
                 _hEnemy.setState (CEnemyManager.ENEMY_STATE.ST_CHASE);
+                return;
             }
 
 
@@ -295,7 +297,7 @@ public class CBehaviorIA2 : CBehavior
         // The target leaving the zone, again measured from the zone center, ends the chase. A
         // fresh wander point is drawn, and _bWaitOnIdle makes the first walk call run the taunt
         // check.
-        if (goTarget && Vector3.Distance(goTarget.transform.position, _vZoneCenter) >= _fSearchRadius)
+        if (!goTarget || Vector3.Distance(goTarget.transform.position, _vZoneCenter) >= _fSearchRadius)
         {
             _hEnemy.fCurrentMoveSpeed = _fMaxWalkSpeed;
             // When the enemy's bChangeZone flag is set, the zone moves to where the chase ended,
