@@ -147,12 +147,12 @@ public class CBehaviorIA3 : CBehavior
 		// rest.
 		if (!_hEnemy.animation.IsPlaying ("Idle"))
         {
-            // The chase check has no return, so the rest of the wander logic still runs in this
-            // call.
+            // Entering chase ends this call, so the rest of the wander logic does not run.
             if (goTarget && Vector3.Distance(goTarget.transform.position, _vZoneCenter) < _fSearchRadius)
             {
                 stopNavigation();
                 _hEnemy.setState (CEnemyManager.ENEMY_STATE.ST_CHASE);
+                return;
             }
 
 
@@ -261,7 +261,7 @@ public class CBehaviorIA3 : CBehavior
     {
         // The target leaving the zone, measured from the zone center, sends the enemy back to
         // wandering, with the zone moved to its current spot when bChangeZone is set.
-        if (goTarget && Vector3.Distance(goTarget.transform.position, _vZoneCenter) >= _fSearchRadius)
+        if (!goTarget || Vector3.Distance(goTarget.transform.position, _vZoneCenter) >= _fSearchRadius)
         {
 			_hEnemy.fCurrentMoveSpeed = _fMaxWalkSpeed;
             if(_hEnemy.bChangeZone == true)
