@@ -103,7 +103,7 @@ public class CBlast : MonoBehaviour
             _bCausedDamage = false;
         }
 
-        if (_fDuration < 0)
+        if (_fDuration < 0 && _state == BLAST_STATE.ST_PLAY)
         {
             setState(BLAST_STATE.ST_EXPLODE);
         }
@@ -182,6 +182,7 @@ public class CBlast : MonoBehaviour
 
             _hEventEnemyReceiveDamage.iDamage = iDamage;
             _hEventEnemyReceiveDamage.goEnemy = enemy.gameObject;
+            _hEventEnemyReceiveDamage.goHero = _goOwner;
             _eventManager.newEvent(_hEventEnemyReceiveDamage, true);
 
             if(type == BLAST_TYPE.TYPE_BOMB_EXPLOSION)
