@@ -314,7 +314,7 @@ public class CBullet : MonoBehaviour
 					CHero ownerHero = this._goOwner.GetComponent<CHero>();
 					if (ownerHero)
 					{
-						hero.addHeroKilled(1);
+						ownerHero.addHeroKilled(1);
 					}
 				}
 				else if (this._statusEffect != CStatusEfectManager.STATUS_EFFECT.STATUS_NULL)
