@@ -81,7 +81,7 @@ public class CClimatology : MonoBehaviour
 			this._lastState = CClimatology.STATE.DAY_STATE;
 		}
 		this.nextState = CClimatology.STATE.SUNSET_STATE;
-		base.light.color = this._vAmbientColors[(int)this._lastState];
+		base.light.color = this._vLightColors[(int)this._lastState];
 		RenderSettings.ambientLight = this._vAmbientColors[(int)this._lastState];
 		this._fCurrentIntensity = this._fCurrentTime * this._vfIntensity[(int)this._lastState] / (float)this._viDurations[(int)this._lastState];
 	}
@@ -114,7 +114,7 @@ public class CClimatology : MonoBehaviour
 			break;
 		}
 		this._fCurrentIntensity = this._fCurrentTime * this._vfIntensity[(int)this._lastState] / (float)this._viDurations[(int)this._lastState];
-		base.light.intensity = (float)this._viDurations[(int)this._lastState];
+		base.light.intensity = Mathf.Lerp(this._vfIntensity[(int)this._lastState], this._vfIntensity[(int)this.nextState], num);
 		base.light.color = Color.Lerp(this._vLightColors[(int)this._lastState], this._vLightColors[(int)this.nextState], num);
 		RenderSettings.ambientLight = Color.Lerp(this._vAmbientColors[(int)this._lastState], this._vAmbientColors[(int)this.nextState], num);
 	}

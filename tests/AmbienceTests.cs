@@ -23,6 +23,8 @@ namespace Tests
             }
             Assert.NotEqual(day, RenderSettings.ambientLight);
             Assert.NotEqual(Color.white, sun.color);
+            CClimatology cycle = sun.GetComponent<CClimatology>();
+            Assert.InRange(sun.intensity, cycle._fNightIntensity, cycle._fDayIntensity - 0.1f);
             Assert.True(flashed);
             Assert.True(GameRun.Find("Lightning").GetComponent<AudioSource>().clip != null);
             run.NoErrors();
