@@ -196,11 +196,13 @@ public class CDataManager
 		return enemyType;
 	}
 
-	private static void _parseItem (out CLevelManager.STRITEMCONFIG [] itemConf, XmlNode node, out bool [] bWeaponsEnabled, out bool [] bShieldsEnabled)
+	private static void _parseItem (out CLevelManager.STRITEMCONFIG [] itemConf, XmlNode node, ref bool [] bWeaponsEnabled, ref bool [] bShieldsEnabled)
 	{
 		itemConf = new CLevelManager.STRITEMCONFIG [(int)CLevelManager.LEVEL_ITEMS_TYPES.NUM_ITEMS_TYPES];
-		bWeaponsEnabled = new bool [(int)CLevelManager.USER_WEAPONS_TYPES.NUM_USER_WEAPONS_TYPES];
-		bShieldsEnabled = new bool [(int)CLevelManager.USER_SHIELDS_TYPES.NUM_USER_SHIELD_TYPES];
+		if (bWeaponsEnabled == null) {
+			bWeaponsEnabled = new bool [(int)CLevelManager.USER_WEAPONS_TYPES.NUM_USER_WEAPONS_TYPES];
+			bShieldsEnabled = new bool [(int)CLevelManager.USER_SHIELDS_TYPES.NUM_USER_SHIELD_TYPES];
+		}
 
 		//SHOOT DEFAULT ENABLED
 		bWeaponsEnabled [0] =  true;
@@ -413,7 +415,7 @@ public class CDataManager
 
 				_parseCrystals (out mathConfig.zoneData[iMissionId][iZone].crystalsData, zone);
 				_parseEnemy (out mathConfig.zoneData[iMissionId][iZone].enemiesData, zone);
-				_parseItem (out mathConfig.zoneData[iMissionId][iZone].itemsData, zone, out bWeaponsEnabled, out bShieldsEnabled);
+				_parseItem (out mathConfig.zoneData[iMissionId][iZone].itemsData, zone, ref bWeaponsEnabled, ref bShieldsEnabled);
 
 				//ESPECIAL DECO
 				foreach (XmlNode spawnDecoration in zone.SelectNodes("spawnDecorations/spawnDecoration")) {
