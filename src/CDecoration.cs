@@ -170,7 +170,7 @@ public class CDecoration : MonoBehaviour {
 				_bSpawned=true;
 
 				if(_numWaves !=0){
-            		StartCoroutine(instanceSpawn(1, _numWaves));
+            		StartCoroutine(instanceSpawn(1, _numWaves - 1));
 					}
 				}
 			break;

@@ -45,8 +45,8 @@ namespace Tests
             }
             Assert.True(egg.isDestroyed());
             Assert.True(GameRun.Profile.getExpHero(0) > exp || GameRun.Profile.getLevelHero(0) > 1);
-            run.Wait(3f);
-            Assert.True(CGameManager.instanceEnemyManager()._goSpawnDecorations.Count > before);
+            run.Wait(8f);
+            Assert.Equal(before + 2, CGameManager.instanceEnemyManager()._goSpawnDecorations.Count);
             run.NoErrors();
         }
 
