@@ -220,12 +220,12 @@ public class CEnemyGeneric : CEnemy
 	public override void reset()
 	{
 		transform.localScale = _initialTransform;
-		_type				= CEnemyManager.ENEMY_TYPE.TYPE_MAX;
-		_state				= CEnemyManager.ENEMY_STATE.ST_NULL;
 		if(_type==CEnemyManager.ENEMY_TYPE.TYPE_FATZOMBIE)
 		{
 			_explosion.SetActive(false);
 		}
+		_type				= CEnemyManager.ENEMY_TYPE.TYPE_MAX;
+		_state				= CEnemyManager.ENEMY_STATE.ST_NULL;
 		_bAnimStopped		= false;
 		_bPause				= false;
 		bFindTarget			= true;
@@ -980,7 +980,7 @@ public class CEnemyGeneric : CEnemy
 	
 	public override bool isStatusEffectActivate( CStatusEfectManager.STATUS_EFFECT statusEffect )
 	{
-		return ( false == ( _statusEffect[(int)statusEffect].fCurrentTime < 0 ) );
+		return ( false == ( _statusEffect[(int)statusEffect].fCurrentTime <= 0 ) );
 	}
 	
 	//------
@@ -1136,7 +1136,8 @@ public class CEnemyGeneric : CEnemy
 			{
 				//si está frozen no se mueve, espera al frozen y luego pasa a walk
 				yield return new WaitForSeconds(_statusEffect[(int)CStatusEfectManager.STATUS_EFFECT.STATUS_EFFECT_FREEZE].fCurrentTime);
-				setState(CEnemyManager.ENEMY_STATE.ST_WALK);
+				if(isAlive()==true)
+					setState(CEnemyManager.ENEMY_STATE.ST_WALK);
 			}
 		}
 	}
