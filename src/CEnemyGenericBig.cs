@@ -164,13 +164,15 @@ public class CEnemyGenericBig : CEnemy{
 			return;
 		}
 
+		bool bWasFrozen = isStatusEffectActivate(CStatusEfectManager.STATUS_EFFECT.STATUS_EFFECT_FREEZE);
+		bool bWasInFlames = isStatusEffectActivate(CStatusEfectManager.STATUS_EFFECT.STATUS_EFFECT_FLAMETHROWER);
 		//Actualizar todos los estados de efectos que le afectan
 		for(int i = 0; i < 12; i++) {
 			_statusEffect[i].fCurrentTime -= Time.deltaTime;
 		}
 		
 		//Si esta congelado que no de mas pasos
-		if(isStatusEffectActivate(CStatusEfectManager.STATUS_EFFECT.STATUS_EFFECT_FREEZE)) {
+		if(bWasFrozen) {
 			if(_statusEffect[6].fCurrentTime <= 0.0f) {
 				//remove freeze
 				defreeze();
@@ -179,7 +181,7 @@ public class CEnemyGenericBig : CEnemy{
 			}
 		} 
 
-		if(isStatusEffectActivate(CStatusEfectManager.STATUS_EFFECT.STATUS_EFFECT_FLAMETHROWER)) {
+		if(bWasInFlames) {
 			if(_statusEffect[7].fCurrentTime <= 0.0f) {
 				//remove flamethrower
 				deflame();
@@ -603,7 +605,7 @@ public class CEnemyGenericBig : CEnemy{
 	}
 
 	public override bool isStatusEffectActivate(CStatusEfectManager.STATUS_EFFECT statusEffect) {
-		return _statusEffect[(int)statusEffect].fCurrentTime >= 0.0f;
+		return _statusEffect[(int)statusEffect].fCurrentTime > 0.0f;
 	}
 	
 	public void playAnimation(string anim, float speed = 1.0f, float fAnimationTime = 0) {
