@@ -441,7 +441,7 @@ public class CEnemyGenericSpider: CEnemy
 			{
 				setState(CEnemyManager.ENEMY_STATE.ST_EXPLODE);
 			}
-			if (!_bFrozen && !_bPause && _type != CEnemyManager.ENEMY_TYPE.TYPE_FATZOMBIE)
+			else if (!_bFrozen && !_bPause && _type != CEnemyManager.ENEMY_TYPE.TYPE_FATZOMBIE)
 			{
 				setState(CEnemyManager.ENEMY_STATE.ST_WALK);
 			}
