@@ -202,6 +202,11 @@ public class CEnemyGhost : CEnemy
             _statusEffect[i].fCurrentTime -= Time.deltaTime;
         }
 
+        if (_binFlames && _statusEffect[(int)CStatusEfectManager.STATUS_EFFECT.STATUS_EFFECT_FLAMETHROWER].fCurrentTime <= 0.0f)
+        {
+            deflame();
+        }
+
         if (_bFrozen)
         {
             if (_statusEffect[(int)CStatusEfectManager.STATUS_EFFECT.STATUS_EFFECT_FREEZE].fCurrentTime <= 0.0f)
@@ -717,6 +722,11 @@ public class CEnemyGhost : CEnemy
                     defreeze();
                 }
 
+                if (_binFlames)
+                {
+                    deflame();
+                }
+
                 if (_hZone)
                 {
                     _hZone.enemyDead(CEnemyManager.ENEMY_TYPE.TYPE_GHOST);
@@ -895,7 +905,7 @@ public class CEnemyGhost : CEnemy
 
     public override bool isStatusEffectActivate(CStatusEfectManager.STATUS_EFFECT statusEffect)
     {
-        return _statusEffect[(int)statusEffect].fCurrentTime >= 0.0f;
+        return _statusEffect[(int)statusEffect].fCurrentTime > 0.0f;
     }
 
     public Vector3 getRightPerpendicularVector(Vector3 vector)
