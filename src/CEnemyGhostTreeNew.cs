@@ -71,7 +71,7 @@ public class CEnemyGhostTreeNew : CCharacter
 	private bool _bPause;
     private int _iCurrentLife;
 	
-	private string _sCurrentAnimation;
+	private string _sCurrentAnimation = "Idle";
 	private float _fAnimationTime;	
     private float _fNextAttackTime;
     private float _fWaitTime;
@@ -184,7 +184,7 @@ public class CEnemyGhostTreeNew : CCharacter
         }
         _fNextSoundTime = fBetweenShootAttackTime;
 
-		_iCurrentLife = (int)(CEnemyManager.vfMaxLife[CProfile.config.difficulty] * iMaxLife);
+		_iCurrentLife = iMaxLife;
 		
         setState(GHOST_TREE_STATE.STATE_STANDBY);
 		
@@ -406,6 +406,7 @@ public class CEnemyGhostTreeNew : CCharacter
 		{
 			if(!_goBullets[i].activeInHierarchy)
 			{
+				_goBullets[i].transform.position = vPosition;
 				_goBullets[i].SetActive(true);
 				_goBullets[i].rigidbody.velocity = vDir * fBulletSpeed;
 				result = true;
@@ -574,7 +575,8 @@ public class CEnemyGhostTreeNew : CCharacter
 		}
 		else if(type == GHOST_TREE_TYPE.TYPE_PLANT)
 		{
-			shoot(bonePosition.transform.position, _vTarget);
+			if(next)
+				shoot(bonePosition.transform.position, _vTarget);
 		}
 		
 		bShooting = false;
