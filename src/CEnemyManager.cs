@@ -310,7 +310,7 @@ public class CEnemyManager : MonoBehaviour
 		
 			foreach(GameObject go in _goEnemies[i])
 			{				
-				float fDistance = Vector3.Distance(goOwner.transform.position, go.gameObject.transform.position);
+				float fDistance = Vector3.Distance(vCenter, go.gameObject.transform.position);
 				if(fDistance < fRadius && (go.GetComponent<CEnemy>().getState() != ENEMY_STATE.ST_NULL) && go.GetComponent<CEnemy>().getState() != ENEMY_STATE.ST_RELEASE)
 				{
 					go.GetComponent<CEnemy>().onDamage(-iDamage, goOwner);
