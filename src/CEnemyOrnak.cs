@@ -513,10 +513,10 @@ public class CEnemyOrnak : MonoBehaviour
 
     void _updateMeleeAttack()
     {
-        transform.LookAt(new Vector3(_goTarget.transform.position.x, transform.position.y, _goTarget.transform.position.z));
         _hNavigationAgentComponent.CancelActiveRequest();
         if (_goTarget)
         {
+            transform.LookAt(new Vector3(_goTarget.transform.position.x, transform.position.y, _goTarget.transform.position.z));
             if ((Vector3.Distance(_goTarget.transform.position, transform.position) > _fAttackRadius) && !animation.isPlaying)
             {
                 setState(ORNAK_STATE.STATE_CHASE);
@@ -538,7 +538,7 @@ public class CEnemyOrnak : MonoBehaviour
                         _playAnimation("Attack2");
                         _fNextMeleeAttackTime = animation.GetClip("Attack2").length;
                         _bAttack = !_bAttack;
-                        StartCoroutine(groundEffect(animation.GetClip("Attack1").length / 2, hitLeft));
+                        StartCoroutine(groundEffect(animation.GetClip("Attack2").length / 2, hitLeft));
                     }
                 }
             }
