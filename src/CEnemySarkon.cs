@@ -147,6 +147,8 @@ public class CEnemySarkon : CCharacter
 	private UISprite			heartH4;
 	private UISprite			heartH5;
 	
+	private string				sHeartSpriteName;
+	
 	private Renderer			_currentRenderer;	
 	
 	private CProfile			_hProfile;
@@ -343,6 +345,11 @@ public class CEnemySarkon : CCharacter
 		_bAnimStopped = false;
 		
 		_bPause = false;
+		
+		setRangeDamageAttack();
+		
+		heart1.spriteName = heart2.spriteName = heart3.spriteName = heart4.spriteName = heart5.spriteName = sHeartSpriteName;
+		showSarkonLife();
 		
 		setState(SARKON_STATE.STATE_STANDBY);
 	}
@@ -1007,6 +1014,8 @@ public class CEnemySarkon : CCharacter
 		heartH3 = goLifeHit3.GetComponent<UISprite>();
 		heartH4 = goLifeHit4.GetComponent<UISprite>();
 		heartH5 = goLifeHit5.GetComponent<UISprite>();
+		
+		sHeartSpriteName = heart1.spriteName;
 		
 		goHudSarkonRoot.SetActive(true);
 		goSarkonFace.SetActive(true);
