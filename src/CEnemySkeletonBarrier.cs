@@ -215,6 +215,11 @@ public class CEnemySkeletonBarrier: CEnemy
 			_goTarget = _hLevelManager.getTarget(false, false, this.transform.position);
 		}
 
+		if (_binFlames && _statusEffect[(int)CStatusEfectManager.STATUS_EFFECT.STATUS_EFFECT_FLAMETHROWER].fCurrentTime <= 0)
+		{
+			deflame();
+		}
+
 		if (_binFlames)
 		{
 			Debug.LogError(timeBurn);
@@ -509,7 +514,22 @@ public class CEnemySkeletonBarrier: CEnemy
 	public System.Collections.IEnumerator damager()
 	{
 		yield return new WaitForSeconds(0.1f);
-		barrierRenderer.material.color = _colorShine;
+		if (!isAlive())
+		{
+			barrierRenderer.material.color = new Color32(130, 130, 130, 255);
+		}
+		else if (_bFrozen)
+		{
+			barrierRenderer.material.color = new Color32(55, 100, 255, 255);
+		}
+		else if (_binFlames)
+		{
+			barrierRenderer.material.color = new Color32(255, 0, 0, 255);
+		}
+		else
+		{
+			barrierRenderer.material.color = _colorShine;
+		}
 	}
 
 	bool _bFrozen = false;
