@@ -437,6 +437,7 @@ public class CItemManager : MonoBehaviour
 				CItem hItem = _goItems[i][j].GetComponent<CItem>();
 				if(hItem.getState() == ITEM_STATE.ST_APPEAR || hItem.getState() == ITEM_STATE.ST_ROTATING || hItem.getState() == ITEM_STATE.ST_PICKUP)
 				{
+					hItem.setState(ITEM_STATE.ST_NULL);
 					hItem.gameObject.SetActive(false);
 					hItem.goParticleAura.SetActive(false);
 				}
