@@ -1513,6 +1513,7 @@ public abstract class CLevelManager : MonoBehaviour
     public void configureCrystalsRespawn(int maxCrystals, STRITEMCONFIG[] data)
     {
         maxRespawnCrystals = maxCrystals;
+        bool firstConfig = (crystalsRespawnData == null);
         if (crystalsRespawnData == null)
         {
             crystalsRespawnData = new CrystalsRespawnData[4];
@@ -1535,16 +1536,17 @@ public abstract class CLevelManager : MonoBehaviour
             this.crystalsRespawnData[i].respawnTime3 = data[i].fRespawnTimeC;
 
         }
+        if (!firstConfig) return;
         GameObject[] spawnPoints;
         spawnPoints = GameObject.FindGameObjectsWithTag("crystalsGroup1Respawn");
         for (int i = 0; i < spawnPoints.Length; i++) {
             crystalRespawner.addCrystalGroupRespawner(Crystal.TYPE.GROUP1, spawnPoints[i].transform.position, 
-                spawnPoints[i].transform.rotation.y);
+                spawnPoints[i].transform.rotation.eulerAngles.y);
         }
         spawnPoints = GameObject.FindGameObjectsWithTag("crystalsGroup2Respawn");
         for (int i = 0; i < spawnPoints.Length; i++) {
             crystalRespawner.addCrystalGroupRespawner(Crystal.TYPE.GROUP2, spawnPoints[i].transform.position,
-                spawnPoints[i].transform.rotation.y);
+                spawnPoints[i].transform.rotation.eulerAngles.y);
         }
         spawnPoints = GameObject.FindGameObjectsWithTag("crystalsGroup3Respawn");
         for (int i = 0; i < spawnPoints.Length; i++) {
@@ -1626,6 +1628,7 @@ public abstract class CLevelManager : MonoBehaviour
                         {
                             crystal.pickUp();
                             playerGo.GetComponent<CHero>().addCrystalPicked(1);
+                            continue;
                         }
                         for (int j = 0; j < gnomes.Length; j++)
                         {
@@ -1633,6 +1636,7 @@ public abstract class CLevelManager : MonoBehaviour
                             {
                                 gnomes[j].transform.GetComponent<global::CEnemyFinder>().addCrystals();
                                 crystal.pickUp();
+                                break;
                             }                          
                         }                 
                     }
@@ -1774,6 +1778,7 @@ public abstract class CLevelManager : MonoBehaviour
             else
             {
                 StartCoroutine(_hSoundManager.playSoundMusic(CSoundManager.SOUND.SND_LVL_BOSS1, this.transform.position, goProfile.getMusicVol(), true));
+                sndLevel = CSoundManager.SOUND.SND_LVL_BOSS1;
             }
         }
 
