@@ -44,6 +44,7 @@ public class COdinRock : MonoBehaviour
 	/// </summary>
 	public void reset() {
         _state = STATE.STATE_NORMAL;
+        _iCurrentLife = iMaxLife;
 		this.gameObject.SetActive(true);
 		if (goParticleExplosion)
 		{
