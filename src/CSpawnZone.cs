@@ -257,6 +257,7 @@ public class CSpawnZone : MonoBehaviour
                 fRadialDist = this.transform.GetComponent<SphereCollider>().radius;
                 break;
             case CBehaviorFactory.RESPAWN_TYPE.AROUND_PLAYER:
+                vCenter = _hHero.transform.position;
                 fRadialMin = 4f;
                 fRadialDist = 30f;
                 break;
@@ -271,7 +272,7 @@ public class CSpawnZone : MonoBehaviour
             {
                 if (_fCurrentTime > _strEnemyConfig[i].fStartTime)
                 {
-                    if (_hEnemyManager.respawnEnemy((CEnemyManager.ENEMY_TYPE)i, _strEnemyConfig[i], this, _hHero.transform.position, fRadialMin, fRadialDist))
+                    if (_hEnemyManager.respawnEnemy((CEnemyManager.ENEMY_TYPE)i, _strEnemyConfig[i], this, vCenter, fRadialMin, fRadialDist))
                     {
                         _strEnemyConfig[i].inumStart--;
                         _strEnemyConfig[i].iNumEnemies++;
@@ -284,7 +285,7 @@ public class CSpawnZone : MonoBehaviour
                 _strEnemyConfig[i].fWait += Time.deltaTime;
                 if (_strEnemyConfig[i].fWait >= _strEnemyConfig[i].fRespawnTimeA + (_fCurrentTime * _strEnemyConfig[i].fRespawnTimeB) + (_fCurrentTime * _fCurrentTime * _strEnemyConfig[i].fRespawnTimeC))
                 {
-                    if (_hEnemyManager.respawnEnemy((CEnemyManager.ENEMY_TYPE)i, _strEnemyConfig[i], this, _hHero.transform.position, fRadialMin, fRadialDist))
+                    if (_hEnemyManager.respawnEnemy((CEnemyManager.ENEMY_TYPE)i, _strEnemyConfig[i], this, vCenter, fRadialMin, fRadialDist))
                     {
                         _strEnemyConfig[i].iNumEnemies++;
                         _iNumEnemies++;
