@@ -74,6 +74,10 @@ public class CSupport : CCharacter
 			else        { _resume(); }
 		}
 		if(_bPause) { return; }
+		for (int i = 0; i < _statusEffect.Length; i++)
+		{
+			if (_statusEffect[i].fCurrentTime > 0) { _statusEffect[i].fCurrentTime -= Time.deltaTime; }
+		}
 		
 	        _fCurrentTime -= Time.deltaTime;
 	        if (_fCurrentTime < 0)
@@ -176,7 +180,7 @@ public class CSupport : CCharacter
 	}
 	public override bool isStatusEffectActivate(CStatusEfectManager.STATUS_EFFECT statusEffect)
 	{
-		return !(_statusEffect[(int)statusEffect].fCurrentTime < 0);
+		return _statusEffect[(int)statusEffect].fCurrentTime > 0;
 	}
 
 	public override bool onDamage(int iDamage, GameObject goOther)
