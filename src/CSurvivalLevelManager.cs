@@ -10,6 +10,7 @@ public class CSurvivalLevelManager : CLevelManager
     private bool bEnterGame = true;
     private float _fTimeIntro = 5f;
     private bool bDoOnce = true;
+    private bool bOnceLifeLost = true;
 
     private CProfile _hProfile;
     private float _fFactorTime = 1f;
@@ -107,9 +108,10 @@ public class CSurvivalLevelManager : CLevelManager
     //----------------------------------
     protected override void _updateGameOver()
     {
-        if (CProfile.config.iLives > 0)
+        if (bOnceLifeLost && CProfile.config.iLives > 0)
         {
             CProfile.config.iLives--;
+            bOnceLifeLost = false;
         }
     }
 
