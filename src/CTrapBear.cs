@@ -138,7 +138,7 @@ public class CTrapBear : MonoBehaviour
         {
             _hEventHeroReceiveDamage.bCriticalDamage = false;
         }
-        target.GetComponent<CHero>().onDamage(-iDamage, gameObject);  
+        target.GetComponent<CHero>().onDamage(-iDamageFinal, gameObject);  
         // damage to hero
         _hEventHeroReceiveDamage.fTime = Time.time;
         _hEventHeroReceiveDamage.goOwner = gameObject;
