@@ -116,7 +116,7 @@ public class CTrapJaw : MonoBehaviour
         {
             _hEventHeroReceiveDamage.bCriticalDamage = false;
         }
-        target.GetComponent<CHero>().onDamage(-iDamage, gameObject);
+        target.GetComponent<CHero>().onDamage(-iDamageFinal, gameObject);
         // damage to hero
         _hEventHeroReceiveDamage.fTime = Time.time;
         _hEventHeroReceiveDamage.goOwner = gameObject;
