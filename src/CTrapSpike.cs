@@ -172,7 +172,7 @@ public class CTrapSpike : MonoBehaviour
             _hEventHeroReceiveDamage.bCriticalDamage = false;
         }
 
-        target.GetComponent<CHero>().onDamage(-iDamage, gameObject);
+        target.GetComponent<CHero>().onDamage(-iDamageFinal, gameObject);
 
         // damage to hero
         _hEventHeroReceiveDamage.fTime = Time.time;
