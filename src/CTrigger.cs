@@ -50,10 +50,11 @@ public class CTrigger : MonoBehaviour
 	private TRIGGER_STATE    _state;
 	private GameObject       _goOwner;
 	/// <summary>
-	/// Counts down by frame time in Update; OnTriggerStay applies effects only once it reaches zero
-	/// or below.
+	/// Counts down by frame time in Update; OnTriggerStay applies effects once it reaches zero
+	/// or below, to every enemy inside during that physics step, and then restarts it.
 	/// </summary>
 	private float            _nextDamage;
+	private float            _fDamageStepTime = -1.0f;
 	private GameObject       _goBone;
 	private bool             _bPause;
 
@@ -217,7 +218,11 @@ public class CTrigger : MonoBehaviour
 	void OnTriggerStay(Collider collider1)
 	{
 		CEnemy enemy = collider1.GetComponent<CEnemy> ();
-		if (enemy != null && _nextDamage <= 0.0f) {
+		if (enemy != null && (_nextDamage <= 0.0f || Time.fixedTime == _fDamageStepTime)) {
+			if (_nextDamage <= 0.0f) {
+				_nextDamage = timeBetweenDamage;
+				_fDamageStepTime = Time.fixedTime;
+			}
 			switch(type)
 			{
 				case TRIGGER_TYPE.TYPE_FREEZER:

@@ -26,6 +26,8 @@ namespace UnityEngine
     {
         static float s_Time, s_Delta, s_Unscaled, s_Real, s_TimeScale = 1f;
         public static float time { get { return s_Time; } }
+        // Physics steps once a frame, so the last fixed step is at the frame's time.
+        public static float fixedTime { get { return s_Time; } }
         public static float deltaTime { get { return s_Delta; } }
         public static float unscaledDeltaTime { get { return s_Unscaled; } }
         public static float realtimeSinceStartup { get { return s_Real; } }
