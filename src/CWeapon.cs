@@ -843,10 +843,10 @@ public class CWeapon : MonoBehaviour {
 
         _hEventCreateBullet.vPosOwner = vPosition;
 
-        _hEventCreateBullet.vDirOwner = new Vector3(Mathf.Cos( fAngle + Mathf.PI/2 ), 0, Mathf.Sin( fAngle - 0.8f ));
+        _hEventCreateBullet.vDirOwner = new Vector3(Mathf.Cos( fAngle + Mathf.PI/2 ), 0, Mathf.Sin( fAngle + Mathf.PI/2 ));
         _eventManager.newEvent(_hEventCreateBullet, false);
 
-        _hEventCreateBullet.vDirOwner = new Vector3(Mathf.Cos( fAngle + Mathf.PI*1.5f ), 0, Mathf.Sin( fAngle + 0.8f ) );
+        _hEventCreateBullet.vDirOwner = new Vector3(Mathf.Cos( fAngle + Mathf.PI*1.5f ), 0, Mathf.Sin( fAngle + Mathf.PI*1.5f ) );
         _eventManager.newEvent(_hEventCreateBullet, false);
 
         
