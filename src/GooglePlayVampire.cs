@@ -9,7 +9,7 @@ public class GooglePlayVampire : MonoBehaviour
 	#endregion
 	
 	#region variables privadas
-    private bool _bCreated;
+    private static bool _bCreated;
 	#endregion
 
     #region eventos principales
