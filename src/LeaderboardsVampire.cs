@@ -3,7 +3,7 @@ using UnityEngine;
 public class LeaderboardsVampire : MonoBehaviour 
 {
 	#region variables privadas
-    private bool _bCreated;
+    private static bool _bCreated;
 	#endregion
 
    #region eventos principales
