@@ -95,6 +95,8 @@ public class LifeBarManager : MonoBehaviour
 	IEnumerator BarDisapear(float wait)
 	{
 		yield return new WaitForSeconds(wait);
+		if(dmg)
+			yield break;
 		// Roughly five steps take alpha from 1 to 0, about half a second.
 		colorBar.alpha = colorBar.alpha - 0.2f;
 
