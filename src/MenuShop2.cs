@@ -271,6 +271,7 @@ public class MenuShop2 : MonoBehaviour {
         }
         else
         {
+            _hCartelTitle.enabled=true;
             _hCartelTitle.text = Title;
         }
 
