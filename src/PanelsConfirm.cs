@@ -89,6 +89,7 @@ public class PanelsConfirm : MonoBehaviour
 	public void ActivateConfirm1()
 	{
 		PanelConfirm1.SetActive (true);
+		Fade.GetComponent<BoxCollider>().enabled = true;
 		Fade.GetComponent<UISprite> ().enabled = true;
 		Fade.GetComponent<TweenAlpha> ().enabled = true;
 		Fade.GetComponent<TweenAlpha> ().PlayForward();
@@ -98,6 +99,7 @@ public class PanelsConfirm : MonoBehaviour
 	public void ActivateConfirm2()
 	{
 		PanelConfirm2.SetActive (true);
+		Fade.GetComponent<BoxCollider>().enabled = true;
 		Fade.GetComponent<UISprite> ().enabled = true;
 		Fade.GetComponent<TweenAlpha> ().enabled = true;
 		Fade.GetComponent<TweenAlpha> ().PlayForward();
@@ -106,6 +108,7 @@ public class PanelsConfirm : MonoBehaviour
 	public void ActivateConfirm3()
 	{
 		PanelConfirm3.SetActive (true);
+		Fade.GetComponent<BoxCollider>().enabled = true;
 		Fade.GetComponent<UISprite> ().enabled = true;
 		Fade.GetComponent<TweenAlpha> ().enabled = true;
 		Fade.GetComponent<TweenAlpha> ().PlayForward();
@@ -114,6 +117,7 @@ public class PanelsConfirm : MonoBehaviour
 	public void ActivateConfirm4()
 	{
 		PanelConfirm4.SetActive (true);
+		Fade.GetComponent<BoxCollider>().enabled = true;
 		Fade.GetComponent<UISprite> ().enabled = true;
 		Fade.GetComponent<TweenAlpha> ().enabled = true;
 		Fade.GetComponent<TweenAlpha> ().PlayForward();
@@ -122,6 +126,7 @@ public class PanelsConfirm : MonoBehaviour
 	public void ActivateConfirm5()
 	{
 		PanelConfirm5.SetActive (true);
+		Fade.GetComponent<BoxCollider>().enabled = true;
 		Fade.GetComponent<UISprite> ().enabled = true;
 		Fade.GetComponent<TweenAlpha> ().enabled = true;
 		Fade.GetComponent<TweenAlpha> ().PlayForward();
@@ -130,6 +135,7 @@ public class PanelsConfirm : MonoBehaviour
 	public void ActivateConfirm6()
 	{
 		PanelConfirm6.SetActive (true);
+		Fade.GetComponent<BoxCollider>().enabled = true;
 		Fade.GetComponent<UISprite> ().enabled = true;
 		Fade.GetComponent<TweenAlpha> ().enabled = true;
 		Fade.GetComponent<TweenAlpha> ().PlayForward();

@@ -164,6 +164,7 @@ namespace Tests
             const string Confirm = "tap \"" + Shop + "\" ";
             run.Do(Confirm + "ActivateConfirm1", "wait 1");
             Assert.Equal(0.6f, GameRun.Get<UISprite>(Shop + "/BackConfirm").alpha, 3);
+            Assert.True(GameRun.Get<BoxCollider>(Shop + "/BackConfirm").enabled);
             run.Do(Confirm + "ScreenLock");
             Assert.False(GameRun.Get<UIButton>(Shop + "/PanelLife/ButtonBuy1").enabled);
             Assert.False(GameRun.Get<UIButton>(Shop + "/CartelShop/ButtonOk").enabled);
