@@ -454,7 +454,7 @@ public class ParseManager : MonoBehaviour {
 				if (saveTask.IsFaulted || saveTask.IsCanceled)
 				{
 					logOut();
-					yield return false;
+					yield break;
 				}
 
 				initProfile();
@@ -686,7 +686,7 @@ public class ParseManager : MonoBehaviour {
 				if (fetchTask.IsFaulted || fetchTask.IsCanceled)
 				{
 					logOut();
-					yield return false;
+					yield break;
 				}
 				progress = 0.2f;
 				
@@ -734,6 +734,11 @@ public class ParseManager : MonoBehaviour {
 				profile= user.Get<ParseObject>("profile");
 				var fetchTask = profile.FetchIfNeededAsync();
 				while (!fetchTask.IsCompleted) yield return null;
+				if (fetchTask.IsFaulted || fetchTask.IsCanceled)
+				{
+					logOut();
+					yield break;
+				}
 
 				progress = 0.2f;
 				profile["nick"] = userProfile.nick;
@@ -749,10 +754,20 @@ public class ParseManager : MonoBehaviour {
 
 				var saveTask = profile.SaveAsync();
 				while (!saveTask.IsCompleted) yield return null;
+				if (saveTask.IsFaulted || saveTask.IsCanceled)
+				{
+					logOut();
+					yield break;
+				}
 				
 				user["profile"] = profile;
 				var saveUserTask = user.SaveAsync();
 				while (!saveUserTask.IsCompleted) yield return null;
+				if (saveUserTask.IsFaulted || saveUserTask.IsCanceled)
+				{
+					logOut();
+					yield break;
+				}
 				
 			}
 			else		
@@ -805,6 +820,11 @@ public class ParseManager : MonoBehaviour {
 				character = user.Get<ParseObject>("character");
 				var fetchTask = character.FetchIfNeededAsync();
 				while (!fetchTask.IsCompleted) yield return null;
+				if (fetchTask.IsFaulted || fetchTask.IsCanceled)
+				{
+					logOut();
+					yield break;
+				}
 
 				
 				progress = 0.7f;
@@ -874,6 +894,7 @@ public class ParseManager : MonoBehaviour {
 				
 				for(int i = 0; i < 8; i++ ) {
 					string aux = "levelQuest"+i.ToString();
+					questLevelConfig[i].type = (CQuestManager.TYPE_QUEST) i;
 					questLevelConfig[i].level = character.Get<int>(aux);
 				}
 				
@@ -1048,7 +1069,7 @@ public class ParseManager : MonoBehaviour {
 					this.character["powerUp"+aux] = character.powerUpsQuantity[i].value;
 				}
 
-				for(int i = 1; i < 21; i++ ) {
+				for(int i = 0; i <= 15; i++ ) {
 					string aux = i.ToString();
 					this.character["levelWeapon"+aux] = character.levelWeapons[i].value;
 				}
@@ -1125,11 +1146,21 @@ public class ParseManager : MonoBehaviour {
 
 				var saveTask = this.character.SaveAsync();
 				while (!saveTask.IsCompleted) yield return null;
+				if (saveTask.IsFaulted || saveTask.IsCanceled)
+				{
+					logOut();
+					yield break;
+				}
 				
 				user["character"] = this.character;
 				var saveUserTask = user.SaveAsync();
 				progress = 0.95f;
 				while (!saveUserTask.IsCompleted) yield return null;
+				if (saveUserTask.IsFaulted || saveUserTask.IsCanceled)
+				{
+					logOut();
+					yield break;
+				}
 				saved();
 			}
 			else		

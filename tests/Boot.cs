@@ -62,6 +62,7 @@ namespace Tests
             GameRun next = new GameRun(newServer: false).Login();
             Assert.Equal(5000 - 1234, CProfile.getCoins());
             Assert.Equal(CProfile.LANGUAGE.LANGUAGE_SPANISH, GameRun.Profile.getLanguage());
+            Assert.Equal(CQuestManager.TYPE_QUEST.TYPE_SCORE_ARCADETOTAL, CProfile.config.characterUser.quests[7].type);
             next.NoErrors();
         }
 
