@@ -13,7 +13,7 @@ public class ParticleDestruction : MonoBehaviour {
         if (!ps.loop)
         {
             float destructorTime = ps.duration + DestructionExtraDelay;
-			if (DestroyParentGameObject) {
+			if (DestroyParentGameObject && transform.parent != null) {
 				Destroy (transform.parent.gameObject, destructorTime);
 			} else {
 				Destroy (gameObject, destructorTime);
