@@ -13,7 +13,7 @@ public class Screenshot : MonoBehaviour
 	
 	void Update ()
 	{
-		if ( Input.GetKey(ScreenshotKey) )
+		if ( Input.GetKeyDown(ScreenshotKey) )
 		{
 			Application.CaptureScreenshot("Screenshot" + Count.ToString("00") + ".png", ResolutionMultiplier);
 			
