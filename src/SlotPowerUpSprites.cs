@@ -122,6 +122,7 @@ public class SlotPowerUpSprites : MonoBehaviour {
 		enabling=true;
 		inv=inventory;
 		nSlot=nslot;
+		quantityShop=null;
 		allDisabled();
 		
 		if(_hPowerUpManager==null)
