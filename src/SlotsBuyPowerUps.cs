@@ -240,6 +240,7 @@ public class SlotsBuyPowerUps : MonoBehaviour {
         currentPowerUp = CItemManager.ITEM_TYPE.TYPE_DEATH;
         loadPopup();
         popUpSprite.spriteName = "potion";
+        popUpSprite.MakePixelPerfect();
         if (_hProfile.getLanguage() == CProfile.LANGUAGE.SPANISH)
         {
             popUpName.text = "POCIÓN INVISIBLE";

@@ -48,6 +48,8 @@ public class UIWidget : UIRect
     public int width { get { return mWidth; } set { mWidth = value; } }
     public int height { get { return mHeight; } set { mHeight = value; } }
     public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
+    // The art is blank, so there is no native size to snap to: the size stays as set.
+    public virtual void MakePixelPerfect() { }
 }
 
 public class UIBasicSprite : UIWidget
