@@ -301,7 +301,7 @@ public class Survival : MonoBehaviour
                 goProfile.setMaxPoints(totalScore, goProfile.getCurrentWorld());
                 goProfile.setMaxGlobalPoints(totalScore, goProfile.getCurrentWorld());
             }
-            else if (totalScore < goProfile.getMaxPoints(CProfile.Instance.getCurrentWorld()))
+            else
             {
                 buttonExit.enabled = true;
                 buttonRestart.enabled = true;
@@ -338,7 +338,7 @@ public class Survival : MonoBehaviour
                 if (ParseManager.Instance != null)
                     ParseManager.Instance.saveGame();
             }
-            else if (totalScore < goProfile.getMaxPoints(CProfile.Instance.getCurrentWorld()))
+            else
             {
                 buttonExit.enabled = true;
                 buttonRestart.enabled = true;

@@ -6,10 +6,15 @@ namespace Tests
 {
     public class SurvivalTests
     {
+        static GameRun StartSurvival()
+        {
+            return new GameRun().Login().Do("tap Profile setMode MODE_SURVIVAL", "panel MenuPanel MenuCharacters", "play 1", "tap \"UI Root/PanelTutorial\" checkFirst", "wait 1");
+        }
+
         [Fact]
         public void SurvivalRisesInDifficultyAndScoresTimeAndKillsAtDeath()
         {
-            GameRun run = new GameRun().Login().Do("tap Profile setMode MODE_SURVIVAL", "panel MenuPanel MenuCharacters", "play 1", "tap \"UI Root/PanelTutorial\" checkFirst", "wait 1");
+            GameRun run = StartSurvival();
             Assert.Equal("Lvl_Survival_01", Application.loadedLevelName);
             Assert.Equal("SurvivalSP/Level1_1", CLevelManager.strDataLevel);
             Assert.Equal(CGameManager.MODES.MODE_SURVIVAL_SP, GameRun.Get<CGameManager>("Managers").getMode());
@@ -32,6 +37,18 @@ namespace Tests
             Assert.Equal(score, LeaderboardsVampire.getPlayerHighestScore(1));
             Assert.Contains("SCORE " + score, run.Log.ToString());
             Assert.Equal(coins, CProfile.getCoins());
+            run.NoErrors();
+        }
+
+        [Fact]
+        public void AScoreThatOnlyEqualsTheBestStillLetsThePlayerLeave()
+        {
+            GameRun run = StartSurvival().StandUntilDead();
+            int score = (int)GameRun.Level.getCurrentTime() * 10 + GameRun.Hero.getKilledEnemies() * 10;
+            GameRun.Profile.setMaxPoints(score, 1);
+            run.Wait(9f);
+            Assert.Equal(score.ToString(), GameRun.Text("Hud/CameraHud/MainPanel/PanelScore/Slot4/scoreTotal"));
+            Assert.True(GameRun.Find("Hud/CameraHud/MainPanel/PanelScore").transform.GetChild(1).GetComponent<UIButton>().enabled);
             run.NoErrors();
         }
     }
