@@ -248,6 +248,7 @@ public class tutorial : MonoBehaviour {
     public void buttonSkip() {
         if (!_panelLevel.GetComponent<MenuLevel2>().fromLevel) {
             _panelTutorial.SetActive(false);
+            _autoShootTutorial = true;
             if (_fromCharacter) {
                 _fromCharacter = false;
                 _panelCharacters.SetActive(true);
