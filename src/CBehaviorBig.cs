@@ -9,6 +9,7 @@
  */
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 /**
  * Comportamiento de enemigos grandes   
@@ -83,24 +84,24 @@ public class CBehaviorBig : CBehavior {
 			// specialAttackChance is optional; without the tag the flag stays false.
 			if( behavior.SelectSingleNode("specialAttackChance") != null){
 				_bHasSpecialAttack = true;
-				_fSpecialAttackChance = float.Parse(behavior.SelectSingleNode("specialAttackChance").InnerText);
+				_fSpecialAttackChance = float.Parse(behavior.SelectSingleNode("specialAttackChance").InnerText, CultureInfo.InvariantCulture);
 			}
 			
-			_fMaxMoveSpeed = float.Parse(behavior.SelectSingleNode("maxMoveSpeed").InnerText);
-			_fMaxMoveAceleration = float.Parse(behavior.SelectSingleNode("maxMoveAceleration").InnerText);
+			_fMaxMoveSpeed = float.Parse(behavior.SelectSingleNode("maxMoveSpeed").InnerText, CultureInfo.InvariantCulture);
+			_fMaxMoveAceleration = float.Parse(behavior.SelectSingleNode("maxMoveAceleration").InnerText, CultureInfo.InvariantCulture);
 			
 			// These tags are read from the enemy's strEnemyConfig.behaviorNode, not from the
 			// behavior argument, so they must be present there.
-			_fAttack1Radius = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("attack1Radius" ).InnerText );
-			_fAttack2Radius = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("attack2Radius" ).InnerText );
-			_fAttack3Radius = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("attack3Radius" ).InnerText );
-			_fTimeMinBetweenAttack2 = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("tMinBetweenAttack2" ).InnerText );
-			_fTimeMaxBetweenAttack2 = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("tMaxBetweenAttack2" ).InnerText );
-			_fTimeMinBetweenAttack3 = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("tMinBetweenAttack3" ).InnerText );
-			_fTimeMaxBetweenAttack3 = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("tMaxBetweenAttack3" ).InnerText );
-			_fDamageAttack2 = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("damageAttack2" ).InnerText );
-			_fDamageAttack3 = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("damageAttack3" ).InnerText );
-			_fRangeAttack2 = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("rangeDamageAttack2" ).InnerText );
+			_fAttack1Radius = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("attack1Radius" ).InnerText, CultureInfo.InvariantCulture );
+			_fAttack2Radius = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("attack2Radius" ).InnerText, CultureInfo.InvariantCulture );
+			_fAttack3Radius = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("attack3Radius" ).InnerText, CultureInfo.InvariantCulture );
+			_fTimeMinBetweenAttack2 = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("tMinBetweenAttack2" ).InnerText, CultureInfo.InvariantCulture );
+			_fTimeMaxBetweenAttack2 = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("tMaxBetweenAttack2" ).InnerText, CultureInfo.InvariantCulture );
+			_fTimeMinBetweenAttack3 = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("tMinBetweenAttack3" ).InnerText, CultureInfo.InvariantCulture );
+			_fTimeMaxBetweenAttack3 = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("tMaxBetweenAttack3" ).InnerText, CultureInfo.InvariantCulture );
+			_fDamageAttack2 = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("damageAttack2" ).InnerText, CultureInfo.InvariantCulture );
+			_fDamageAttack3 = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("damageAttack3" ).InnerText, CultureInfo.InvariantCulture );
+			_fRangeAttack2 = float.Parse(_hEnemy.strEnemyConfig.behaviorNode.SelectSingleNode("rangeDamageAttack2" ).InnerText, CultureInfo.InvariantCulture );
 
 			// The first timer starts at the config's fBetweenAttackTime. The other two start at a
 			// random value between their bounds, e.g. min 2 and max 5 give anything from 2 to 5

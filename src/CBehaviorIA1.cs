@@ -7,6 +7,7 @@
  */
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 /**
  * Comportamiento 1 de los enemigos 
  * 
@@ -45,12 +46,12 @@ public class CBehaviorIA1 : CBehavior {
 
 			if( behavior.SelectSingleNode("specialAttackChance") != null){
 				_bHasSpecialAttack = true;
-				_fSpecialAttackChance = float.Parse(behavior.SelectSingleNode("specialAttackChance").InnerText);
+				_fSpecialAttackChance = float.Parse(behavior.SelectSingleNode("specialAttackChance").InnerText, CultureInfo.InvariantCulture);
 			}
 			
-			_fAttackRadius = float.Parse(behavior.SelectSingleNode("attackRadius").InnerText);
-			_fMaxMoveSpeed = float.Parse(behavior.SelectSingleNode("maxMoveSpeed").InnerText);
-			_fMaxMoveAceleration = float.Parse(behavior.SelectSingleNode("maxMoveAceleration").InnerText);
+			_fAttackRadius = float.Parse(behavior.SelectSingleNode("attackRadius").InnerText, CultureInfo.InvariantCulture);
+			_fMaxMoveSpeed = float.Parse(behavior.SelectSingleNode("maxMoveSpeed").InnerText, CultureInfo.InvariantCulture);
+			_fMaxMoveAceleration = float.Parse(behavior.SelectSingleNode("maxMoveAceleration").InnerText, CultureInfo.InvariantCulture);
 			// The speed cap is jittered by up to 1.1 either way, e.g. maxMoveSpeed 3 gives a cap
 			// between 1.9 and 4.1.
 			_hSteeringAgentComponent.m_maxSpeed = _fMaxMoveSpeed + Random.Range(-1.1f, 1.1f);

@@ -9,6 +9,7 @@
 using UnityEngine;
 using System;
 using System.Xml;
+using System.Globalization;
 
 public class CBehaviorIA3 : CBehavior
 {
@@ -42,33 +43,33 @@ public class CBehaviorIA3 : CBehavior
                 if (bIsCircle == true)
                 {
                     _bIsSquare = false;
-                    _fSearchRadius = float.Parse(behavior.SelectSingleNode("searchRadius").InnerText);
+                    _fSearchRadius = float.Parse(behavior.SelectSingleNode("searchRadius").InnerText, CultureInfo.InvariantCulture);
                     
                 }
                 else
                 {
                     _bIsSquare = true;
-                    _fBase = float.Parse(behavior.SelectSingleNode("base").InnerText);
-                    _fHeight = float.Parse(behavior.SelectSingleNode("height").InnerText);
+                    _fBase = float.Parse(behavior.SelectSingleNode("base").InnerText, CultureInfo.InvariantCulture);
+                    _fHeight = float.Parse(behavior.SelectSingleNode("height").InnerText, CultureInfo.InvariantCulture);
                
                 }
             }
             else
             {
                 _bIsSquare = false;
-                _fSearchRadius = float.Parse(behavior.SelectSingleNode("searchRadius").InnerText);
+                _fSearchRadius = float.Parse(behavior.SelectSingleNode("searchRadius").InnerText, CultureInfo.InvariantCulture);
             }
 
             if (behavior.SelectSingleNode("specialAttackChance") != null)
             {
                 _bHasSpecialAttack = true;
-                _fSpecialAttackChance = float.Parse(behavior.SelectSingleNode("specialAttackChance").InnerText);
+                _fSpecialAttackChance = float.Parse(behavior.SelectSingleNode("specialAttackChance").InnerText, CultureInfo.InvariantCulture);
             }
 
             // Outside this distance from the target the enemy flanks; inside it, the enemy heads
             // straight for the target.
-            _fRadiusToDirectAttack = float.Parse(behavior.SelectSingleNode("radiusToDirectAttack").InnerText);
-            float fMinDeviation = float.Parse(behavior.SelectSingleNode("minDeviation").InnerText);
+            _fRadiusToDirectAttack = float.Parse(behavior.SelectSingleNode("radiusToDirectAttack").InnerText, CultureInfo.InvariantCulture);
+            float fMinDeviation = float.Parse(behavior.SelectSingleNode("minDeviation").InnerText, CultureInfo.InvariantCulture);
             // The offset is drawn once between minDeviation and radiusToDirectAttack, so the
             // sample values 12 and 15 give an offset between 12 and 15. A minDeviation larger than
             // the radius just swaps the bounds.
@@ -77,11 +78,11 @@ public class CBehaviorIA3 : CBehavior
             // newPointToDirectAttack on every chase call.
             _iSelectedPoint = UnityEngine.Random.value > 0.5f ? 0 : 1;
 
-            _fAttackRadius = float.Parse(behavior.SelectSingleNode("attackRadius").InnerText);
-            _fMaxChaseSpeed = float.Parse(behavior.SelectSingleNode("maxChaseSpeed").InnerText);
-            _fMaxChaseAceleration = float.Parse(behavior.SelectSingleNode("maxChaseAceleration").InnerText);
-            _fMaxWalkSpeed = float.Parse(behavior.SelectSingleNode("maxWalkSpeed").InnerText);
-            _fMaxWalkAceleration = float.Parse(behavior.SelectSingleNode("maxWalkAceleration").InnerText);
+            _fAttackRadius = float.Parse(behavior.SelectSingleNode("attackRadius").InnerText, CultureInfo.InvariantCulture);
+            _fMaxChaseSpeed = float.Parse(behavior.SelectSingleNode("maxChaseSpeed").InnerText, CultureInfo.InvariantCulture);
+            _fMaxChaseAceleration = float.Parse(behavior.SelectSingleNode("maxChaseAceleration").InnerText, CultureInfo.InvariantCulture);
+            _fMaxWalkSpeed = float.Parse(behavior.SelectSingleNode("maxWalkSpeed").InnerText, CultureInfo.InvariantCulture);
+            _fMaxWalkAceleration = float.Parse(behavior.SelectSingleNode("maxWalkAceleration").InnerText, CultureInfo.InvariantCulture);
 
            
             _hSteeringAgentComponent.m_maxSpeed = _fMaxWalkSpeed;

@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
 using UnityEngine;
+using System.Globalization;
 
 public class CBehaviorSpider : CBehavior
 {
@@ -30,11 +31,11 @@ public class CBehaviorSpider : CBehavior
 	        if(behavior.SelectSingleNode("specialAttackChance") != null)
 	        {
 	        	_bHasSpecialAttack = true;
-	        	_fSpecialAttackChance = float.Parse(behavior.SelectSingleNode("specialAttackChance").InnerText);
+	        	_fSpecialAttackChance = float.Parse(behavior.SelectSingleNode("specialAttackChance").InnerText, CultureInfo.InvariantCulture);
 	        }
-	        _fAttackRadius = float.Parse(behavior.SelectSingleNode("attackRadius").InnerText);
-	        _fMaxMoveSpeed = float.Parse(behavior.SelectSingleNode("maxMoveSpeed").InnerText);
-	        _fMaxMoveAceleration = float.Parse(behavior.SelectSingleNode("maxMoveAceleration").InnerText);
+	        _fAttackRadius = float.Parse(behavior.SelectSingleNode("attackRadius").InnerText, CultureInfo.InvariantCulture);
+	        _fMaxMoveSpeed = float.Parse(behavior.SelectSingleNode("maxMoveSpeed").InnerText, CultureInfo.InvariantCulture);
+	        _fMaxMoveAceleration = float.Parse(behavior.SelectSingleNode("maxMoveAceleration").InnerText, CultureInfo.InvariantCulture);
 	        _hSteeringAgentComponent.m_maxSpeed = _fMaxMoveSpeed + UnityEngine.Random.Range(-1.1f, 1.1f);
 			_hSteeringAgentComponent.m_accelerationRate = _fMaxMoveAceleration;
 		}

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Xml;
 using System.Security.Cryptography;
 using System;
+using System.Globalization;
 
 public class CDataManager
 {
@@ -42,12 +43,12 @@ public class CDataManager
 			int iIndexType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.NUM_LEVEL_ENEMIES_TYPES;
 			if (sEnemyType.Equals ("enemySkeleton")){			iIndexType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_SKELETON; }
 			else if (sEnemyType.Equals ("enemySkeleton2")){		iIndexType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_SKELETON2; 
-				enemyConf [iIndexType].fBetweenShots = float.Parse (enemy.SelectSingleNode ("timeBetweenShots").InnerText);}
+				enemyConf [iIndexType].fBetweenShots = float.Parse (enemy.SelectSingleNode ("timeBetweenShots").InnerText, CultureInfo.InvariantCulture);}
 			else if (sEnemyType.Equals ("enemyZombie")){		iIndexType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_ZOMBIE; }
 			else if (sEnemyType.Equals ("enemyBigBat")){		iIndexType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_BIGBAT;
-				enemyConf [iIndexType].fBetweenShots = float.Parse (enemy.SelectSingleNode ("timeBetweenShots").InnerText);}
+				enemyConf [iIndexType].fBetweenShots = float.Parse (enemy.SelectSingleNode ("timeBetweenShots").InnerText, CultureInfo.InvariantCulture);}
 			else if (sEnemyType.Equals ("enemyTrollShooter")){	iIndexType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_TROLL_SHKELETON;
-				enemyConf [iIndexType].fBetweenShots = float.Parse (enemy.SelectSingleNode ("timeBetweenShots").InnerText);}
+				enemyConf [iIndexType].fBetweenShots = float.Parse (enemy.SelectSingleNode ("timeBetweenShots").InnerText, CultureInfo.InvariantCulture);}
 			else if (sEnemyType.Equals ("enemyFatZombie")){		iIndexType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_FAT_ZOMBIE; }
 			else if (sEnemyType.Equals ("enemyGravekeeper")){	iIndexType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_GRAVEKEEPER;	}
 			else if (sEnemyType.Equals ("enemyGhost")){			iIndexType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_GHOST; }
@@ -68,22 +69,22 @@ public class CDataManager
             enemyConf [iIndexType].inumStart 		= Convert.ToInt16 (enemy.SelectSingleNode("numStart").InnerText);
 			enemyConf [iIndexType].iNumEnemies		= 0;
 			enemyConf [iIndexType].fWait 			= 0.0f;
-			enemyConf [iIndexType].fStartTime 		= float.Parse (enemy.SelectSingleNode("startTime").InnerText);
-			enemyConf [iIndexType].fMaxA 			= float.Parse (enemy.SelectSingleNode("maxeEnemiesA").InnerText);
-			enemyConf [iIndexType].fMaxB 			= float.Parse (enemy.SelectSingleNode("maxeEnemiesB").InnerText);
-			enemyConf [iIndexType].fMaxC 			= float.Parse (enemy.SelectSingleNode("maxeEnemiesC").InnerText);
-			enemyConf [iIndexType].fRespawnTimeA 	= float.Parse (enemy.SelectSingleNode("respawnEnemiesA").InnerText);
-			enemyConf [iIndexType].fRespawnTimeB 	= float.Parse (enemy.SelectSingleNode("respawnEnemiesB").InnerText);
-			enemyConf [iIndexType].fRespawnTimeC 	= float.Parse (enemy.SelectSingleNode("respawnEnemiesC").InnerText);
+			enemyConf [iIndexType].fStartTime 		= float.Parse (enemy.SelectSingleNode("startTime").InnerText, CultureInfo.InvariantCulture);
+			enemyConf [iIndexType].fMaxA 			= float.Parse (enemy.SelectSingleNode("maxeEnemiesA").InnerText, CultureInfo.InvariantCulture);
+			enemyConf [iIndexType].fMaxB 			= float.Parse (enemy.SelectSingleNode("maxeEnemiesB").InnerText, CultureInfo.InvariantCulture);
+			enemyConf [iIndexType].fMaxC 			= float.Parse (enemy.SelectSingleNode("maxeEnemiesC").InnerText, CultureInfo.InvariantCulture);
+			enemyConf [iIndexType].fRespawnTimeA 	= float.Parse (enemy.SelectSingleNode("respawnEnemiesA").InnerText, CultureInfo.InvariantCulture);
+			enemyConf [iIndexType].fRespawnTimeB 	= float.Parse (enemy.SelectSingleNode("respawnEnemiesB").InnerText, CultureInfo.InvariantCulture);
+			enemyConf [iIndexType].fRespawnTimeC 	= float.Parse (enemy.SelectSingleNode("respawnEnemiesC").InnerText, CultureInfo.InvariantCulture);
 			enemyConf [iIndexType].iLife			= Convert.ToInt16 (enemy.SelectSingleNode("life").InnerText);
 			enemyConf [iIndexType].iDamage			= Convert.ToInt16 (enemy.SelectSingleNode("damage").InnerText);
-			enemyConf [iIndexType].fRotationSpeed 	= float.Parse (enemy.SelectSingleNode("rotationSpeed").InnerText);
-			enemyConf [iIndexType].fBetweenAttackTime 	= float.Parse (enemy.SelectSingleNode("betweenAttackTime").InnerText);
-			enemyConf [iIndexType].fCriticalDamageMin 	= float.Parse (enemy.SelectSingleNode("criticalDamageMin").InnerText);
-			enemyConf [iIndexType].fCriticalDamageMax 	= float.Parse (enemy.SelectSingleNode("criticalDamageMax").InnerText);
-			enemyConf [iIndexType].fCriticalChance 		= float.Parse (enemy.SelectSingleNode("criticalChance").InnerText);
-			enemyConf [iIndexType].fScaleIndex 			= float.Parse (enemy.SelectSingleNode("scaleIndex").InnerText);
-			enemyConf [iIndexType].fScaleIndexB 		= float.Parse (enemy.SelectSingleNode("scaleIndexB").InnerText);
+			enemyConf [iIndexType].fRotationSpeed 	= float.Parse (enemy.SelectSingleNode("rotationSpeed").InnerText, CultureInfo.InvariantCulture);
+			enemyConf [iIndexType].fBetweenAttackTime 	= float.Parse (enemy.SelectSingleNode("betweenAttackTime").InnerText, CultureInfo.InvariantCulture);
+			enemyConf [iIndexType].fCriticalDamageMin 	= float.Parse (enemy.SelectSingleNode("criticalDamageMin").InnerText, CultureInfo.InvariantCulture);
+			enemyConf [iIndexType].fCriticalDamageMax 	= float.Parse (enemy.SelectSingleNode("criticalDamageMax").InnerText, CultureInfo.InvariantCulture);
+			enemyConf [iIndexType].fCriticalChance 		= float.Parse (enemy.SelectSingleNode("criticalChance").InnerText, CultureInfo.InvariantCulture);
+			enemyConf [iIndexType].fScaleIndex 			= float.Parse (enemy.SelectSingleNode("scaleIndex").InnerText, CultureInfo.InvariantCulture);
+			enemyConf [iIndexType].fScaleIndexB 		= float.Parse (enemy.SelectSingleNode("scaleIndexB").InnerText, CultureInfo.InvariantCulture);
 
 			if (enemy.SelectSingleNode ("behavior").Attributes.GetNamedItem ("type") != null) {
 				int iValue = (Convert.ToInt16 (enemy.SelectSingleNode ("behavior").Attributes.GetNamedItem ("type").Value) - 1);
@@ -113,8 +114,8 @@ public class CDataManager
 		int iIndexType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.NUM_LEVEL_ENEMIES_TYPES;
 		if (sEnemyType.Equals ("egg")){			decorConf.decorationType = (int)CDecoration.DECORATION_TYPE.TYPE_EGG; }
 
-		decorConf.timeBetweenWaves = float.Parse  (node.SelectSingleNode("timeBetweenWaves").InnerText);
-		decorConf.cadenceNpc = float.Parse  (node.SelectSingleNode("cadenceNpc").InnerText);
+		decorConf.timeBetweenWaves = float.Parse  (node.SelectSingleNode("timeBetweenWaves").InnerText, CultureInfo.InvariantCulture);
+		decorConf.cadenceNpc = float.Parse  (node.SelectSingleNode("cadenceNpc").InnerText, CultureInfo.InvariantCulture);
 		decorConf.numNpcs = (Convert.ToInt16 (node.SelectSingleNode ("numNpcs").InnerText));
 		decorConf.numWaves = (Convert.ToInt16 (node.SelectSingleNode ("numWaves").InnerText));
 
@@ -135,12 +136,12 @@ public class CDataManager
 			Debug.Log (sEnemyType + " ENEYTYPE");
 			if (sEnemyType.Equals ("enemySkeleton")){			enemyType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_SKELETON; }
 			else if (sEnemyType.Equals ("enemySkeleton2")){		enemyType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_SKELETON2; 
-				enemyConf.fBetweenShots = float.Parse (enemy.SelectSingleNode ("timeBetweenShots").InnerText);}
+				enemyConf.fBetweenShots = float.Parse (enemy.SelectSingleNode ("timeBetweenShots").InnerText, CultureInfo.InvariantCulture);}
 			else if (sEnemyType.Equals ("enemyZombie")){		enemyType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_ZOMBIE; }
 			else if (sEnemyType.Equals ("enemyBigBat")){		enemyType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_BIGBAT;
-				enemyConf.fBetweenShots = float.Parse (enemy.SelectSingleNode ("timeBetweenShots").InnerText);}
+				enemyConf.fBetweenShots = float.Parse (enemy.SelectSingleNode ("timeBetweenShots").InnerText, CultureInfo.InvariantCulture);}
 			else if (sEnemyType.Equals ("enemyTrollShooter")){	enemyType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_TROLL_SHKELETON;
-				enemyConf.fBetweenShots = float.Parse (enemy.SelectSingleNode ("timeBetweenShots").InnerText);}
+				enemyConf.fBetweenShots = float.Parse (enemy.SelectSingleNode ("timeBetweenShots").InnerText, CultureInfo.InvariantCulture);}
 			else if (sEnemyType.Equals ("enemyFatZombie")){		enemyType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_FAT_ZOMBIE; }
 			else if (sEnemyType.Equals ("enemyGravekeeper")){	enemyType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_GRAVEKEEPER;	}
 			else if (sEnemyType.Equals ("enemyGhost")){			enemyType = (int)CLevelManager.LEVEL_ENEMIES_TYPES.LETYPE_GHOST; }
@@ -160,23 +161,23 @@ public class CDataManager
             enemyConf.inumStart 		= Convert.ToInt16 (enemy.SelectSingleNode("numStart").InnerText);
 			enemyConf.iNumEnemies		= 0;
 			enemyConf.fWait 			= 0.0f;
-			enemyConf.fStartTime 		= float.Parse (enemy.SelectSingleNode("startTime").InnerText);
-			enemyConf.fMaxA 			= float.Parse (enemy.SelectSingleNode("maxeEnemiesA").InnerText);
-			enemyConf.fMaxB 			= float.Parse (enemy.SelectSingleNode("maxeEnemiesB").InnerText);
-			enemyConf.fMaxC 			= float.Parse (enemy.SelectSingleNode("maxeEnemiesC").InnerText);
-			enemyConf.fRespawnTimeA 	= float.Parse (enemy.SelectSingleNode("respawnEnemiesA").InnerText);
-			enemyConf.fRespawnTimeB 	= float.Parse (enemy.SelectSingleNode("respawnEnemiesB").InnerText);
-			enemyConf.fRespawnTimeC 	= float.Parse (enemy.SelectSingleNode("respawnEnemiesC").InnerText);
+			enemyConf.fStartTime 		= float.Parse (enemy.SelectSingleNode("startTime").InnerText, CultureInfo.InvariantCulture);
+			enemyConf.fMaxA 			= float.Parse (enemy.SelectSingleNode("maxeEnemiesA").InnerText, CultureInfo.InvariantCulture);
+			enemyConf.fMaxB 			= float.Parse (enemy.SelectSingleNode("maxeEnemiesB").InnerText, CultureInfo.InvariantCulture);
+			enemyConf.fMaxC 			= float.Parse (enemy.SelectSingleNode("maxeEnemiesC").InnerText, CultureInfo.InvariantCulture);
+			enemyConf.fRespawnTimeA 	= float.Parse (enemy.SelectSingleNode("respawnEnemiesA").InnerText, CultureInfo.InvariantCulture);
+			enemyConf.fRespawnTimeB 	= float.Parse (enemy.SelectSingleNode("respawnEnemiesB").InnerText, CultureInfo.InvariantCulture);
+			enemyConf.fRespawnTimeC 	= float.Parse (enemy.SelectSingleNode("respawnEnemiesC").InnerText, CultureInfo.InvariantCulture);
 			enemyConf.iLife				= Convert.ToInt16 (enemy.SelectSingleNode("life").InnerText);
 			Debug.Log ("PARSE " + enemyConf.iLife );
 			enemyConf.iDamage			= Convert.ToInt16 (enemy.SelectSingleNode("damage").InnerText);
-			enemyConf.fRotationSpeed 	= float.Parse (enemy.SelectSingleNode("rotationSpeed").InnerText);
-			enemyConf.fBetweenAttackTime 	= float.Parse (enemy.SelectSingleNode("betweenAttackTime").InnerText);
-			enemyConf.fCriticalDamageMin 	= float.Parse (enemy.SelectSingleNode("criticalDamageMin").InnerText);
-			enemyConf.fCriticalDamageMax 	= float.Parse (enemy.SelectSingleNode("criticalDamageMax").InnerText);
-			enemyConf.fCriticalChance 		= float.Parse (enemy.SelectSingleNode("criticalChance").InnerText);
-			enemyConf.fScaleIndex 			= float.Parse (enemy.SelectSingleNode("scaleIndex").InnerText);
-			enemyConf.fScaleIndexB 		= float.Parse (enemy.SelectSingleNode("scaleIndexB").InnerText);
+			enemyConf.fRotationSpeed 	= float.Parse (enemy.SelectSingleNode("rotationSpeed").InnerText, CultureInfo.InvariantCulture);
+			enemyConf.fBetweenAttackTime 	= float.Parse (enemy.SelectSingleNode("betweenAttackTime").InnerText, CultureInfo.InvariantCulture);
+			enemyConf.fCriticalDamageMin 	= float.Parse (enemy.SelectSingleNode("criticalDamageMin").InnerText, CultureInfo.InvariantCulture);
+			enemyConf.fCriticalDamageMax 	= float.Parse (enemy.SelectSingleNode("criticalDamageMax").InnerText, CultureInfo.InvariantCulture);
+			enemyConf.fCriticalChance 		= float.Parse (enemy.SelectSingleNode("criticalChance").InnerText, CultureInfo.InvariantCulture);
+			enemyConf.fScaleIndex 			= float.Parse (enemy.SelectSingleNode("scaleIndex").InnerText, CultureInfo.InvariantCulture);
+			enemyConf.fScaleIndexB 		= float.Parse (enemy.SelectSingleNode("scaleIndexB").InnerText, CultureInfo.InvariantCulture);
 
 			if (enemy.SelectSingleNode ("behavior").Attributes.GetNamedItem ("type") != null) {
 				int iValue = (Convert.ToInt16 (enemy.SelectSingleNode ("behavior").Attributes.GetNamedItem ("type").Value) - 1);
@@ -261,14 +262,14 @@ public class CDataManager
 			itemConf [iIndexType].inumStart 		= Convert.ToInt16 (item.SelectSingleNode("numStart").InnerText);
 			itemConf [iIndexType].iNumItems			= 0;
 			itemConf [iIndexType].fWait 			= 0.0f;
-			itemConf [iIndexType].fStartTime 		= float.Parse (item.SelectSingleNode("startTime").InnerText);
-			itemConf [iIndexType].fMaxA 			= float.Parse (item.SelectSingleNode("maxItemsA").InnerText);
-			itemConf [iIndexType].fMaxB 			= float.Parse (item.SelectSingleNode("maxItemsB").InnerText);
-			itemConf [iIndexType].fMaxC 			= float.Parse (item.SelectSingleNode("maxItemsC").InnerText);
-			itemConf [iIndexType].fRespawnTimeA 	= float.Parse (item.SelectSingleNode("respawnItemsA").InnerText);
-			itemConf [iIndexType].fRespawnTimeB 	= float.Parse (item.SelectSingleNode("respawnItemsB").InnerText);
-			itemConf [iIndexType].fRespawnTimeC 	= float.Parse (item.SelectSingleNode("respawnItemsC").InnerText);
-			itemConf [iIndexType].fLifeTime			= float.Parse (item.SelectSingleNode("lifeTime").InnerText);
+			itemConf [iIndexType].fStartTime 		= float.Parse (item.SelectSingleNode("startTime").InnerText, CultureInfo.InvariantCulture);
+			itemConf [iIndexType].fMaxA 			= float.Parse (item.SelectSingleNode("maxItemsA").InnerText, CultureInfo.InvariantCulture);
+			itemConf [iIndexType].fMaxB 			= float.Parse (item.SelectSingleNode("maxItemsB").InnerText, CultureInfo.InvariantCulture);
+			itemConf [iIndexType].fMaxC 			= float.Parse (item.SelectSingleNode("maxItemsC").InnerText, CultureInfo.InvariantCulture);
+			itemConf [iIndexType].fRespawnTimeA 	= float.Parse (item.SelectSingleNode("respawnItemsA").InnerText, CultureInfo.InvariantCulture);
+			itemConf [iIndexType].fRespawnTimeB 	= float.Parse (item.SelectSingleNode("respawnItemsB").InnerText, CultureInfo.InvariantCulture);
+			itemConf [iIndexType].fRespawnTimeC 	= float.Parse (item.SelectSingleNode("respawnItemsC").InnerText, CultureInfo.InvariantCulture);
+			itemConf [iIndexType].fLifeTime			= float.Parse (item.SelectSingleNode("lifeTime").InnerText, CultureInfo.InvariantCulture);
 			itemConf [iIndexType].requiredRestartsUnlock = (Convert.ToInt16 (item.SelectSingleNode("requiredRestartsUnlock").InnerText));
 		}
 	}
@@ -289,14 +290,14 @@ public class CDataManager
 			crystalConf [iIndexType].inumStart 			= Convert.ToInt16 (crystal.SelectSingleNode("numStart").InnerText);
 			crystalConf [iIndexType].iNumItems			= 0;
 			crystalConf [iIndexType].fWait 				= 0.0f;
-			crystalConf [iIndexType].fStartTime 		= float.Parse (crystal.SelectSingleNode("startTime").InnerText);
-			crystalConf [iIndexType].fMaxA 				= float.Parse (crystal.SelectSingleNode("maxCrystalsA").InnerText);
-			crystalConf [iIndexType].fMaxB 				= float.Parse (crystal.SelectSingleNode("maxCrystalsB").InnerText);
-			crystalConf [iIndexType].fMaxC 				= float.Parse (crystal.SelectSingleNode("maxCrystalsC").InnerText);
-			crystalConf [iIndexType].fRespawnTimeA 		= float.Parse (crystal.SelectSingleNode("respawnCrystalsA").InnerText);
-			crystalConf [iIndexType].fRespawnTimeB 		= float.Parse (crystal.SelectSingleNode("respawnCrystalsB").InnerText);
-			crystalConf [iIndexType].fRespawnTimeC 		= float.Parse (crystal.SelectSingleNode("respawnCrystalsC").InnerText);
-			crystalConf [iIndexType].fLifeTime			= float.Parse (crystal.SelectSingleNode("lifeTime").InnerText);
+			crystalConf [iIndexType].fStartTime 		= float.Parse (crystal.SelectSingleNode("startTime").InnerText, CultureInfo.InvariantCulture);
+			crystalConf [iIndexType].fMaxA 				= float.Parse (crystal.SelectSingleNode("maxCrystalsA").InnerText, CultureInfo.InvariantCulture);
+			crystalConf [iIndexType].fMaxB 				= float.Parse (crystal.SelectSingleNode("maxCrystalsB").InnerText, CultureInfo.InvariantCulture);
+			crystalConf [iIndexType].fMaxC 				= float.Parse (crystal.SelectSingleNode("maxCrystalsC").InnerText, CultureInfo.InvariantCulture);
+			crystalConf [iIndexType].fRespawnTimeA 		= float.Parse (crystal.SelectSingleNode("respawnCrystalsA").InnerText, CultureInfo.InvariantCulture);
+			crystalConf [iIndexType].fRespawnTimeB 		= float.Parse (crystal.SelectSingleNode("respawnCrystalsB").InnerText, CultureInfo.InvariantCulture);
+			crystalConf [iIndexType].fRespawnTimeC 		= float.Parse (crystal.SelectSingleNode("respawnCrystalsC").InnerText, CultureInfo.InvariantCulture);
+			crystalConf [iIndexType].fLifeTime			= float.Parse (crystal.SelectSingleNode("lifeTime").InnerText, CultureInfo.InvariantCulture);
 		}
 	}
 
@@ -314,22 +315,22 @@ public class CDataManager
         enemyConf.inumStart = Convert.ToInt16(main.SelectSingleNode("numStart").InnerText);
         enemyConf.iNumEnemies = 0;
         enemyConf.fWait = 0.0f;
-        enemyConf.fStartTime = float.Parse(main.SelectSingleNode("startTime").InnerText);
-		enemyConf.fMaxA = float.Parse(main.SelectSingleNode("maxeEnemiesA").InnerText);
-		enemyConf.fMaxB = float.Parse(main.SelectSingleNode("maxeEnemiesB").InnerText);
-		enemyConf.fMaxC = float.Parse(main.SelectSingleNode("maxeEnemiesC").InnerText);
-        enemyConf.fRespawnTimeA = float.Parse(main.SelectSingleNode("respawnEnemiesA").InnerText);
-        enemyConf.fRespawnTimeB = float.Parse(main.SelectSingleNode("respawnEnemiesB").InnerText);
-        enemyConf.fRespawnTimeC = float.Parse(main.SelectSingleNode("respawnEnemiesC").InnerText);
+        enemyConf.fStartTime = float.Parse(main.SelectSingleNode("startTime").InnerText, CultureInfo.InvariantCulture);
+		enemyConf.fMaxA = float.Parse(main.SelectSingleNode("maxeEnemiesA").InnerText, CultureInfo.InvariantCulture);
+		enemyConf.fMaxB = float.Parse(main.SelectSingleNode("maxeEnemiesB").InnerText, CultureInfo.InvariantCulture);
+		enemyConf.fMaxC = float.Parse(main.SelectSingleNode("maxeEnemiesC").InnerText, CultureInfo.InvariantCulture);
+        enemyConf.fRespawnTimeA = float.Parse(main.SelectSingleNode("respawnEnemiesA").InnerText, CultureInfo.InvariantCulture);
+        enemyConf.fRespawnTimeB = float.Parse(main.SelectSingleNode("respawnEnemiesB").InnerText, CultureInfo.InvariantCulture);
+        enemyConf.fRespawnTimeC = float.Parse(main.SelectSingleNode("respawnEnemiesC").InnerText, CultureInfo.InvariantCulture);
         enemyConf.iLife = Convert.ToInt16(main.SelectSingleNode("life").InnerText);
         enemyConf.iDamage = Convert.ToInt16(main.SelectSingleNode("damage").InnerText);
-        enemyConf.fRotationSpeed = float.Parse(main.SelectSingleNode("rotationSpeed").InnerText);
-        enemyConf.fBetweenAttackTime = float.Parse(main.SelectSingleNode("betweenAttackTime").InnerText);
-        enemyConf.fCriticalDamageMin = float.Parse(main.SelectSingleNode("criticalDamageMin").InnerText);
-        enemyConf.fCriticalDamageMax = float.Parse(main.SelectSingleNode("criticalDamageMax").InnerText);
-        enemyConf.fCriticalChance = float.Parse(main.SelectSingleNode("criticalChance").InnerText);
-		enemyConf.fScaleIndex = float.Parse(main.SelectSingleNode("scaleIndex").InnerText);
-		enemyConf.fScaleIndexB = float.Parse(main.SelectSingleNode("scaleIndexB").InnerText);
+        enemyConf.fRotationSpeed = float.Parse(main.SelectSingleNode("rotationSpeed").InnerText, CultureInfo.InvariantCulture);
+        enemyConf.fBetweenAttackTime = float.Parse(main.SelectSingleNode("betweenAttackTime").InnerText, CultureInfo.InvariantCulture);
+        enemyConf.fCriticalDamageMin = float.Parse(main.SelectSingleNode("criticalDamageMin").InnerText, CultureInfo.InvariantCulture);
+        enemyConf.fCriticalDamageMax = float.Parse(main.SelectSingleNode("criticalDamageMax").InnerText, CultureInfo.InvariantCulture);
+        enemyConf.fCriticalChance = float.Parse(main.SelectSingleNode("criticalChance").InnerText, CultureInfo.InvariantCulture);
+		enemyConf.fScaleIndex = float.Parse(main.SelectSingleNode("scaleIndex").InnerText, CultureInfo.InvariantCulture);
+		enemyConf.fScaleIndexB = float.Parse(main.SelectSingleNode("scaleIndexB").InnerText, CultureInfo.InvariantCulture);
 
 		if (main.SelectSingleNode ("behavior").Attributes.GetNamedItem ("type") != null) {
 			int iValue = (Convert.ToInt16 (main.SelectSingleNode ("behavior").Attributes.GetNamedItem ("type").Value) - 1);
@@ -369,7 +370,7 @@ public class CDataManager
 			if (sRewardType.Equals ("rewardCoin")){				iRewardType = (int)CLevelManager.LEVEL_REWARD_TYPES.LRTYPE_COINS; }
 			else if (sRewardType.Equals ("rewardAmmo")){		iRewardType = (int)CLevelManager.LEVEL_REWARD_TYPES.LRTYPE_AMMO; }
 
-			mathConfig.rewardData [iRewardType].fChance		 	= float.Parse (reward.SelectSingleNode("chances").InnerText);
+			mathConfig.rewardData [iRewardType].fChance		 	= float.Parse (reward.SelectSingleNode("chances").InnerText, CultureInfo.InvariantCulture);
 			mathConfig.rewardData [iRewardType].fMinValue	 	= Convert.ToInt16 (reward.SelectSingleNode("minValue").InnerText);
 			mathConfig.rewardData [iRewardType].fMaxValue	 	= Convert.ToInt16 (reward.SelectSingleNode("maxValue").InnerText);
 			mathConfig.rewardData [iRewardType].fLifeTime	 	= Convert.ToInt16 (reward.SelectSingleNode("lifeTime").InnerText);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class CEnemyGhost : CEnemy
 {
@@ -354,20 +355,20 @@ public class CEnemyGhost : CEnemy
             _bDebug = (System.Convert.ToInt16(_strEnemyConfig.behaviorNode.Attributes.GetNamedItem("debug").Value) == 1);
         }
 
-        _fMaxChaseSpeed = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("maxChaseSpeed").InnerText);
-        _fMaxChaseAceleration = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("maxChaseAceleration").InnerText);
+        _fMaxChaseSpeed = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("maxChaseSpeed").InnerText, CultureInfo.InvariantCulture);
+        _fMaxChaseAceleration = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("maxChaseAceleration").InnerText, CultureInfo.InvariantCulture);
 
-        _fMaxWalkSpeed = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("maxWalkSpeed").InnerText);
-        _fMaxWalkAceleration = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("maxWalkAceleration").InnerText);
+        _fMaxWalkSpeed = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("maxWalkSpeed").InnerText, CultureInfo.InvariantCulture);
+        _fMaxWalkAceleration = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("maxWalkAceleration").InnerText, CultureInfo.InvariantCulture);
 
-        _fBeginAttackRadius = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("beginAttackRadius").InnerText);
+        _fBeginAttackRadius = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("beginAttackRadius").InnerText, CultureInfo.InvariantCulture);
 
-        _fWalkingRadius = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("walkingRadius").InnerText);
-        _fWalkingTime = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("walkingTime").InnerText);
+        _fWalkingRadius = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("walkingRadius").InnerText, CultureInfo.InvariantCulture);
+        _fWalkingTime = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("walkingTime").InnerText, CultureInfo.InvariantCulture);
         _fWalkingTime = UnityEngine.Random.Range(_fWalkingTime - 3.0f,_fWalkingTime + 3.0f);
 
-        _fAttackingTime = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("attackingTime").InnerText);
-        _fAttackDistance = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("attackDistance").InnerText);
+        _fAttackingTime = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("attackingTime").InnerText, CultureInfo.InvariantCulture);
+        _fAttackDistance = float.Parse(_strEnemyConfig.behaviorNode.SelectSingleNode("attackDistance").InnerText, CultureInfo.InvariantCulture);
 
         GameObject goTarget = _hLevelManager.getTarget(false, false, transform.position);
 

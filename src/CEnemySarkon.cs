@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class CEnemySarkon : CCharacter
 {	
@@ -265,15 +266,15 @@ public class CEnemySarkon : CCharacter
 
         System.Xml.XmlNode behaviorNode = sarkonNode.SelectSingleNode("behavior");
 
-        fCrawlTime = float.Parse(behaviorNode.SelectSingleNode("crawlTime").InnerText);
-        fRadiusMeleeAttack = float.Parse(behaviorNode.SelectSingleNode("radiusMeleeAttack").InnerText);
-        fVelRangeAttack = float.Parse(behaviorNode.SelectSingleNode("velRangeAttack").InnerText);
-        fRadiusAngryAttack = float.Parse(behaviorNode.SelectSingleNode("radiusAngryAttack").InnerText);
+        fCrawlTime = float.Parse(behaviorNode.SelectSingleNode("crawlTime").InnerText, CultureInfo.InvariantCulture);
+        fRadiusMeleeAttack = float.Parse(behaviorNode.SelectSingleNode("radiusMeleeAttack").InnerText, CultureInfo.InvariantCulture);
+        fVelRangeAttack = float.Parse(behaviorNode.SelectSingleNode("velRangeAttack").InnerText, CultureInfo.InvariantCulture);
+        fRadiusAngryAttack = float.Parse(behaviorNode.SelectSingleNode("radiusAngryAttack").InnerText, CultureInfo.InvariantCulture);
 
         System.Xml.XmlNode skeletonBarrierNode = sarkonNode.SelectSingleNode("skeletonBarrier");
 
         strBarrierConfig = new CLevelManager.STRENEMYCONFIG();
-        strBarrierConfig.fRotationSpeed = float.Parse(skeletonBarrierNode.SelectSingleNode("rotationSpeed").InnerText);
+        strBarrierConfig.fRotationSpeed = float.Parse(skeletonBarrierNode.SelectSingleNode("rotationSpeed").InnerText, CultureInfo.InvariantCulture);
 
         int i = 0;
         foreach(System.Xml.XmlNode item in skeletonBarrierNode.SelectSingleNode("skeletonLife"))
@@ -287,14 +288,14 @@ public class CEnemySarkon : CCharacter
         i = 0;
         foreach (System.Xml.XmlNode item in behaviorNode.SelectSingleNode("changeHoleTime"))
         {
-            vfChangeHoleTime[i] = float.Parse(item.InnerText);
+            vfChangeHoleTime[i] = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
             ++i;
         }
 
         i = 0;
         foreach(System.Xml.XmlNode item in behaviorNode.SelectSingleNode("regenerateBarrierTime"))
         {
-            vfRegenerateBarrierTime[i] = float.Parse(item.InnerText);
+            vfRegenerateBarrierTime[i] = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
             ++i;
         }
 
@@ -324,14 +325,14 @@ public class CEnemySarkon : CCharacter
         i = 0;
         foreach(System.Xml.XmlNode item in behaviorNode.SelectSingleNode("betweenMeleeAttackTime"))
         {
-            vfBetweenAttackMeleeTime[i] = float.Parse(item.InnerText);
+            vfBetweenAttackMeleeTime[i] = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
             ++i;
         }
 
         i = 0;
         foreach(System.Xml.XmlNode item in behaviorNode.SelectSingleNode("betweenRangeAttackTime"))
         {
-            vfBetweenAttackRangeTime[i] = float.Parse(item.InnerText);
+            vfBetweenAttackRangeTime[i] = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
             ++i;
         }
 	}
