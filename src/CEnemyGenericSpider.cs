@@ -194,12 +194,12 @@ public class CEnemyGenericSpider: CEnemy
     public override void reset()
     {
         transform.localScale = _initialTransform;
-        _type = CEnemyManager.ENEMY_TYPE.TYPE_MAX;
-        _state = CEnemyManager.ENEMY_STATE.ST_NULL;
 		if(_type == CEnemyManager.ENEMY_TYPE.TYPE_FATZOMBIE)
 		{
 			_explosion.SetActive(false);
 		}
+        _type = CEnemyManager.ENEMY_TYPE.TYPE_MAX;
+        _state = CEnemyManager.ENEMY_STATE.ST_NULL;
 		_bAnimStopped = false;
 		_bPause = false;
 		bFindTarget = true;
@@ -935,7 +935,7 @@ public class CEnemyGenericSpider: CEnemy
 
 	public override bool isStatusEffectActivate(CStatusEfectManager.STATUS_EFFECT statusEffect)
 	{
-		return !(_statusEffect[(int)statusEffect].fCurrentTime < 0);
+		return !(_statusEffect[(int)statusEffect].fCurrentTime <= 0);
 	}
 	#endregion
 
@@ -1093,7 +1093,8 @@ public class CEnemyGenericSpider: CEnemy
 			{
 				yield return new WaitForSeconds(_statusEffect[6].fCurrentTime);
 
-                setState(CEnemyManager.ENEMY_STATE.ST_WALK);
+				if(isAlive())
+					setState(CEnemyManager.ENEMY_STATE.ST_WALK);
 			}
 		}
 	}
