@@ -286,6 +286,7 @@ public class CBullet : MonoBehaviour
 				ghostTree.onDamage(-this._iDamage, this._goOwner);
 				this._hEventEnemyReceiveDamage.goEnemy = collider1.gameObject;
 				this._hEventEnemyReceiveDamage.iDamage = this._iDamage;
+				this._hEventEnemyReceiveDamage.bCriticalDamage = false;
 				this._eventManager.newEvent(this._hEventEnemyReceiveDamage, true);
 			}
 			if (!this._bThroughEnemies)
