@@ -292,9 +292,7 @@ public class CItem : MonoBehaviour
 			break;
 		}
 		
-		transform.rotation = Quaternion.Euler(_vRot.x, 
-		                                      transform.rotation.y,
-		                                      transform.rotation.z);
+		transform.rotation = Quaternion.Euler(_vRot.x, 0.0f, 0.0f);
 		transform.Rotate( 0, _vRot.y, 0);
 		
 	}
