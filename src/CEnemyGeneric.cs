@@ -1157,13 +1157,15 @@ public class CEnemyGeneric : CEnemy
 		{
 			enemyRenderer.material.color = new Color32(255,255,255,255);
 			yield return new WaitForSeconds (0.1f);
-			enemyRenderer.material.color = _colorShine;
+			if(isAlive())
+				enemyRenderer.material.color = _colorShine;
 		} else 
 		{
 			Color32 colorAux = enemyRenderer.material.color;
 			enemyRenderer.material.color = new Color32(255,100,0,255);
 			yield return new WaitForSeconds (0.1f);
-			enemyRenderer.material.color = colorAux;
+			if(isAlive())
+				enemyRenderer.material.color = colorAux;
 		}
 	}
 	

@@ -663,7 +663,8 @@ public class CEnemyGenericBig : CEnemy{
 	
 	public System.Collections.IEnumerator damager() {
 		yield return new WaitForSeconds (0.1f);
-		enemyBigRenderer.material.color = originalColor;
+		if(isAlive())
+			enemyBigRenderer.material.color = _binFlames ? new Color32(255, 0, 0, 255) : originalColor;
 	}
 
 	public override void changeTarget(){

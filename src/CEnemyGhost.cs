@@ -984,7 +984,8 @@ public class CEnemyGhost : CEnemy
     public IEnumerator damager()
     {
         yield return new WaitForSeconds(0.1F);
-        ghostRenderer.material.color = _colorShine;
+        if (isAlive())
+            ghostRenderer.material.color = _binFlames ? new Color32(255, 0, 0, 255) : _colorShine;
     }
 
     public override void changeTarget()
