@@ -220,17 +220,17 @@ public class CBullet : MonoBehaviour
 			this._hEventEnemyReceiveDamage.goEnemy = collider1.gameObject;
 			if (this._bCauseDamage)
 			{
-				int num = this._iDamage;
+				int iDamage = this._iDamage;
 				if (UnityEngine.Random.Range(0f, 1f) < this._fCriticalChance)
 				{
-					num += (int)((float)this._iDamage * UnityEngine.Random.Range(this._fCriticalDamageMin, this._fCriticalDamageMax));
+					iDamage += (int)((float)this._iDamage * UnityEngine.Random.Range(this._fCriticalDamageMin, this._fCriticalDamageMax));
 					this._hEventEnemyReceiveDamage.bCriticalDamage = true;
 				}
 				else
 				{
 					this._hEventEnemyReceiveDamage.bCriticalDamage = false;
 				}
-				if (enemy.onDamage(-num, this._goOwner))
+				if (enemy.onDamage(-iDamage, this._goOwner))
 				{
 					hero = this._goOwner.GetComponent<CHero>();
 					if (hero)
@@ -245,7 +245,7 @@ public class CBullet : MonoBehaviour
 					this._hEventStatusEffect.goTarget = enemy.gameObject;
 					this._eventManager.newEvent(this._hEventStatusEffect, true);
 				}
-				this._hEventEnemyReceiveDamage.iDamage = num;
+				this._hEventEnemyReceiveDamage.iDamage = iDamage;
 				this._eventManager.newEvent(this._hEventEnemyReceiveDamage, true);
 			}
 			if (!this._bThroughEnemies)
@@ -300,17 +300,17 @@ public class CBullet : MonoBehaviour
 			this._hEventHeroReceiveDamage.goHero = collider1.gameObject;
 			if (this._bCauseDamage)
 			{
-				int num2 = this._iDamage;
+				int iDamage = this._iDamage;
 				if (UnityEngine.Random.Range(0f, 1f) < this._fCriticalChance)
 				{
-					num2 += (int)((float)this._iDamage * UnityEngine.Random.Range(this._fCriticalDamageMin, this._fCriticalDamageMax));
+					iDamage += (int)((float)this._iDamage * UnityEngine.Random.Range(this._fCriticalDamageMin, this._fCriticalDamageMax));
 					this._hEventHeroReceiveDamage.bCriticalDamage = true;
 				}
 				else
 				{
 					this._hEventHeroReceiveDamage.bCriticalDamage = false;
 				}
-				if (hero.onDamage(-num2, this._goOwner))
+				if (hero.onDamage(-iDamage, this._goOwner))
 				{
 					CHero ownerHero = this._goOwner.GetComponent<CHero>();
 					if (ownerHero)
@@ -325,7 +325,7 @@ public class CBullet : MonoBehaviour
 					this._hEventStatusEffect.goTarget = hero.gameObject;
 					this._eventManager.newEvent(this._hEventStatusEffect, true);
 				}
-				this._hEventHeroReceiveDamage.iDamage = num2;
+				this._hEventHeroReceiveDamage.iDamage = iDamage;
 				this._eventManager.newEvent(this._hEventHeroReceiveDamage, true);
 			}
 			if (!this._bThroughHeroes)
@@ -339,18 +339,18 @@ public class CBullet : MonoBehaviour
 			this._hEventEnemyReceiveDamage.goEnemy = collider1.gameObject;
 			if (this._bCauseDamage)
 			{
-				int num3 = this._iDamage;
+				int iDamage = this._iDamage;
 				if (UnityEngine.Random.Range(0f, 1f) < this._fCriticalChance)
 				{
-					num3 += (int)((float)this._iDamage * UnityEngine.Random.Range(this._fCriticalDamageMin, this._fCriticalDamageMax));
+					iDamage += (int)((float)this._iDamage * UnityEngine.Random.Range(this._fCriticalDamageMin, this._fCriticalDamageMax));
 					this._hEventEnemyReceiveDamage.bCriticalDamage = true;
 				}
 				else
 				{
 					this._hEventEnemyReceiveDamage.bCriticalDamage = false;
 				}
-				sarkon.onDamage(-num3, this._goOwner);
-				this._hEventEnemyReceiveDamage.iDamage = num3;
+				sarkon.onDamage(-iDamage, this._goOwner);
+				this._hEventEnemyReceiveDamage.iDamage = iDamage;
 				this._eventManager.newEvent(this._hEventEnemyReceiveDamage, true);
 			}
 			if (!this._bThroughEnemies)

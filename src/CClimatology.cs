@@ -106,16 +106,16 @@ public class CClimatology : MonoBehaviour
 		}
 		// Example: 5 s into a 20 s phase gives 0.25, a quarter of the way between the two colours;
 		// durations must be positive for this to be finite.
-		float num = this._fCurrentTime / (float)this._viDurations[(int)this.nextState];
+		float fProgress = this._fCurrentTime / (float)this._viDurations[(int)this.nextState];
 		switch (this._lastState)
 		{
 		case CClimatology.STATE.DAY_STATE:
-			this._fCurrentIntensity += this._fSunsetIntensity * num;
+			this._fCurrentIntensity += this._fSunsetIntensity * fProgress;
 			break;
 		}
 		this._fCurrentIntensity = this._fCurrentTime * this._vfIntensity[(int)this._lastState] / (float)this._viDurations[(int)this._lastState];
-		base.light.intensity = Mathf.Lerp(this._vfIntensity[(int)this._lastState], this._vfIntensity[(int)this.nextState], num);
-		base.light.color = Color.Lerp(this._vLightColors[(int)this._lastState], this._vLightColors[(int)this.nextState], num);
-		RenderSettings.ambientLight = Color.Lerp(this._vAmbientColors[(int)this._lastState], this._vAmbientColors[(int)this.nextState], num);
+		base.light.intensity = Mathf.Lerp(this._vfIntensity[(int)this._lastState], this._vfIntensity[(int)this.nextState], fProgress);
+		base.light.color = Color.Lerp(this._vLightColors[(int)this._lastState], this._vLightColors[(int)this.nextState], fProgress);
+		RenderSettings.ambientLight = Color.Lerp(this._vAmbientColors[(int)this._lastState], this._vAmbientColors[(int)this.nextState], fProgress);
 	}
 }
