@@ -1514,7 +1514,7 @@ public abstract class CLevelManager : MonoBehaviour
     {
         maxRespawnCrystals = maxCrystals;
         bool firstConfig = (crystalsRespawnData == null);
-        if (crystalsRespawnData == null)
+        if (firstConfig)
         {
             crystalsRespawnData = new CrystalsRespawnData[4];
             crystalsRespawnData[0] = new CrystalsRespawnData();
