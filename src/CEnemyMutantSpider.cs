@@ -196,6 +196,7 @@ public class CEnemyMutantSpider : CCharacter
         GameObject go = _hLevelManager.getTarget(true, false, gameObject.transform.position);
         Vector3 vPos = new Vector3();
         _goTarget = go;
+        if (go == null) return;                                             // No living hero to turn to
         vPos = go.transform.position;
         Vector3 vDir = vPos - gameObject.transform.position;
         // The unnormalized offset to the target is added to the current forward, so a farther
@@ -222,13 +223,15 @@ public class CEnemyMutantSpider : CCharacter
                 _iStatePhase++ ;
 
                 GameObject go = _hLevelManager.getTarget(true, false, gameObject.transform.position); // Go caminar detrás del objetivo N unidades
+                if (go == null) { setState(MUTANT_SPIDER_STATE.STATE_STANDBY); break; }
                 Vector3 vPos = go.transform.position;
                 Vector3 vDir = vPos - gameObject.transform.position;
                 vDir.Normalize();
-                // The goal lies past the hero on the line from the spider. With the spider at the
-                // origin, the hero at (4, 0, 0) and fDistanceAfterMeleeAttack 3, the goal is (7,
-                // 0, 0).
+                // The goal lies past the hero on the line from the spider, at the spider's height.
+                // With the spider at the origin, the hero at (4, 0, 0) and fDistanceAfterMeleeAttack
+                // 3, the goal is (7, 0, 0).
                 _vTarget = vPos + vDir * fDistanceAfterMeleeAttack;
+                _vTarget.y = gameObject.transform.position.y;
                 // Lets phase 1 start on the next frame; phase 1 sets no wait, so it runs every
                 // frame until the goal is reached.
                 _fWaitTime = 0;
@@ -237,10 +240,11 @@ public class CEnemyMutantSpider : CCharacter
             /* 1 */ case 1: 
                 Vector3 vMoveDir = _vTarget - gameObject.transform.position;
                 vMoveDir.Normalize();
-                gameObject.GetComponent<CharacterController>().Move(vMoveDir * fMoveSpeedMeleeAttack * Time.deltaTime);
+                CollisionFlags flags = gameObject.GetComponent<CharacterController>().Move(vMoveDir * Mathf.Min(fMoveSpeedMeleeAttack * Time.deltaTime, Vector3.Distance(_vTarget, gameObject.transform.position)));
 
-                // The charge ends only when the spider is within 0.02 units of the goal.
-                if (Vector3.Distance(_vTarget, gameObject.transform.position) < 0.02f)
+                // The last step stops on the goal; the charge ends within 0.02 units of it, or
+                // when a wall blocks the way.
+                if (Vector3.Distance(_vTarget, gameObject.transform.position) < 0.02f || (flags & CollisionFlags.Sides) != 0)
                 {
                     _iStatePhase++;
                 }
@@ -301,6 +305,7 @@ public class CEnemyMutantSpider : CCharacter
         GameObject go = _hLevelManager.getTarget(true, false, gameObject.transform.position);
         Vector3 vPos = new Vector3();
         _goTarget = go;
+        if (go == null) return;                                             // No living hero to turn to
         vPos = go.transform.position;
         Vector3 vDir = vPos - gameObject.transform.position;
         vDir = gameObject.transform.forward + vDir * (fRotationSpeed * Time.deltaTime);
@@ -320,6 +325,7 @@ public class CEnemyMutantSpider : CCharacter
             /* 0 */ case 0: _playAnimation(string.Empty); _iStatePhase++; _fWaitTime = 1; break;
             /* 1 */ case 1:
                 GameObject go = _hLevelManager.getTarget(true, false, gameObject.transform.position);     // Select the position of the object who should move
+                if (go == null) { setState(MUTANT_SPIDER_STATE.STATE_STANDBY); break; }
                 Vector3 vPos = go.transform.position;
                 Vector3 vDir = vPos - gameObject.transform.position;
                 float fDistance = Vector3.Distance(vPos, gameObject.transform.position);
@@ -350,9 +356,9 @@ public class CEnemyMutantSpider : CCharacter
                     gameObject.GetComponent<CharacterController>().Move(vDir * fMoveSpeed * Time.deltaTime); // Go in the direction of ...
                 }
 
-                // Both branches move on with a wait of 0, so the movement above covers only a
-                // single frame's step.
-                _iStatePhase++;
+                // Both branches move on to phase 2 with a wait of 0, so the movement above covers
+                // only a single frame's step.
+                _iStatePhase = 2;
                 _fWaitTime = 0;
 
                 break;

@@ -64,6 +64,29 @@ namespace Tests
             run.NoErrors();
         }
 
+        // Beside the hero the charge has to stop on its goal, and a move step is skipped; with the hero dead
+        // the spider has no one to turn to and waits.
+        [Fact]
+        public void TheMutantSpiderEndsItsChargeAndItsMoveBesideTheHero()
+        {
+            GameRun run = GameRun.InLevel(3, 9);
+            Transform spider = GameObject.Find("MutantSpider").transform;
+            HashSet<CEnemyMutantSpider.MUTANT_SPIDER_STATE> left = new HashSet<CEnemyMutantSpider.MUTANT_SPIDER_STATE>();
+            CEnemyMutantSpider.MUTANT_SPIDER_STATE last = State<CEnemyMutantSpider.MUTANT_SPIDER_STATE>("MutantSpider");
+            for (int i = 0; i < 60 * 30; i++)
+            {
+                if (i % 30 == 0) GameRun.Hero.transform.position = spider.position + spider.forward * 3f;
+                Engine.Step();
+                CEnemyMutantSpider.MUTANT_SPIDER_STATE now = State<CEnemyMutantSpider.MUTANT_SPIDER_STATE>("MutantSpider");
+                if (now != last) left.Add(last);
+                last = now;
+            }
+            Assert.Contains(CEnemyMutantSpider.MUTANT_SPIDER_STATE.STATE_MELEE_ATTACK, left);
+            Assert.Contains(CEnemyMutantSpider.MUTANT_SPIDER_STATE.STATE_MOVE, left);
+            GameRun.Hero.onDamage(-GameRun.Hero.getCurrentLife(), null);
+            run.Wait(20f).NoErrors();
+        }
+
         [Fact]
         public void AGhostTreeShootsTheHeroNearbyAndComesBackAfterItsDeath()
         {

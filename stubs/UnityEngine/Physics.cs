@@ -13,7 +13,7 @@ namespace UnityEngine
         FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126
     }
     public enum ForceMode { Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-    [Flags] public enum CollisionFlags { None = 0, Below = 4 }
+    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Below = 4 }
 
     public class Rigidbody : Component
     {
