@@ -46,8 +46,9 @@ public class CBehaviorIA2 : CBehavior
             if (behavior.Attributes.GetNamedItem("square") != null)
             {
                 // The value 0 selects a circle, and any other number selects a rectangle. Only the
-                // circle branch reads searchRadius, so in rectangle mode _fSearchRadius stays 0
-                // for the distance tests in updateWalk and updateChase.
+                // circle branch reads searchRadius; in rectangle mode the distance tests in
+                // updateWalk and updateChase use the half diagonal, so the zone holds every
+                // point newPointInsideSquare can give.
                 bool bIsCircle = Convert.ToInt16(behavior.Attributes.GetNamedItem("square").Value) == 0;  
    
                 if (bIsCircle == true)
@@ -63,6 +64,7 @@ public class CBehaviorIA2 : CBehavior
                     // with the zone center.
                     _fBase = float.Parse(behavior.SelectSingleNode("base").InnerText, CultureInfo.InvariantCulture);
                     _fHeight = float.Parse(behavior.SelectSingleNode("height").InnerText, CultureInfo.InvariantCulture);
+                    _fSearchRadius = Mathf.Sqrt(_fBase * _fBase + _fHeight * _fHeight) * 0.5f;
                
                 }
             }

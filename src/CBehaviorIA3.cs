@@ -51,6 +51,7 @@ public class CBehaviorIA3 : CBehavior
                     _bIsSquare = true;
                     _fBase = float.Parse(behavior.SelectSingleNode("base").InnerText, CultureInfo.InvariantCulture);
                     _fHeight = float.Parse(behavior.SelectSingleNode("height").InnerText, CultureInfo.InvariantCulture);
+                    _fSearchRadius = Mathf.Sqrt(_fBase * _fBase + _fHeight * _fHeight) * 0.5f;
                
                 }
             }
