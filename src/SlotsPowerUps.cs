@@ -29,7 +29,6 @@ public class SlotsPowerUps : MonoBehaviour {
         _hPowerUpManager = CGameManager.instancePowerUpManager();
         _hSoundManager = CGameManager.instanceSoundManager();
         _hProfile = GameObject.Find("Profile").GetComponent<CProfile>();
-	    StartCoroutine(startWait());
 		slot1.disable();
         slot2.disable();
         slot3.disable();
@@ -38,6 +37,7 @@ public class SlotsPowerUps : MonoBehaviour {
         slot2PopUp.disable();
         slot3PopUp.disable();
         slot4PopUp.disable();
+	    StartCoroutine(startWait());
 
     }
 
